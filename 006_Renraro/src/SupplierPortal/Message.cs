@@ -1,0 +1,7 @@
+namespace Renraro.SupplierPortal
+{
+	public enum Message
+	{
+		IsMessage
+	}
+}

@@ -1,0 +1,10 @@
+namespace Renraro.Win
+{
+    /// <summary>
+    /// Marks the targeted runtime version.
+    /// </summary>
+    public enum DotNetVersion
+    {
+        v4_8
+    }
+}
