@@ -17,6 +17,7 @@ namespace Renraro.Logging
             {
                 builder.AddView(view.InstrumentName, view.Configuration);
             }
+            builder.AddView(WaitTimeHistogram.GetView);
 
             builder.AddMeter(OpenTelemetryMetrics.MeterNames);
             

@@ -19,6 +19,7 @@ namespace Renraro.Logging
             builder
                 .AddSource(OpenTelemetryAutoInstrumentation.SourceName)
                 .SetResourceBuilder(TelemetryIdentity.CreateResourceBuilder(TelemetryIdentity.ServiceName).AddEnvironmentVariableDetector())
+                .AddProcessor(new TelemetryIdentityProcessor())
                 .AddHttpClientInstrumentation(o =>
                 {
                     // don't trace the exporter's own traffic, or every exported span

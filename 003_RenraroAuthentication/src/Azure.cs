@@ -12,6 +12,7 @@ using Microsoft.Kiota.Abstractions.Authentication;
 using Microsoft.Graph.Groups.Item.TransitiveMembers.GraphUser;
 using Microsoft.Graph.Groups;
 using Microsoft.Graph.Users;
+using Prompt = Microsoft.Identity.Client.Prompt;
 
 namespace Renraro.Authentication
 {

@@ -5,6 +5,10 @@ namespace Renraro.Authentication
     /// </summary>
     internal class CouldNotDeleteGroupException : System.Exception
     {
+        public CouldNotDeleteGroupException(string message): base(message)
+        {
+        }
+
         public CouldNotDeleteGroupException(string message, System.Exception innerException): base(message, innerException)
         {
         }

@@ -1,8 +1,9 @@
+using System.Collections.Generic;
 using System.Configuration;
 
 namespace Renraro.Authentication
 {
-    public class RenraroTokenGeneratorConfiguration : IRenraroTokenGeneratorConfiguration
+    public class RenraroTokenGeneratorConfiguration : IRenraroTokenGeneratorConfiguration, IRenraroTokenConfiguration
     {
         public RenraroTokenGeneratorConfiguration()
         {
@@ -21,5 +22,6 @@ namespace Renraro.Authentication
         /// missing Audience setting yields just ".Supplier".
         /// </summary>
         public string SupplierAudience => Audience + ".Supplier";
+        public IEnumerable<string> ValidAudiences => new[] { Audience, MfaAudience, SupplierAudience };
     }
 }

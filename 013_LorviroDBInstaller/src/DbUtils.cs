@@ -21,10 +21,10 @@ namespace Lorviro.DBInstaller {
         public int                  CommandTimeout      { get; set; }
         public CancellationToken    CancellationToken   { get; set; }
         
-        public DbUtils(string connectionString, DbProvider dbProvider = DbProvider.SqlServer, CancellationToken cancellationToken = default(CancellationToken)) 
+        public DbUtils(string connectionString, DbProvider dbProvider = DbProvider.SqlClient, CancellationToken cancellationToken = default(CancellationToken)) 
         {
-            if (dbProvider != DbProvider.SqlServer)
-                throw new NotSupportedException($"{nameof(DbUtils)} only supports {DbProvider.SqlServer}.");
+            if (dbProvider != DbProvider.SqlClient)
+                throw new NotSupportedException($"{nameof(DbUtils)} only supports {DbProvider.SqlClient}.");
             _connectionString = connectionString;
             CancellationToken = cancellationToken;
         }

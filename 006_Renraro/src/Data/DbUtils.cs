@@ -5,13 +5,12 @@ using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Reflection;
-using DevExpress.Utils;
 using Renraro.Data;
 using Renraro.Lib;
 using Renraro.Lib.Exceptions;
 using System.Data.SqlClient;
 using System.Threading;
-using Serilog;
+using ILogger = Microsoft.Extensions.Logging.ILogger;
 using System.Data.Sql;
 using Renraro.Logging;
 

@@ -1,13 +1,9 @@
 using System;
 using System.Data;
 using System.Reflection;
-using DevExpress.XtraEditors.Repository;
 
 using Microsoft.Data.SqlClient;
 
-using Renraro.Model.Model;
-using Renraro.Model.Core;
-using Renraro.Utilities;
 using Renraro.Lib;
 using System.Reflection.Emit;
 using System.Data.Common;
@@ -27,7 +23,7 @@ namespace Renraro.Data
 		public SqlUtils(string connectionString)
 		{
 			SqlConnection con = new SqlConnection(connectionString);
-			CT = new SqlConTransController(con);
+			CT = new DbConTransController(con);
 		}
 
 		/// <summary>
@@ -36,7 +32,7 @@ namespace Renraro.Data
 		/// <param name="connection">The connection to the main database.</param>
 		public SqlUtils(SqlConnection connection)
 		{
-			CT = new SqlConTransController(connection);
+			CT = new DbConTransController(connection);
 		}
 
 		/// <summary>
@@ -47,7 +43,7 @@ namespace Renraro.Data
 		{
 			// Only the transaction's connection is kept, not the transaction itself. Each call
 			// still has to pass the transaction to run inside it.
-			CT = new SqlConTransController(transaction.Connection);
+			CT = new DbConTransController(transaction.Connection);
 		}
 
 		#region Dispose
@@ -459,7 +455,7 @@ namespace Renraro.Data
 		{
 			// The values returned by Assign are written back in finally, so the adapter's commands
 			// get them again whether Update succeeds or throws.
-			SqlConTransController con = CT.Create(transaction);
+			IDbConTransController con = CT.Create(transaction);
 			DbCommandValues values1 = con.Assign(dataAdapter.UpdateCommand);
 			DbCommandValues values2 = con.Assign(dataAdapter.InsertCommand);
 			DbCommandValues values3 = con.Assign(dataAdapter.DeleteCommand);
@@ -526,7 +522,7 @@ namespace Renraro.Data
 			}
         }
 
-		private SqlConTransController CT;
+		private DbConTransController CT;
 
 		/// <summary>
 		/// Applied just before Update, so the adapter's own timeouts are replaced by

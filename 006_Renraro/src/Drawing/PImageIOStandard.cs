@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Renraro.Assets;
 using Renraro.Drawing;
-using Renraro.Services.MediaLibrary.Utils;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Renraro.Localization;

@@ -1,4 +1,3 @@
-using Renraro.Lib.Collections;
 using System.Drawing;
 
 namespace Renraro.Media

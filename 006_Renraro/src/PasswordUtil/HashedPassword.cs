@@ -12,10 +12,35 @@ namespace Renraro.PasswordUtil
 
         string hashedPassword;
 
+        /// <summary>
+        /// Salt and key are stored as "salt:key"; base64 never contains the separator.
+        /// </summary>
+        private const char cSeparator = ':';
+
         public HashedPassword(string hashedPassword)
         {
             this.hashedPassword = hashedPassword;
         }
+
+        public HashedPassword(string saltBase64, string keyBase64)
+            : this(saltBase64 + cSeparator + keyBase64)
+        {
+        }
+
+        /// <summary>
+        /// Empty for a stored value without separator (an old, not yet hashed password).
+        /// </summary>
+        public string SaltBase64 => part(0);
+
+        public string KeyBase64 => part(1);
+
+        private string part(int index)
+        {
+            var parts = (this.hashedPassword ?? "").Split(cSeparator);
+            return parts.Length == 2 ? parts[index] : "";
+        }
+
+        public string AsSeparatedString() => this.hashedPassword;
 
         /// <summary>
         /// Clone method.

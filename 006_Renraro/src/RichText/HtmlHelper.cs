@@ -38,7 +38,7 @@ namespace Renraro.RichText {
         result = result.Replace("\n", " ");
       }  else if (textOutputKind == TextOutputKind.TextWithReturnsAsArrows) {
         result = result.Replace("\n", "↵");
-      } else if (textOutputKind == TextOutputKind.TextWithReturnsAsNewlines) {
+      } else if (textOutputKind == TextOutputKind.TextWithReturns) {
         result = StringHelper.NormalizeLineEndings(result);
       }
 

@@ -88,9 +88,9 @@ namespace Renraro.DateTimeUtil
                 return string.Empty;
             var localDT = utcDateTime.Value.ToLocalTime();
             string output = "";
-            if (datetimeDisplayKind == DatetimeDisplayKind.DateTime)
+            if (datetimeDisplayKind == DatetimeDisplayKind.Datetime)
                 output = localDT.ToString(includeMs ? "yyyy-MM-dd HH:mm:ss.fff" : "yyyy-MM-dd HH:mm:ss");
-            else if (datetimeDisplayKind == DatetimeDisplayKind.TimeOnly)
+            else if (datetimeDisplayKind == DatetimeDisplayKind.DateOnly)
                 output = localDT.ToString("yyyy-MM-dd");
             else if (datetimeDisplayKind == DatetimeDisplayKind.TimeOnly)
                 output = localDT.ToString(includeMs ? "HH:mm:ss.fff" : "HH:mm:ss");

@@ -119,5 +119,21 @@ namespace Renraro.DateTimeUtil
             // can still be told apart.
             return string.Format("{0} ({1})", dateTime.ToDisplayWithMilliSeconds(), dateTime.Ticks);
         }
+
+        /// <summary>
+        /// Drops the sub-second ticks and keeps the offset.
+        /// </summary>
+        public static DateTimeOffset RoundToSeconds(this DateTimeOffset dateTimeOffset)
+        {
+            return new DateTimeOffset(dateTimeOffset.Ticks - dateTimeOffset.Ticks % TimeSpan.TicksPerSecond, dateTimeOffset.Offset);
+        }
+
+        /// <summary>
+        /// Drops the sub-second ticks and gives the result the given kind.
+        /// </summary>
+        public static DateTime RoundToSeconds(this DateTime dateTime, DateTimeKind kind)
+        {
+            return new DateTime(dateTime.Ticks - dateTime.Ticks % TimeSpan.TicksPerSecond, kind);
+        }
     }
 }

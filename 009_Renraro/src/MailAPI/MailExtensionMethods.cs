@@ -40,7 +40,7 @@ namespace Renraro.MailAPI
                 return false;
             }
 
-            var parserOptions = ParserOptions.Default;
+            var parserOptions = ParserOptions.Default.Clone();
             parserOptions.AllowAddressesWithoutDomain = false;
 
             return MailboxAddress.TryParse(parserOptions, address, out _);

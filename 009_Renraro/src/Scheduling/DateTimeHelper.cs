@@ -49,7 +49,7 @@ namespace Renraro.Scheduling
             var retDateTime = new DateTime(dateTime.Year, dateTime.Month, 1, dateTime.Hour, dateTime.Minute, dateTime.Second, dateTime.Kind);
             return retDateTime;
         }
-        public static string TimespanToHHMMSS(TimeSpan timespan)
+        public static string TimespanToHHMMSS(this TimeSpan timespan)
         {
             // The hh format wraps at 24 hours and drops the sign, so 25:00:00 shows as 01:00:00.
             var formattedTimespan = timespan.ToString("hh\\:mm\\:ss");

@@ -1,8 +1,10 @@
+using Renraro.Localization;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
+using TimeZoneConverter;
 
 namespace Renraro.Scheduling
 {
@@ -46,6 +48,8 @@ namespace Renraro.Scheduling
         /// Each access builds a new enumerable over this same instance.
         /// </summary>
         public NextDatesEnumerableForSchedule NextDates => new NextDatesEnumerableForSchedule(this);
+
+        public DateTime? NextDate => new ScheduleCalculator(this).CalculateNextRunTime(null);
 
         #endregion
 
@@ -117,64 +121,64 @@ namespace Renraro.Scheduling
         public void Validate()
         {
             if (!StartTime.HasValue)            
-                throw new TaskValidationException(MSG.Schedule_ScheduleMustHaveAStartTimeSupplied());
+                throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_ScheduleMustHaveAStartTimeSupplied));
 
             switch (Frequency)
             {
                 case Frequency.None:
-                    throw new TaskValidationException(MSG.Schedule_ScheduleMustHaveItsFrequencySet());
+                    throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_ScheduleMustHaveItsFrequencySet));
                 case Frequency.Once:
                     break;
                 case Frequency.Secondly:
                     if (!RecurEveryXSeconds.HasValue || RecurEveryXSeconds < 1)
-                        throw new TaskValidationException(MSG.Schedule_WhenUsingSecondlyTheRecurEveryXSecondsMustBeSetToANumberGreaterThanOrEqualTo1());
+                        throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingSecondlyTheRecurEveryXSecondsMustBeSetToANumberGreaterThanOrEqualTo1));
                     break;
                 case Frequency.Minutely:
                     if (!RecurEveryXMinutes.HasValue || RecurEveryXMinutes < 1)
-                        throw new TaskValidationException(MSG.Schedule_WhenUsingMinutelyTheRecurEveryXMinutesMustBeSetToANumberGreaterThanOrEqualTo1());
+                        throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingMinutelyTheRecurEveryXMinutesMustBeSetToANumberGreaterThanOrEqualTo1));
                     // The run window must be given completely or not at all. For example, From
                     // 08:00 with no To is rejected.
                     if ((MinutelyRunFrom.HasValue && !MinutelyRunTo.HasValue) || (!MinutelyRunFrom.HasValue && MinutelyRunTo.HasValue))
-                        throw new TaskValidationException(MSG.Schedule_WhenAssigningOnlyRunFromTheOnlyRunToMustAlsoBeAssignedAndViceVersa());
+                        throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenAssigningOnlyRunFromTheOnlyRunToMustAlsoBeAssignedAndViceVersa));
                     break;
                 case Frequency.Hourly:
                     if (!RecurEveryXHours.HasValue || RecurEveryXHours < 1)
-                        throw new TaskValidationException(MSG.Schedule_WhenUsingHourlyTheRecurEveryXHoursMustbeSetToANumberGreaterThanOrEqualTo1());
+                        throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingHourlyTheRecurEveryXHoursMustbeSetToANumberGreaterThanOrEqualTo1));
                     if ((HourlyRunFrom.HasValue && !HourlyRunTo.HasValue) || (!HourlyRunFrom.HasValue && HourlyRunTo.HasValue))
-                        throw new TaskValidationException(MSG.Schedule_WhenAssigningOnlyRunFromTheOnlyRunToMustAlsoBeAssignedAndViceVersa());
+                        throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenAssigningOnlyRunFromTheOnlyRunToMustAlsoBeAssignedAndViceVersa));
                     break;
                 case Frequency.Daily:
                     if (!RecurEveryXDays.HasValue || RecurEveryXDays < 1)
-                        throw new TaskValidationException(MSG.Schedule_WhenUsingDailyTheRecurEveryXDaysMustBeSetToANumberGreaterThanOrEqualTo1());
+                        throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingDailyTheRecurEveryXDaysMustBeSetToANumberGreaterThanOrEqualTo1));
                     break;
                 case Frequency.Weekly:
                     if (!RecurEveryXWeeks.HasValue || RecurEveryXWeeks < 1)
-                        throw new TaskValidationException(MSG.Schedule_WhenUsingWeeklyTheRecurEveryXWeeksMustBeSetToANumberGreaterThanOrEqualTo1());
+                        throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingWeeklyTheRecurEveryXWeeksMustBeSetToANumberGreaterThanOrEqualTo1));
                     if (RunOnlyOnDaysOfWeek == null || RunOnlyOnDaysOfWeek.Count == 0)
-                        throw new TaskValidationException(MSG.Schedule_WhenUsingWeeklyYouMustSpecifyAtLeastOneDayOfTheWeekThatItMayRun());
+                        throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingWeeklyYouMustSpecifyAtLeastOneDayOfTheWeekThatItMayRun));
                     break;
                 case Frequency.Monthly:
                     // The month list is required for both monthly kinds. Which further list is
                     // needed depends on MonthlySchedulingKind.
                     if (RunOnlyInMonthsOfYear == null || RunOnlyInMonthsOfYear.Count == 0)
-                        throw new TaskValidationException(MSG.Schedule_WhenUsingMonthlyYouMustSpecifyAtLeastOneMonthToRun());
+                        throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingMonthlyYouMustSpecifyAtLeastOneMonthToRun));
 
                     switch (MonthlySchedulingKind)
                     {
                         case MonthlySchedulingKind.None:
-                            throw new TaskValidationException(MSG.Schedule_WhenUsingMonthlyItMustBeChosenWhetherToRunOnDaysOrDaysOfWeek());
+                            throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingMonthlyItMustBeChosenWhetherToRunOnDaysOrDaysOfWeek));
                         case MonthlySchedulingKind.MonthlyDay:
                             if (RunOnlyOnDaysOfMonths == null || RunOnlyOnDaysOfMonths.Count == 0)
-                                throw new TaskValidationException(MSG.Schedule_WhenUsingDaysOfMonthYouMustSupplyAtLeastOneDayOfAMonthToRun());
+                                throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingDaysOfMonthYouMustSupplyAtLeastOneDayOfAMonthToRun));
                             break;
                         case MonthlySchedulingKind.MonthlyWeekday:
                             // Weekday mode needs both lists. For example, occurrences First and
                             // Last with Monday and Friday means the first and last of those
                             // weekdays.
                             if (RunOnlyOnWeekdayOccurrences == null || RunOnlyOnWeekdayOccurrences.Count == 0)
-                                throw new TaskValidationException(MSG.Schedule_WhenUsingWeekdaysOfMonthYouMustSupplyAtLeastOneDayOccurrence());
+                                throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingWeekdaysOfMonthYouMustSupplyAtLeastOneDayOccurrence));
                             if (RunOnlyOnDaysOfWeekInMonth == null || RunOnlyOnDaysOfWeekInMonth.Count == 0)
-                                throw new TaskValidationException(MSG.Schedule_WhenUsingWeekdaysOfMonthYouMustSupplyAtLeastOneDayOfTheWeek());
+                                throw new TaskValidationException(LOC.TEXT(LOC.ID.Schedule_WhenUsingWeekdaysOfMonthYouMustSupplyAtLeastOneDayOfTheWeek));
                             break;
                     }
                     break;
@@ -233,6 +237,7 @@ namespace Renraro.Scheduling
         /// <param name="startTimeUtc"></param>
         /// <param name="timeZone"></param>
         public void InitRunOnceSchedule (DateTime? startTimeUtc, TimeZoneInfo timeZone) => init(startTimeUtc, timeZone, Frequency.Once, MonthlySchedulingKind.None, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
+        public void InitRunOnceSchedule() => InitRunOnceSchedule(DateTime.SpecifyKind(TaskHelper.GetFirstUpcomingHour(), DateTimeKind.Utc), TimeZoneInfo.Local);
         /// <summary>
         /// The DateTime argument is converted implicitly to DateTimeOffset. A value whose Kind is
         /// Utc gets offset zero, while Local or Unspecified values get the local machine's offset.
@@ -470,7 +475,7 @@ namespace Renraro.Scheduling
             {
                 // A null StartTime is written as an empty element, and initFromXElement reads an
                 // empty value back as null.
-                xl.Add(new XElement("StartTime", StartTime?.ToString(ScheduleConstants.DateTimeXmlStorageFormat, CultureInfo.InvariantCulture)));
+                xl.Add(new XElement("StartTime", StartTime?.UtcDateTime.ToString(ScheduleConstants.DateTimeXmlStorageFormat, CultureInfo.InvariantCulture)));
                 xl.Add(new XElement("TimeZone", TimeZone?.Id));
             }
 
@@ -561,9 +566,8 @@ namespace Renraro.Scheduling
                 if (!string.IsNullOrEmpty(startTimeUtcAsString))
                 {
                     var dt = DateTime.ParseExact(startTimeUtcAsString, ScheduleConstants.DateTimeXmlStorageFormat, CultureInfo.InvariantCulture);
-                    // The stored text is taken as UTC whatever offset it had when written, so a
-                    // loaded StartTime always has an offset of zero. The zone is kept separately
-                    // in TimeZone.
+                    // The stored text is UTC, so a loaded StartTime always has an offset of zero.
+                    // The zone is kept separately in TimeZone.
                     startTimeUtc = new DateTimeOffset(DateTime.SpecifyKind(dt, DateTimeKind.Utc));
                 }
 
@@ -572,7 +576,7 @@ namespace Renraro.Scheduling
                 // replaces a null zone with UTC.
                 timeZone = string.IsNullOrEmpty(timeZoneIdAsString) ? 
 							TimeZoneInfo.Utc :
-							TimeZoneInfo.FindSystemTimeZoneById(timeZoneIdAsString) ?? 
+							TZConvert.GetTimeZoneInfo(timeZoneIdAsString) ?? 
 								TimeZoneInfo.Utc;
 
                 var frequencyAsString = scheduleXElement.Element("Frequency").Value;

@@ -377,7 +377,7 @@ namespace Renraro.Scheduling
 
         /// <summary>
         /// Days 1–7 are First, 8–14 Second, 15–21 Third and 22–28 Fourth, and days 29–31 get no
-        /// ordinal. A date can also be SecondToLast or Last, so day 25 may be both Fourth and Last.
+        /// ordinal. A date can also be Last, so day 25 may be both Fourth and Last.
         /// </summary>
         private List<WeekdayOccurrence> getWeekdayOccurrences(DateTime dateTime)
         {
@@ -400,11 +400,6 @@ namespace Renraro.Scheduling
             else if (weekIndex == 3)
             {
                 daterange.Add(WeekdayOccurrence.Fourth);
-            }
-
-            if (dateTime.IsSecondToLastWeekdayOfMonth())
-            {
-                daterange.Add(WeekdayOccurrence.SecondToLast);
             }
 
             if (dateTime.IsLastWeekdayOfMonth())

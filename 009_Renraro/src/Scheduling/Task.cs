@@ -1,3 +1,4 @@
+using Renraro.Localization;
 using Renraro.Scheduling;
 using Renraro.Utils;
 using System;
@@ -257,21 +258,21 @@ namespace Renraro.Scheduling
                     }
                     else if (tsCount > 1)
                     {
-                        result = MSG.Task_XScheduledTriggers(tsCount);
+                        result = LOC.TEXT(LOC.ID.Task_XScheduledTriggers, tsCount);
                     }
                     else
                     {
-                        result = MSG.Task_NoEnabledScheduledTriggers();
+                        result = LOC.TEXT(LOC.ID.Task_NoEnabledScheduledTriggers);
                     }
                 }
                 else
                 {
-                    result = MSG.Task_NoScheduledTriggersDefined();
+                    result = LOC.TEXT(LOC.ID.Task_NoScheduledTriggersDefined);
                 }
             }
             else
             {
-                result = MSG.Task_Disabled();
+                result = LOC.TEXT(LOC.ID.Task_Disabled);
             }
             return result;
         }
@@ -287,12 +288,12 @@ namespace Renraro.Scheduling
                 }
                 else
                 {
-                    result = MSG.Task_XActionsDefined(ActionList.Count);
+                    result = LOC.TEXT(LOC.ID.Task_XActionsDefined, ActionList.Count);
                 }
             }
             else
             {
-                result = MSG.Task_NoActionDefined();
+                result = LOC.TEXT(LOC.ID.Task_NoActionDefined);
             }
             return result;
         }
@@ -315,7 +316,7 @@ namespace Renraro.Scheduling
         {
             if (string.IsNullOrEmpty(Name))
             {
-                throw new TaskValidationException(MSG.Task_NameMustBeSupplied());
+                throw new TaskValidationException(LOC.TEXT(LOC.ID.Task_NameMustBeSupplied));
             }
 
             // Checked in this order (settings, triggers, actions), so the first failure decides
@@ -385,7 +386,7 @@ namespace Renraro.Scheduling
         public string ToDisplay()
         {
             // Same format as DisplayName, but the placeholder name comes from MSG.
-            string nameToUse = !string.IsNullOrEmpty(Name) ? Name : MSG.Task_Unknown();
+            string nameToUse = !string.IsNullOrEmpty(Name) ? Name : LOC.TEXT(LOC.ID.Task_Unknown);
             string idToUse = Id.HasValue ? Id.Value.ToString() : "-";
 
             return $"{nameToUse} (id: {idToUse})";

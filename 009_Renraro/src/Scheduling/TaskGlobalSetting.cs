@@ -295,7 +295,7 @@ namespace Renraro.Scheduling
         {
             XDocument result = XDocumentUtility.BuildEmptyDocument(
                 new XElement("Settings",
-                   dictionary.Where(s => s.Key != TaskGlobalSettingType.NA).Select(kvp => createSettingElementFromKeyValuePair(kvp)))
+                   dictionary.Where(s => s.Key != TaskGlobalSettingType.None).Select(kvp => createSettingElementFromKeyValuePair(kvp)))
             );
 
             return result;
@@ -387,7 +387,7 @@ namespace Renraro.Scheduling
         {
             // Walks only this list's keys, so keys present only in other are ignored. A key
             // missing from other throws a serialization error, not a comparison failure.
-            var filteredDictionary = this.dictionary.Where(e => e.Key != TaskGlobalSettingType.NA);
+            var filteredDictionary = this.dictionary.Where(e => e.Key != TaskGlobalSettingType.None);
             foreach (KeyValuePair<TaskGlobalSettingType, object> kvp in filteredDictionary)
             {
                 object thisValue = GetValue(kvp.Key);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
+using System.Linq;
 
 namespace Renraro.Utils
 {
@@ -122,15 +123,12 @@ namespace Renraro.Utils
     {
       foreach (XElement xElement in xDocument.Descendants())
       {
-        foreach (XAttribute xAttribute in xElement.Attributes())
+        foreach (XAttribute xAttribute in xElement.Attributes().ToList())
         {
           // The match is on local name only, so attributes of that name in any namespace are
           // removed.
           if (xAttribute.Name.LocalName == name)
           {
-            // The attribute is removed while the Attributes() sequence is being enumerated. LINQ
-            // to XML stops at the first removal on each element, so a second matching attribute on
-            // the same element is left.
             xAttribute.Remove();
           }
         }

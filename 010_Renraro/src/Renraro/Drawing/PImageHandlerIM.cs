@@ -865,7 +865,7 @@ namespace Renraro.Drawing
             
             // A CMYK source saved to a format without CMYK support, with no explicit target, is
             // quietly converted to sRGB.
-            if (originalColorSpace == ColorSpace.CMYK && saveOptions.TargetImageColorProfile == ColorProfile.Undefined && !PImaging.ImageFormatSupportCmyk(format.Value))
+            if (originalColorSpace == ColorSpace.CMYK && saveOptions.TargetImageColorProfile == ColorProfile.Original && !PImaging.ImageFormatSupportCmyk(format.Value))
             {
                 saveOptions.TargetImageColorProfile = ColorProfile.sRGB;
                 _logger.LogDebug($"Image target color profile changed from '{originalColorSpace}' to '{saveOptions.TargetImageColorProfile}'. The change is because the " +
@@ -880,7 +880,7 @@ namespace Renraro.Drawing
                 throw new Exception(strMsg);
             }
 
-            if (saveOptions.TargetImageColorProfile == ColorProfile.Undefined)
+            if (saveOptions.TargetImageColorProfile == ColorProfile.Original)
                 return;
             
             ImageMagick.ColorProfile colorProfile = getColorProfile(saveOptions.TargetImageColorProfile);

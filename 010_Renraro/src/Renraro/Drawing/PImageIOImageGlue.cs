@@ -132,7 +132,7 @@ namespace Renraro.Drawing
 			using (WebSupergoo.ImageGlue7.Canvas canvas = new Canvas(image, true))
 			{
 				// TargetColorProfile is optional
-				var colorProfile = imageOptions.TargetImageColorProfile == ColorProfile.Unknown
+				var colorProfile = imageOptions.TargetImageColorProfile == ColorProfile.Original
 					? imageOptions.OriginalImageColorProfile
 					: imageOptions.TargetImageColorProfile;
 				canvas.Color.ColorSpace = getColorSpaceTypeFromColorProfile(colorProfile);
@@ -189,11 +189,10 @@ namespace Renraro.Drawing
 			{
 				case ColorProfile.CMYK: return WebSupergoo.ImageGlue7.ColorSpaceType.CMYK;
 
-				case ColorProfile.Unknown:
+				case ColorProfile.Original:
 				case ColorProfile.sRGB:
-				case ColorProfile.Adobe1998_RGB:
-				case ColorProfile.Srgb_Hdri:
-				case ColorProfile.ProPhoto_RGB:
+				case ColorProfile.AdobeRGB1998:
+				case ColorProfile.ProPhoto:
 				default:
 					return WebSupergoo.ImageGlue7.ColorSpaceType.RGB;
 			}

@@ -28,16 +28,16 @@ namespace Renraro.Utils
             // "FF8800" are both accepted despite the parameter name.
             colorHexCodeWithoutHash = colorHexCodeWithoutHash.Trim().Trim('#');
             // Only 6 digits (RRGGBB) or 8 digits (AARRGGBB) pass; short forms such as "F80" are
-            // rejected here even though the WPF converter would parse them.
+            // rejected here.
             if (colorHexCodeWithoutHash.Length != 6 && colorHexCodeWithoutHash.Length != 8)
             {
                 throw new Exception("Invalid color HEX code '" + colorHexCodeWithoutHash + "'.");
             }
-            // Convert the color code to RGB
-            var wmColor = (System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString("#" + colorHexCodeWithoutHash);
+            // Convert the color code to ARGB; six digits are opaque
+            int argb = Convert.ToInt32(colorHexCodeWithoutHash, 16);
             
-            // Convert the Windows ARGBColor to .NET Framework Color
-            Color color = Color.FromArgb(wmColor.A, wmColor.R, wmColor.G, wmColor.B);
+            // Convert the ARGB value to .NET Framework Color
+            Color color = Color.FromArgb(colorHexCodeWithoutHash.Length == 6 ? unchecked((int)0xFF000000) | argb : argb);
 
             return color;
         }

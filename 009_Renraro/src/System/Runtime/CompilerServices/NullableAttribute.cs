@@ -11,6 +11,8 @@ namespace System.Runtime.CompilerServices
                   AllowMultiple = false, Inherited = false)]
   internal sealed partial class NullableAttribute : Attribute
   {
+    public readonly byte[] NullableFlags;
+
     /// <summary>
     /// A single byte gives one nullability flag that applies to the whole type.
     /// </summary>

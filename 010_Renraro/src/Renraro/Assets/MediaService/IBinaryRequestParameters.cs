@@ -1,5 +1,6 @@
 using Renraro.Drawing;
 using Renraro.Model.Binaries;
+using Lorviro;
 using System;
 using System.Drawing;
 

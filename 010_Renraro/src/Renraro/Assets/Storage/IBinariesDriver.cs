@@ -18,12 +18,12 @@ namespace Renraro.Assets.Storage
         BinaryLocation Location { get; }
 
         Task<string> GetVersion(CancellationToken cancellationToken = default);
-        Task<IBinaryStream> GetBinaryStreamAsync(Guid binaryId, BinaryVariantState binVariant = BinaryVariantState.Original, BlobColumn columnName = BlobColumn.Bytes, CancellationToken cancellationToken = default);
+        Task<IBinaryStream> GetBinaryStreamAsync(Guid binaryId, BinaryVariantState binVariant = BinaryVariantState.CurrentVersion, BlobColumn columnName = BlobColumn.Bytes, CancellationToken cancellationToken = default);
         /// <summary>
         /// Streams into a stream the caller owns; status receives progress and binInfo can be
         /// supplied to skip a metadata lookup.
         /// </summary>
-        Task GetBinaryDataStreamAsync(Stream toStream, Guid binaryId, BlobColumn columnName, BinaryVariantState binVariant = BinaryVariantState.Original, IBinaryProcessingStatus status = null, IBinaryDataInfo binInfo = null, bool includeMetadata = true, CancellationToken cancellationToken = default);
+        Task GetBinaryDataStreamAsync(Stream toStream, Guid binaryId, BlobColumn columnName, BinaryVariantState binVariant = BinaryVariantState.CurrentVersion, IBinaryProcessingStatus status = null, IBinaryDataInfo binInfo = null, bool includeMetadata = true, CancellationToken cancellationToken = default);
         /// <summary>
         /// A checksum can be passed in to skip recomputing it, and trans lets the save join an
         /// existing database transaction.

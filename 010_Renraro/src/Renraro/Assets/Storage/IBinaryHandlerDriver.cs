@@ -2,6 +2,7 @@ using Renraro.Assets.Binaries;
 using Renraro.Assets.MediaService;
 using Renraro.Drawing;
 using Renraro.Model.Binaries;
+using Lorviro;
 using System;
 using System.Drawing;
 using System.Threading;

@@ -1,4 +1,5 @@
 using Renraro.Model.Binaries;
+using Lorviro;
 using System;
 
 namespace Renraro.Assets.StorageService

@@ -21,7 +21,7 @@ namespace Microsoft.Office.Tools
     public interface CustomTaskPane : IDisposable
     {
         UserControl Control { get; }
-        Office.MsoCTPDockPosition DockPosition { get; set; }
+        Core.MsoCTPDockPosition DockPosition { get; set; }
         int Width { get; set; }
 
         bool Visible { get; set; }
