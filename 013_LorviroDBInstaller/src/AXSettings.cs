@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Renraro;
 using Renraro.Data;
+using Renraro.Win.Wizard.Controls;
 
 namespace Lorviro.DBInstaller {
     /// <summary>

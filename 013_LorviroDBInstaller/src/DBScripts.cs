@@ -6,33 +6,20 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 
-using Renraro.PF;
 using Renraro.Data;
 using Renraro.Utils;
-using Renraro.Logic.Modules;
 using System.Configuration;
-using Renraro.CLRIntegration;
-using Renraro.PF.Utilities;
-using Renraro.Logic;
 using System.Linq.Expressions;
 using System.Security.Cryptography;
 
-using TZConvert;
 using static System.Collections.Specialized.BitVector32;
-using Renraro.ExportAndImport.ModuleSettings;
-using Renraro.Utilities.Extensions.Shared;
 
-using Renraro.Lib.Core;
-using Renraro.Lib.Core.Tools;
 using Renraro.Model;
-using Renraro.Utilities.Extensions;
+using Lorviro.DBInstaller.Data;
 using Newtonsoft.Json.Linq;
-using DevExpress.Utils.DPI;
 
 
 
-using Renraro.Lib.General;
-using Renraro.DocumentStore.Model;
 
 
 namespace Lorviro.DBInstaller

@@ -11,6 +11,7 @@ using Renraro.Model;
 using Renraro.Security;
 using Renraro.Translation;
 using Lorviro.DBInstaller.Models;
+using Lorviro.DBInstaller.Data;
 
 namespace Lorviro.DBInstaller
 {
@@ -139,9 +140,9 @@ namespace Lorviro.DBInstaller
             }
 
             sql.Parameters.AddWithValue("@remoteConnectionId", DbType.Guid, remoteConnection.ID);
-            sql.Parameters.AddWithValue("@deploymentId", DbType.Guid, remoteConnection.DeploymentId);
-            sql.Parameters.AddWithValue("@name", remoteConnection.Name);
-            sql.Parameters.AddWithValue("@type", (int)remoteConnection.Type);
+            sql.Parameters.AddWithValue("@DeploymentId", DbType.Guid, remoteConnection.DeploymentId);
+            sql.Parameters.AddWithValue("@Name", remoteConnection.Name);
+            sql.Parameters.AddWithValue("@Type", (int)remoteConnection.Type);
             sql.Parameters.AddWithValue("@CreatedBy", remoteConnection.CreatedBy);
             sql.Parameters.AddWithValue("@ModifiedBy", remoteConnection.ModifiedBy);
 
@@ -184,7 +185,7 @@ namespace Lorviro.DBInstaller
                         case "DeepLAccountType":
                             translationSettings ??= new TranslationSettings();
                             // Unparseable account types fall back to Free.
-                            translationSettings.DeepLAccountType = Enum.TryParse<TranslationDeepLAccountType>(value, out var accountType) ? accountType : TranslationDeepLAccountType.Free;
+                            translationSettings.DeepLAccountType = Enum.TryParse<TranslationDeepLAccountType>(value, out var accountType) ? accountType : TranslationDeepLAccountType.DeepLFreeAccount;
                             break;
                     }
                 }

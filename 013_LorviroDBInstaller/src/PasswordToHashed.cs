@@ -5,6 +5,7 @@ using System.Text;
 using Renraro;
 using Renraro.Data;
 using Renraro.Model;
+using Renraro.PasswordUtil;
 using Renraro.Security;
 using Lorviro.DBInstaller.Data;
 using Lorviro.DBInstaller.Models;
@@ -76,7 +77,7 @@ namespace Lorviro.DBInstaller
 			sb.AppendLine("WHERE ID = @UserID");
 			sb.Parameters.AddWithValue(@"@UserID", userId);
 
-			HashedPassword pw = PasswordUtil.PasswordHasher.Instance.HashPassword(decryptedPassword);
+			HashedPassword pw = PasswordHasher.Instance.HashPassword(decryptedPassword);
 			sb.Parameters.AddWithValue(@"@EncryptedPassword", pw.AsSeparatedString());
 			// The SHA-256 of the plain text is kept next to the salted hash because the plain
 			// password can't be recovered once this update runs.

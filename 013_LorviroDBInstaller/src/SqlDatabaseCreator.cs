@@ -12,10 +12,9 @@ namespace Lorviro.DBInstaller {
 	/// </summary>
 	public class SqlDatabaseCreator {
 		/// <summary>
-		/// Create splits the script on exactly this CRLF-GO-CRLF text because GO is a client-side
-		/// batch separator that SQL Server itself would reject. The verbatim blocks below must keep
-		/// CRLF line endings, or their GO lines will not match and will be sent to the server as
-		/// text.
+		/// Create splits the script on this CRLF-GO-CRLF text, and on LF-GO-LF for the verbatim
+		/// blocks below, because GO is a client-side batch separator that SQL Server itself would
+		/// reject.
 		/// </summary>
 		private const string GO = "\r\nGO\r\n";
 		private readonly CancellationToken _cancellationToken;
@@ -100,7 +99,7 @@ namespace Lorviro.DBInstaller {
 			SqlBuilder sql = createSql(databaseName);
 			// RemoveEmptyEntries drops the empty pieces left between back-to-back separators and
 			// after the final GO.
-			string[] scripts = sql.StringBuilder.ToString().Split(new string[] { GO }, StringSplitOptions.RemoveEmptyEntries);
+			string[] scripts = sql.StringBuilder.ToString().Split(new string[] { GO, "\nGO\n" }, StringSplitOptions.RemoveEmptyEntries);
 			try {
 				openConnection();
 				// This timeout applies to each batch separately. It stays set on the shared

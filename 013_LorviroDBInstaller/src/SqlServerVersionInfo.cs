@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Renraro;
 using Renraro.Data;
-using Renraro.UseThis;
 
 namespace Lorviro.DBInstaller
 {

@@ -25,11 +25,11 @@ public static class SystemTaskHelper
     /// <summary>
     /// Each lookup opens a new Tasks instance and returns null when no matching task exists.
     /// </summary>
-    public static Task GetUpdateLicenseTask(DatabaseProperties dbProps) => SystemTaskHelper.getTaskWithTaskActionType(SystemTaskHelper.getTasksDb(dbProps), TaskActionType.LoadLicenseServerSettings);
+    public static Task GetUpdateLicenseTask(DatabaseProperties dbProps) => SystemTaskHelper.getTaskWithTaskActionType(SystemTaskHelper.getTasksDb(dbProps), TaskActionType.System_UpdateLicense);
 
-    public static Task GetUpdateStatisticsTask(DatabaseProperties dbProps) => SystemTaskHelper.getTaskWithTaskActionType(SystemTaskHelper.getTasksDb(dbProps), TaskActionType.UpdateDatabaseStatistics);
+    public static Task GetUpdateStatisticsTask(DatabaseProperties dbProps) => SystemTaskHelper.getTaskWithTaskActionType(SystemTaskHelper.getTasksDb(dbProps), TaskActionType.System_UpdateDatabaseStatistics);
 
-    public static Task GetRebuildIndexesTask(DatabaseProperties dbProps) => SystemTaskHelper.getTaskWithTaskActionType(SystemTaskHelper.getTasksDb(dbProps), TaskActionType.RebuildDatabaseIndices);
+    public static Task GetRebuildIndexesTask(DatabaseProperties dbProps) => SystemTaskHelper.getTaskWithTaskActionType(SystemTaskHelper.getTasksDb(dbProps), TaskActionType.System_RebuildDatabaseIndices);
 
     private static Tasks getTasksDb(DatabaseProperties dbProps) => new Tasks(dbProps.ConnectionStringSettings);
 
@@ -38,14 +38,14 @@ public static class SystemTaskHelper
         DateTime taskStartTimeWithJitter = SystemTaskHelper.getTaskStartTimeWithJitter(1);
         // The start time is stored in UTC with an IANA zone id taken from the local Windows zone;
         // "001" selects the default territory mapping.
-        TaskTrigger taskTrigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(taskStartTimeWithJitter), TZConvert.WindowsToIana(TimeZoneInfo.Local.Id, "001"), new List<DayOfWeek>()
+        TaskTrigger taskTrigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(taskStartTimeWithJitter), TZConvert.GetTimeZoneInfo(TZConvert.TryWindowsToIana(TimeZoneInfo.Local.Id, "001", out string ianaId) ? ianaId : TimeZoneInfo.Local.Id), 1, new List<DayOfWeek>()
         {
             DayOfWeek.Sunday
         }));
         // The arguments 6 and 900 match the retry count and interval (in seconds) that the update
         // message reports.
         TaskSettings settings = TaskSettings.CreateSettings(6, 900, false, null, null);
-        TaskActionType taskActionType = TaskActionType.LoadLicenseServerSettings;
+        TaskActionType taskActionType = TaskActionType.System_UpdateLicense;
         TaskAction taskActionWithDefaults = TaskAction.CreateTaskActionWithDefaults(taskActionType);
         Task taskWithTaskActionType = SystemTaskHelper.getTaskWithTaskActionType(tasksDb, taskActionType);
         if (taskWithTaskActionType == null)
@@ -99,7 +99,7 @@ public static class SystemTaskHelper
             return false;
         if (trigger.Schedule.StartTime.HasValue)
         {
-            DateTime? startTime = trigger.Schedule.StartTime;
+            DateTime? startTime = trigger.Schedule.StartTime?.DateTime;
             if (startTime.Value.TimeOfDay == new TimeSpan(23, 0, 0) && trigger.Schedule.RunOnlyOnDaysOfWeek.Count == 1)
                 return trigger.Schedule.RunOnlyOnDaysOfWeek[0] == DayOfWeek.Sunday;
         }
@@ -123,7 +123,7 @@ public static class SystemTaskHelper
 
     private static void createUpdateStatisticsTask(Action<string> updateProgress, Tasks tasksDb, bool enable)
     {
-        TaskActionType taskActionType = TaskActionType.UpdateDatabaseStatistics;
+        TaskActionType taskActionType = TaskActionType.System_UpdateDatabaseStatistics;
         Task taskWithTaskActionType = SystemTaskHelper.getTaskWithTaskActionType(tasksDb, taskActionType);
         if (taskWithTaskActionType == null)
         {
@@ -134,7 +134,7 @@ public static class SystemTaskHelper
             action(str2);
             DateTime startup = SystemTaskHelper.getFirstComingSundayAtLocalHourInUTC(2);
             TaskAction taskActionWithDefaults = TaskAction.CreateTaskActionWithDefaults(taskActionType);
-            TaskTrigger trigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(startup), TZConvert.WindowsToIana(TimeZoneInfo.Local.Id, "001"), new List<DayOfWeek>()
+            TaskTrigger trigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(startup), TZConvert.GetTimeZoneInfo(TZConvert.TryWindowsToIana(TimeZoneInfo.Local.Id, "001", out string ianaId) ? ianaId : TimeZoneInfo.Local.Id), 1, new List<DayOfWeek>()
             {
                 DayOfWeek.Sunday
             }));
@@ -154,7 +154,7 @@ public static class SystemTaskHelper
 
     private static void createRebuildDatabaseIndicesTask(Action<string> updateProgress, Tasks tasksDb, bool enable)
     {
-        TaskActionType taskActionType = TaskActionType.RebuildDatabaseIndices;
+        TaskActionType taskActionType = TaskActionType.System_RebuildDatabaseIndices;
         Task taskWithTaskActionType = SystemTaskHelper.getTaskWithTaskActionType(tasksDb, taskActionType);
         if (taskWithTaskActionType == null)
         {
@@ -165,7 +165,7 @@ public static class SystemTaskHelper
             action(str2);
             DateTime startup = SystemTaskHelper.getFirstComingSundayAtLocalHourInUTC(3);
             TaskAction taskActionWithDefaults = TaskAction.CreateTaskActionWithDefaults(taskActionType);
-            TaskTrigger trigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(startup), TZConvert.WindowsToIana(TimeZoneInfo.Local.Id, "001"), new List<DayOfWeek>()
+            TaskTrigger trigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(startup), TZConvert.GetTimeZoneInfo(TZConvert.TryWindowsToIana(TimeZoneInfo.Local.Id, "001", out string ianaId) ? ianaId : TimeZoneInfo.Local.Id), 1, new List<DayOfWeek>()
             {
                 DayOfWeek.Sunday
             }));
@@ -191,7 +191,7 @@ public static class SystemTaskHelper
         TaskSettings settings)
     {
         DateTime utcNow = DateTime.UtcNow;
-        Task task = Task.CreateTask(new int?(), new int?(), enabled, taskName, taskDescription, trigger.ToOneElementList<TaskTrigger>(), TaskStatus.Idle, taskAction.ToOneElementList<TaskAction>(), settings, TaskLastRunResult.Successful, new DateTimeOffset?(), new TimeSpan?(), new DateTime?(utcNow), "Admin", new DateTime?(utcNow), "Admin");
+        Task task = Task.CreateTask(new int?(), new int?(), enabled, taskName, taskDescription, trigger.ToOneElementList(), null, TaskStatus.Ready, taskAction.ToOneElementList(), settings, TaskLastRunResult.Success, new DateTime?(), new TimeSpan?(), new DateTime?(utcNow), "Admin", new DateTime?(utcNow), "Admin");
         tasksDb.InsertTask(task);
     }
 

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Renraro.Logic;
 using Renraro.Data;
 using Renraro.Utils;
 using System.Xml.Linq;
-using Renraro.PF.Utilities;
-using Renraro.ExportAndImport.RenraroFormat;
-using Renraro.CLRIntegration.IO;
 using Renraro.Scheduling;
 
 namespace Lorviro.DBInstaller
@@ -196,13 +192,11 @@ SELECT Scope_Identity()";
             string description = row.Field<string>("Description");
             var taskTriggers = TaskTriggerList.CreateFromXmlString(row.Field<string>("Triggers"));
             var status = (TaskStatus)row.Field<byte>("Status");
-            // A stored Uninitialized status is read as Ready, so such tasks stay schedulable.
-            status = status != TaskStatus.Uninitialized ? status : TaskStatus.Ready;  // Fix for tasks having been set to Uninitialized in 5.5.1 due to a bug!
+            // A stored None status is read as Ready, so such tasks stay schedulable.
+            status = status != TaskStatus.None ? status : TaskStatus.Ready;  // Fix for tasks having been set to Uninitialized in 5.5.1 due to a bug!
             var taskActions = TaskActionList.CreateFromXmlString(row.Field<string>("Actions"));
             var taskSettings = TaskSettings.CreateFromXmlString(row.Field<string>("Settings"));
             var lastResult = (TaskLastRunResult)row.Field<byte>("LastResult");
-            // A stored Undefined last result is read as PrequeueReserved.
-            lastResult = lastResult != TaskLastRunResult.Undefined ? lastResult : TaskLastRunResult.PrequeueReserved;
             // LastRunTime is stored in UTC without an offset, so the Kind is set to Utc before the
             // value becomes a DateTimeOffset with a zero offset.
             var lastRunTime = row.Field<DateTime?>("LastRunTime")?.Let(x => new DateTimeOffset(DateTime.SpecifyKind(x, DateTimeKind.Utc)));
@@ -212,7 +206,7 @@ SELECT Scope_Identity()";
             var modifiedDate = row.Field<DateTime?>("ModifiedDate");
             var modifiedBy = row.Field<string>("ModifiedBy");
 
-            return Task.CreateTask(id, folderId, enabled, name, description, taskTriggers, status, taskActions, taskSettings, lastResult, lastRunTime, lastRunDuration, createdDate, createdBy, modifiedDate, modifiedBy);
+            return Task.CreateTask(id, folderId, enabled, name, description, taskTriggers, null, status, taskActions, taskSettings, lastResult, lastRunTime?.UtcDateTime, lastRunDuration, createdDate, createdBy, modifiedDate, modifiedBy);
         }
     }
 }

@@ -219,10 +219,11 @@ namespace SqlServerStandIn
 
         void run(Ctx c, string sql)
         {
-            string n = Regex.Replace(sql, @"\s+", " ").Trim().TrimEnd(';').Trim();
+            string n = Regex.Replace(sql, @"/\*.*?\*/|--[^\r\n]*", " ", RegexOptions.Singleline);
+            n = Regex.Replace(n, @"\s+", " ").Trim().TrimEnd(';').Trim();
             n = Regex.Replace(n, @"\[([A-Za-z_]\w*)\]", "$1");  // [Name] -> Name; [1] stays
             n = Regex.Replace(n, @"\bdbo\.(?=\w)", "", Ci);  // dbo.T -> T; master.dbo.T -> master.T
-            n = Regex.Replace(n, @" ?= ?", " = ");
+            n = Regex.Replace(n, @"(?<![<>!]) ?= ?", " = ");
             foreach (var (re, act) in rules)
             {
                 Match m = re.Match(n);

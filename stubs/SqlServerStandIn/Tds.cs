@@ -320,6 +320,7 @@ namespace SqlServerStandIn
         {
             lock (state) rollback();
             Database = loginDatabase;
+            state.Log($"[{spid}] reset connection");
             r.EnvChange(18, new byte[] { 0 }, new byte[] { 0 });
         }
 

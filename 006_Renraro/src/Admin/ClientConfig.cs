@@ -5,7 +5,6 @@ using Renraro.Model;
 using Renraro.Security;
 using System.IO;
 using System.Windows.Forms;
-using Renraro.Share;
 
 namespace Renraro.Admin
 {

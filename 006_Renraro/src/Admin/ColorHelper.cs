@@ -1,4 +1,4 @@
-using Renraro.Share;
+using Renraro.Localization;
 
 namespace Renraro.Admin
 {
@@ -12,19 +12,19 @@ namespace Renraro.Admin
 			switch (color)
 			{
 				case RibbonColor.Blue:
-					return MSG.ClientConfig_Blue();
+					return LOC.TEXT(LOC.ID.EnumsAndConsts_RibbonColor_Blue);
 				case RibbonColor.Teal:
-					return MSG.ClientConfig_Teal();
+					return LOC.TEXT(LOC.ID.EnumsAndConsts_RibbonColor_Teal);
 				case RibbonColor.Orange:
-					return MSG.ClientConfig_Orange();
+					return LOC.TEXT(LOC.ID.EnumsAndConsts_RibbonColor_Orange);
 				case RibbonColor.Green:
-					return MSG.ClientConfig_Green();
+					return LOC.TEXT(LOC.ID.EnumsAndConsts_RibbonColor_Green);
 				case RibbonColor.Purple:
-					return MSG.ClientConfig_Purple();
+					return LOC.TEXT(LOC.ID.EnumsAndConsts_RibbonColor_Purple);
 				case RibbonColor.Red:
-					return MSG.ClientConfig_Red();
+					return LOC.TEXT(LOC.ID.EnumsAndConsts_RibbonColor_Red);
 				default:
-					return MSG.ClientConfig_UnknownColor();
+					return LOC.TEXT(LOC.ID.EnumsAndConsts_RibbonColor_Unknown);
 			}
 		}
 

@@ -4,7 +4,6 @@ using Renraro.Lib;
 using Renraro.Win.Wizard;
 using Renraro.Scheduling;
 
-using Lorviro.DBInstaller.Utility;
 
 
 namespace Lorviro.DBInstaller.Dialogs.Upgrade
