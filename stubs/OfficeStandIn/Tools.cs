@@ -30,13 +30,13 @@ namespace Microsoft.Office.Tools
             panes.Clear();
         }
 
-        /// <summary>Like the host's panes, a new one is docked right and hidden until made visible.</summary>
+        /// <summary>Like the host's panes, a new one is docked right, as wide as its control, and hidden until made visible.</summary>
         private class TaskPane : CustomTaskPane
         {
             public TaskPane(UserControl control, string title)
             {
                 Control = control;
-                Frame = new Panel { Dock = DockStyle.Right, Visible = false, Width = 300 };
+                Frame = new Panel { Dock = DockStyle.Right, Visible = false, Width = control.Width };
                 control.Dock = DockStyle.Fill;
                 Frame.Controls.Add(control);
                 Frame.Controls.Add(new Label { Text = title, Dock = DockStyle.Top });

@@ -6,6 +6,7 @@
 // migration scripts) is accepted and answered with an empty DONE.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
@@ -53,7 +54,7 @@ namespace SqlServerStandIn
             var db = new Database { Name = name, Collation = collation ?? DefaultCollation };
             if (version != null)
             {
-                new Version(version);
+                Version.Parse(version);  // a seed must name a version
                 var metadata = new Table(null, ("DatabaseVersion", ColType.Str), ("Settings", ColType.Str));
                 metadata.Rows.Add(new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { ["DatabaseVersion"] = version });
                 db.Tables["Metadata"] = metadata;
@@ -106,6 +107,12 @@ namespace SqlServerStandIn
             }),
             (new Regex(@"^CREATE DATABASE " + DbName + @"(?<files>.*?)(?: COLLATE (?<c>\w+))?$", Ci), (c, m) =>
             {
+                foreach (Match f in Regex.Matches(m.Groups["files"].Value, @"FILENAME = N?'((?:[^']|'')+)'", Ci))
+                {
+                    string file = f.Groups[1].Value.Replace("''", "'"), dir = Path.GetDirectoryName(file);
+                    if (string.IsNullOrEmpty(dir) || !Directory.Exists(dir))
+                        throw new SqlError(5133, 16, $"Directory lookup for the file \"{file}\" failed with the operating system error 2(The system cannot find the file specified.).");
+                }
                 c.St.CreateDatabase(name(m), m.Groups["c"].Success ? m.Groups["c"].Value : null, null);
                 c.R.Empty();
             }),
@@ -219,6 +226,8 @@ namespace SqlServerStandIn
 
         void run(Ctx c, string sql)
         {
+            if (Regex.IsMatch(sql, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                throw new SqlError(102, 15, "Incorrect syntax near 'GO'.");  // GO is a client-side separator
             string n = Regex.Replace(sql, @"/\*.*?\*/|--[^\r\n]*", " ", RegexOptions.Singleline);
             n = Regex.Replace(n, @"\s+", " ").Trim().TrimEnd(';').Trim();
             n = Regex.Replace(n, @"\[([A-Za-z_]\w*)\]", "$1");  // [Name] -> Name; [1] stays
@@ -334,7 +343,8 @@ namespace SqlServerStandIn
         /// <summary>Evaluates an expression: column, XML .value()/.exist(), parameter, literal or server function.</summary>
         (string name, ColType type, object value) eval(Ctx c, string e, RowCtx r, Table t = null)
         {
-            e = Regex.Replace(e.Trim(), @"\s+\(", "(");
+            e = e.Trim();
+            if (!Regex.IsMatch(e, "^N?'")) e = Regex.Replace(e, @"\s+\(", "(");
             Match m;
             if ((m = Regex.Match(e, @"^(?:(?<x>\w+)\.(?<y>\w+)|(?<col>\w+))\.value\('\((?<p>[^)]+?)(?:/text\(\))?\)\[1\]', ?'n?varchar\((?<len>\d+|max)\)' ?\)$", Ci)).Success)
             {

@@ -191,6 +191,7 @@ namespace SqlServerStandIn
             catch (IOException) { }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (Exception e) { state.Log($"[{spid}] connection dropped: {e}"); }
             finally { lock (state) rollback(); }
         }
 
@@ -252,6 +253,7 @@ namespace SqlServerStandIn
                     else throw new SqlError(0, 20, "Unsupported TDS message type 0x" + type.ToString("X2"));
                 }
                 catch (SqlError e) { r.Error(e); }
+                catch (Exception e) { r.Error(new SqlError(50000, 16, "SQL Server stand-in failure: " + e.Message)); }
             }
             send(r.Finish(type == 0x03));
             return true;

@@ -74,10 +74,10 @@ namespace Renraro.Debug {
 		/// Mostly used to debug what's in clipboard.
 		/// </summary>
 		public static void IDataObject(System.Windows.Forms.IDataObject iDataObject) {
-			Data(Renraro.Get.IDataObjectFormats(iDataObject));
+			Data(Renraro.Debug.Get.IDataObjectFormats(iDataObject));
 		}
 		public static void IDataObject(System.Windows.Forms.IDataObject iDataObject, bool asDialog) {
-			Data(Renraro.Get.IDataObjectFormats(iDataObject), asDialog);
+			Data(Renraro.Debug.Get.IDataObjectFormats(iDataObject), asDialog);
 		}
 
 		/// <summary>

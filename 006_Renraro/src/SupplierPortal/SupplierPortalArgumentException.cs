@@ -8,6 +8,9 @@ namespace Renraro.SupplierPortal
     /// </summary>
     public class SupplierPortalArgumentException : SupplierPortalBaseException
     {
+        public SupplierPortalArgumentException()
+        {
+        }
         public SupplierPortalArgumentException(string message)
             : base(message)
         {

@@ -556,7 +556,7 @@ namespace Renraro.Utils
             if (!LogIsEnabled || !LogToDebugOutput)
                 return;
 
-            Debug.WriteLine(logMsg.GetFormattedMessage());
+            System.Diagnostics.Debug.WriteLine(logMsg.GetFormattedMessage());
         }
 
         private static void logMessageToFile(Message logMsg)

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
-using Renraro.AddIn.Office.SearchPanel.Components;
 using Renraro.Drawing;
 
 namespace Renraro.AddIn.Office.SearchPanel

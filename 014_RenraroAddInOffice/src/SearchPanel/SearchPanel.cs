@@ -205,7 +205,7 @@ namespace Renraro.AddIn.Office.SearchPanel
             }
             // A base feature missing from the list disables search and results until the user
             // picks another one.
-            if (featureListDataSource.Find(searchPanelSettings.BaseFeatureChoice.Value) == null)
+            if (featureListDataSource.Find(searchPanelSettings.BaseFeatureChoice.Value, searchPanelSettings.BaseFeatureChoice.Value) == null)
                 validBaseFeature = false;
             
             BSrcFeatures.DataSource = featureListDataSource;
@@ -1140,7 +1140,7 @@ namespace Renraro.AddIn.Office.SearchPanel
             {
                 Image image = imageCache.GetImage(guid, leImageSize.EditValue?.ToString() ?? "");
 
-                image.ActionAsFile(filename =>
+                image?.ActionAsFile(filename =>
                 {
                     helper?.InsertPictureAtInputFocus(filename, image.Size);
                 });

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Command = Renraro.Win.CmdMgr.Command;
+using Copy = Renraro.COMLib.ClipboardCopy;
 
 namespace Renraro.AddIn.Office.SearchPanel
 {
@@ -631,6 +632,7 @@ namespace Renraro.AddIn.Office.SearchPanel
             
             SearchArgs args = new SearchArgs(this.itemIDs, this.SearchPanelSettings, retrieve, SearchLimiter.ByItemIDs);
             this.onSearch(args);
+            if (!args.Handled) return;
 
             XElement results = XElement.Parse(args.SearchResultXml);
             this.allFeatures = new FeatureList();
@@ -891,9 +893,12 @@ namespace Renraro.AddIn.Office.SearchPanel
         private void validateControl(Control control)
         {
             Type type = control.GetType();
-            // Return or Delete in the combo forces validation through the control's non-public
-            // PerformControlValidation, which raises Validated and commits the change.
-            type.InvokeMember("PerformControlValidation", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Instance, null, control, new object[] { true });
+            // Return or Delete in the combo forces validation the way the control's non-public
+            // PerformControlValidation does (absent under Mono): Validating, then, unless cancelled,
+            // Validated, which commits the change.
+            var validating = new CancelEventArgs();
+            type.InvokeMember("OnValidating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Instance, null, control, new object[] { validating });
+            if (!validating.Cancel) type.InvokeMember("OnValidated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Instance, null, control, new object[] { EventArgs.Empty });
         }
 
         private void insertIntoTable(bool rotated)
