@@ -43,7 +43,7 @@ namespace SqlServerStandIn
 
         public Database Find(string name) => databases.TryGetValue(name ?? "", out Database d) ? d : null;
 
-        public void Log(string line) { if (Verbose) Console.WriteLine(line); }
+        public void Log(string line) { if (Verbose) Console.Error.WriteLine(line); }  // stdout carries only the port line
 
         /// <summary>A version makes it a product database at that version: Metadata holding the version, and the
         /// other kept tables with the columns the installer's code reads and writes (the migration scripts, which
@@ -130,7 +130,7 @@ namespace SqlServerStandIn
                 foreach (string col in cols.Where(x => !types.ContainsKey(x))) throw new SqlError(207, 16, $"Invalid column name '{col}'.");
                 var result = new Result(cols.Select(x => (x, types[x])).ToArray());
                 object wanted = m.Groups["v"].Success ? c.St.eval(c, m.Groups["v"].Value, null).value : null;
-                foreach (Database db in c.St.databases.Values.Where(d => wanted == null || Table.Eq(d.Name, wanted.ToString())))
+                foreach (Database db in c.St.databases.Values.Where(d => !m.Groups["v"].Success || wanted != null && Table.Eq(d.Name, wanted.ToString())))
                     result.Rows.Add(cols.Select(x => Table.Eq(x, "name") ? db.Name : Table.Eq(x, "collation_name") ? db.Collation : (object)db.QueryStoreOn).ToArray());
                 c.R.Rows(result);
             }),
@@ -139,7 +139,7 @@ namespace SqlServerStandIn
             (new Regex(@"^SELECT (?:TOP ?\(1\) )?1 FROM sys\.columns WHERE (?<w>.+)$", Ci), (c, m) =>
             {
                 string column = Regex.Match(m.Groups["w"].Value, @"\bname = N?'(\w+)'", Ci).Groups[1].Value;
-                string obj = Regex.Match(m.Groups["w"].Value, @"object_id = OBJECT_ID\(N?'([^']+)'\)|OBJECT_ID\(N?'([^']+)'\) = object_id", Ci).Groups.Cast<Group>().Skip(1).First(g => g.Success).Value;
+                string obj = Regex.Match(m.Groups["w"].Value, @"object_id = OBJECT_ID\(N?'([^']+)'\)|OBJECT_ID\(N?'([^']+)'\) = object_id", Ci).Groups.Cast<Group>().Skip(1).FirstOrDefault(g => g.Success)?.Value ?? "";
                 var result = new Result(("", ColType.Int));
                 if (c.Db.Tables.TryGetValue(objectName(obj), out Table t) && t.TypeOf(column) != null) result.Rows.Add(new object[] { 1 });
                 c.R.Rows(result);
@@ -205,6 +205,7 @@ namespace SqlServerStandIn
             (new Regex(@"^ALTER TABLE (?<t>\w+) DROP COLUMN (?<c>\w+)$", Ci), (c, m) =>
             {
                 Table t = c.Table(m.Groups["t"].Value);
+                if (t == null) { c.R.Empty(); return; }
                 if (t.Columns.RemoveAll(x => Table.Eq(x.name, m.Groups["c"].Value)) == 0)
                     throw new SqlError(4924, 16, $"ALTER TABLE DROP COLUMN failed because column '{m.Groups["c"].Value}' does not exist in table '{m.Groups["t"].Value}'.");
                 t.Rows.ForEach(r => r.Remove(m.Groups["c"].Value));
@@ -212,7 +213,8 @@ namespace SqlServerStandIn
             }),
             (new Regex(@"^DROP TABLE (?<t>\w+)$", Ci), (c, m) =>
             {
-                if (!c.Db.Tables.Remove(m.Groups["t"].Value)) throw new SqlError(3701, 11, $"Cannot drop the table '{m.Groups["t"].Value}', because it does not exist or you do not have permission.");
+                if (!c.Db.Tables.Remove(m.Groups["t"].Value) && kept.Contains(m.Groups["t"].Value, StringComparer.OrdinalIgnoreCase))
+                    throw new SqlError(3701, 11, $"Cannot drop the table '{m.Groups["t"].Value}', because it does not exist or you do not have permission.");
                 c.R.Empty();
             }),
         };

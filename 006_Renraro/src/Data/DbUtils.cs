@@ -308,7 +308,7 @@ namespace Renraro.Data
       {
         using (var dbDA = dbConTrans.CreateDataAdapter())
         {
-          var command = dbDA.SelectCommand = dbConTrans.CreateCommand(sql);
+          var command = dbDA.SelectCommand = (DbCommand)dbConTrans.CreateCommand(sql);
           try
           {
             // Checking first means an already cancelled token throws before anything runs. The
@@ -359,7 +359,7 @@ namespace Renraro.Data
       {
         using (var dbDA = dbConTrans.CreateDataAdapter())
         {
-          var command = dbDA.SelectCommand = dbConTrans.CreateCommand(sql);
+          var command = dbDA.SelectCommand = (DbCommand)dbConTrans.CreateCommand(sql);
           try
           {
             dbDA.SelectCommand.CommandTimeout = commandTimeout ?? CommandTimeout;
@@ -418,7 +418,7 @@ namespace Renraro.Data
       {
         using (var dbDA = dbConTrans.CreateDataAdapter())
         {
-          var command = dbDA.SelectCommand = dbConTrans.CreateCommand(sql);
+          var command = dbDA.SelectCommand = (DbCommand)dbConTrans.CreateCommand(sql);
           try
           {
             dbDA.SelectCommand.CommandTimeout = commandTimeout ?? CommandTimeout;

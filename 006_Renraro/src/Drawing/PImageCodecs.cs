@@ -51,23 +51,22 @@ namespace Renraro.Drawing
         {
             switch (format)
             {
-                case PImageFormat.Bmp:
+                case PImageFormat.BMP:
                     codec = Bmp;
                     return true;
-                case PImageFormat.Gif:
+                case PImageFormat.GIF:
                     codec = Gif;
                     return true;
-                case PImageFormat.Jpeg:
-                // Both variants share one encoder. The quality or compression the names refer to
-                // is not applied here.
-                case PImageFormat.JpegQuality90:
+                case PImageFormat.JPG:
+                // Both spellings share one encoder.
+                case PImageFormat.JPEG:
                     codec = Jpeg;
                     return true;
-                case PImageFormat.Png:
+                case PImageFormat.PNG:
                     codec = Png;
                     return true;
-                case PImageFormat.Tiff:
-                case PImageFormat.TiffCCITT4:
+                case PImageFormat.TIFF:
+                case PImageFormat.TIF:
                     codec = Tiff;
                     return true;
                 default:

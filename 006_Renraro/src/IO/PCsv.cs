@@ -1,4 +1,3 @@
-using DevExpress.Data.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -179,7 +178,7 @@ namespace Renraro.IO
           {
             PFixedWidthOptions.ColumnType colType;
             if (!csvOptions.ColumnsType.TryGetValue(idx, out colType))
-              colType = PFixedWidthOptions.ColumnType.Varies;
+              colType = PFixedWidthOptions.ColumnType.A;
 
             // Only unquoted fields made of digits and . , + - reach StringToObject, typed by
             // zero-based column index or Varies when not configured. An empty field between
@@ -201,7 +200,7 @@ namespace Renraro.IO
       {
         PFixedWidthOptions.ColumnType colType;
         if (!csvOptions.ColumnsType.TryGetValue(idx, out colType))
-          colType = PFixedWidthOptions.ColumnType.Varies;
+          colType = PFixedWidthOptions.ColumnType.A;
 
         if (bAsString)
           returnList.Add(part.ToString());
@@ -214,7 +213,7 @@ namespace Renraro.IO
         // an empty line yields none.
         PFixedWidthOptions.ColumnType colType;
         if (!csvOptions.ColumnsType.TryGetValue(idx, out colType))
-          colType = PFixedWidthOptions.ColumnType.Varies;
+          colType = PFixedWidthOptions.ColumnType.A;
 
         returnList.Add(StringToObject(string.Empty, csvOptions.DecimalSeparator, csvOptions.DateFormat, colType));
       }

@@ -449,7 +449,7 @@ namespace Renraro.IO
                             var xPosition2 = GetXStartPositionFromVariable(target2.Cell, cells);
 
                             NativeExcel.Core.CellRange a = (NativeExcel.Core.CellRange)cells[yPosition, xPosition];
-                            cells[yPosition + i, xPosition2].PasteFrom(a, NativeExcel.XlPasteType.xlPasteAll, true);
+                            cells[yPosition + i, xPosition2].PasteFrom(a, NativeExcel.XlPasteType.xlPasteFormats, true);
                         }
                     }
                     firstCell = false;

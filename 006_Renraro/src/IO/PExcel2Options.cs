@@ -1,6 +1,5 @@
 using Microsoft.Win32;
 using Newtonsoft.Json;
-using Renraro.AssetManagement;
 using Renraro.Extensions.Xml;
 using Renraro.Utils;
 using System.IO.Packaging;

@@ -117,6 +117,9 @@ namespace Renraro.IO
                     return workBook;
                 }
 
+                // The DevExpress spreadsheet fallback stays out of this build: no served or stand-in
+                // DevExpress spreadsheet reader here; the NativeExcel stand-in reads xls and xlsx itself.
+#if DEVEXPRESS_SPREADSHEET
                 _logger.LogDebug("Could not load Excel workbook via NativeExcel. Using DevExpress.OfficeApi instead");
 
                 // The first reader may have advanced the stream, so the fallback has to start
@@ -131,6 +134,7 @@ namespace Renraro.IO
                     _logger.LogDebug("Excel workbook loaded in {Elapsed} msecs.", sw.ElapsedMilliseconds);
                     return workBook;
                 }
+#endif
             }
             catch (Exception ex)
             {
@@ -143,6 +147,7 @@ namespace Renraro.IO
             throw new NotSupportedException("Could not load Excel workbook.", exc);
         }
 
+#if DEVEXPRESS_SPREADSHEET
         private static void copyExcelWorkbook(DevExpress.Spreadsheet.Workbook from, IWorkbook to)
         {
             foreach (DevExpress.Spreadsheet.Worksheet fromSheet in from.Worksheets)
@@ -171,5 +176,6 @@ namespace Renraro.IO
             IRange dest = to.Range;
             dest.SetDataTable(dataTable, false);
         }
+#endif
     }
 }

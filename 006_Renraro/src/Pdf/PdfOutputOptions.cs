@@ -24,7 +24,7 @@ public class PdfOutputOptions
             case PdfImageQuality.High:
             case PdfImageQuality.Medium:
             case PdfImageQuality.Low:
-            case PdfImageQuality.Neutral:
+            case PdfImageQuality.Original:
                 return ImageQuality.ToString();
             case PdfImageQuality.Custom:
                 return $"{ImageQuality} ({CustomDPI} DPI)";

@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
-using Renraro.Web;
 
 
 namespace Renraro.Data
@@ -143,6 +142,9 @@ namespace Renraro.Data
   }
 
 
+  // Out of the build: TableAccessorWebBase has no callers and needs the missing Renraro.Web RemoteType and
+  // WebServiceRemoteCaller.
+#if false
   internal class TableAccessorWebBase : TableAccessorBase
   {
     private System.ComponentModel.Container components;
@@ -213,4 +215,5 @@ namespace Renraro.Data
     }
     #endregion
   }
+#endif
 }

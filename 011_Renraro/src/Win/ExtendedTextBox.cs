@@ -13,7 +13,7 @@ namespace Renraro.Win {
         return customScrollOption;
       }
       set {
-        if (value == CustomScrollOption.None)
+        if (value == CustomScrollOption.Disabled)
           disableEvents();
         else
           enableEvents();
@@ -52,7 +52,7 @@ namespace Renraro.Win {
     /// text box's base WndProc.
     /// </summary>
     protected override void WndProc(ref Message m) {
-      if (CustomScrollOption != CustomScrollOption.None) {
+      if (CustomScrollOption != CustomScrollOption.Disabled) {
         switch ((uint)m.Msg) {
           case Win32.WM_MOUSEWHEEL:
           case Win32.WM_MOUSEHWHEEL:

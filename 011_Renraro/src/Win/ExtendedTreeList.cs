@@ -14,7 +14,7 @@ namespace Renraro.Win {
     private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wp, IntPtr lp);
 
     /// <summary>
-    /// None unhooks the mouse tracking, and WndProc then passes every message to the tree list
+    /// Disabled unhooks the mouse tracking, and WndProc then passes every message to the tree list
     /// unchanged.
     /// </summary>
     public CustomScrollOption CustomScrollOption {
@@ -22,7 +22,7 @@ namespace Renraro.Win {
         return customScrollOption;
       }
       set {
-        if (value == CustomScrollOption.None)
+        if (value == CustomScrollOption.Disabled)
           disableEvents();
         else
           enableEvents();
@@ -63,7 +63,7 @@ namespace Renraro.Win {
     /// messages take the normal path.
     /// </summary>
     protected override void WndProc(ref Message m) {
-      if (CustomScrollOption == CustomScrollOption.None) {
+      if (CustomScrollOption == CustomScrollOption.Disabled) {
         base.WndProc(ref m);
         return;
       }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraTreeList.Drawing;
 using Renraro.Data;
 
 namespace Renraro.Win

@@ -7,22 +7,16 @@ using System.Windows.Forms;
 
 using Renraro;
 
-using DevExpress.Data;
 using DevExpress.Utils;
-using DevExpress.Utils.Sorting;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Popup;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.ViewInfo;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
-using DevExpress.XtraTreeList.StyleFormatConditions;
 
-using DevExpress.Printing;
-using DevExpress.XtraPrinting;
 
 namespace Renraro.Win
 {

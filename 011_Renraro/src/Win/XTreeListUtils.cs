@@ -2,15 +2,11 @@ using System.Windows.Forms;
 
 using Renraro;
 
-using DevExpress.Printing;
-using DevExpress.XtraPrinting;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.ViewInfo;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using Renraro.Lib.Extensions;
 using Renraro.Model.Admin;
 using Renraro.Utils;
 

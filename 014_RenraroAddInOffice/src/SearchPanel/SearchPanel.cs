@@ -21,7 +21,6 @@ using Renraro.AddIn.Office.Properties;
 using Renraro.Data;
 using Renraro.Drawing;
 using Renraro.Formatters;
-using Renraro.Office;
 using Copy = Renraro.COMLib.ClipboardCopy;
 using System.Diagnostics;
 

@@ -1,6 +1,5 @@
 using Renraro.Formatters;
 using Renraro.Lib;
-using Renraro.Sdk.Client;
 using Renraro.Win.CmdMgr;
 using System;
 using System.Collections.Generic;

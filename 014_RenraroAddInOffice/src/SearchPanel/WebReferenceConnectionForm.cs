@@ -1,5 +1,4 @@
 using Renraro.AddIn.Office.RenraroAPI;
-using Renraro.Exceptions;
 using Renraro.Media;
 using Renraro.Utils;
 using Renraro.Win;

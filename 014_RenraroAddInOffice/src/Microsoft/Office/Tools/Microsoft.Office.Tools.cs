@@ -17,7 +17,6 @@ namespace Microsoft.Office.Tools
     /// </summary>
     [ComImport]
     [Guid("881B42FD-484D-4494-8500-779DE4E4AAC1")]
-    [TypeIdentifier]
     public interface CustomTaskPane : IDisposable
     {
         UserControl Control { get; }
@@ -30,7 +29,6 @@ namespace Microsoft.Office.Tools
     [ComImport]
     [DefaultMember("Item")]
     [Guid("C3A84BF1-E95B-4D23-952D-59E35673958E")]
-    [TypeIdentifier]
     public interface CustomTaskPaneCollection : IEnumerable<CustomTaskPane>, IEnumerable, IDisposable
     {
         /// <summary>

@@ -16,7 +16,6 @@ namespace Microsoft.Office.Interop.Word
     [ComImport]
     [Guid("0002094D-0000-0000-C000-000000000046")]
     [DefaultMember("Item")]
-    [TypeIdentifier]
     public interface Tables : IEnumerable
     {
         /// <summary>
@@ -35,7 +34,6 @@ namespace Microsoft.Office.Interop.Word
     [ComImport]
     [Guid("00020970-0000-0000-C000-000000000046")]
     [DefaultMember("Name")]
-    [TypeIdentifier]
     public interface _Application
     {
         [DispId(0)]

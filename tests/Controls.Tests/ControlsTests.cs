@@ -1,0 +1,117 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using Renraro.Win;
+using Xunit;
+
+namespace Renraro.Tests
+{
+    // WinForms controls of 011 on the control-library stand-in; run under xvfb-run.
+    public class ControlsTests
+    {
+        static DataTable tree()
+        {
+            var t = new DataTable();
+            t.Columns.Add("ID", typeof(int));
+            t.Columns.Add("ParentID", typeof(int));
+            t.Columns.Add("Value");
+            t.PrimaryKey = new[] { t.Columns[0] };
+            t.Rows.Add(1, 0, "Home");
+            t.Rows.Add(2, 1, "Products");
+            t.Rows.Add(3, 2, "Lamps");
+            t.Rows.Add(4, 1, "News");
+            return t;
+        }
+
+        static System.Collections.Generic.IEnumerable<T> all<T>(Control c)
+        {
+            foreach (Control x in c.Controls)
+            {
+                if (x is T t) yield return t;
+                foreach (T y in all<T>(x)) yield return y;
+            }
+        }
+
+        [Fact]
+        public void TreeListShowsTableAndSelectsItem()
+        {
+            using (var form = new Form())
+            {
+                var list = new XTreeList { Dock = DockStyle.Fill };
+                form.Controls.Add(list);
+                list.DataSource = tree();
+                form.Show();
+
+                list.SelectItemByID(3, 0);
+
+                Assert.Equal(new[] { "Home" }, list.Nodes.Select(n => n["Value"]));
+                Assert.Equal(new[] { "colValue" }, list.Columns.Select(c => c.Name));
+                Assert.Equal("Lamps", list.FocusedNode["Value"]);
+                Assert.True(list.FocusedNode.ParentNode.Expanded);
+                Assert.Equal(new object[] { 3 }, XTreeListUtils.GetKeyFieldValues(list.Selection));
+            }
+        }
+
+        [Fact]
+        public void LookupReturnsValueSetWhileOpen()
+        {
+            var editor = new LookupEditor(new Label());
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) => { timer.Stop(); editor.EditValue = 7; };
+            timer.Start();
+
+            Assert.Equal(DialogResult.OK, editor.DoLookup());
+            Assert.Equal(7, editor.EditValue);
+        }
+
+        [Fact]
+        public void FindNextStepsThroughMatches()
+        {
+            string[] items = { "apple", "banana", "apricot" };
+            var bl = new FindNextBL();
+            bl.GetMatchingCount += (s, e) => { e.MatchingCount = items.Count(i => i.StartsWith((string)e.SearchValue)); e.Handled = true; };
+            bl.MoveToNextMatch += (s, e) => { e.CurrentIndex = e.CurrentIndex % bl.MatchingCount + 1; e.Handled = true; };
+            using (var form = new Form())
+            {
+                var bar = new FindNext();
+                bar.BindBL(bl);
+                form.Controls.Add(bar);
+                form.Show();
+                // Up, Down and Close buttons; the disabled text box shows the position.
+                Button down = all<Button>(bar).ElementAt(1);
+                TextEdit indicator = all<TextEdit>(bar).Single(t => !t.Enabled);
+
+                all<TextEdit>(bar).Single(t => t.Enabled && !(t is ButtonEdit)).Text = "ap";
+                Assert.Equal("1 of 2", indicator.Text);
+                down.PerformClick();
+                Assert.Equal("2 of 2", indicator.Text);
+            }
+        }
+
+        [Fact]
+        public void BreadcrumbRaisesCrumbClick()
+        {
+            using (var form = new Form { Size = new Size(500, 100) })
+            {
+                var crumbs = new PBreadcrumb { Dock = DockStyle.Top, BaseValue = 3, Value = 3 };
+                object clicked = null;
+                crumbs.CrumbClick += (s, e) => clicked = e.ID;
+                form.Controls.Add(crumbs);
+                crumbs.DataSource = tree();
+                form.Show();
+                Application.DoEvents();
+
+                // The root crumb is drawn first, at the left edge of the crumb area.
+                Cursor.Position = crumbs.PointToScreen(new Point(23, crumbs.Height / 2));
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(crumbs.BackgroundPane, new object[] { EventArgs.Empty });
+
+                Assert.Equal(1, clicked);
+                Assert.Equal(1, crumbs.Value);
+            }
+        }
+    }
+}
