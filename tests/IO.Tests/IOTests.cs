@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using Renraro.IO;
+using Xunit;
+
+namespace Renraro.Tests
+{
+    public class IOTests
+    {
+        [Theory]
+        [InlineData("sheet.xlsx")]
+        [InlineData("sheet.xls")]
+        public void ExcelExportThenImportGivesTheTableBack(string fileName)
+        {
+            var table = new DataTable("Items");
+            table.Columns.Add("Name", typeof(string));
+            table.Columns.Add("Price", typeof(double));
+            table.Columns.Add("Since", typeof(DateTime));
+            table.Rows.Add("'quoted", 2.5, new DateTime(2024, 3, 1, 12, 30, 0));
+            table.Rows.Add("Bolt", 7.0, new DateTime(1999, 12, 31));
+
+            var stream = new MemoryStream();
+            PExcel.ExportByFileFormat(table, fileName, stream);
+            stream.Position = 0;
+            DataTable read = PExcel.Import(null, null, stream);
+
+            Assert.Equal("Items", read.TableName);
+            Assert.Equal(new[] { typeof(string), typeof(double), typeof(DateTime) },
+                new[] { read.Columns[0].DataType, read.Columns[1].DataType, read.Columns[2].DataType });
+            Assert.Equal(table.Rows[0].ItemArray, read.Rows[0].ItemArray);
+            Assert.Equal(table.Rows[1].ItemArray, read.Rows[1].ItemArray);
+        }
+
+        [Theory]
+        [InlineData("1//INSERT/DOWN", "Total")]
+        [InlineData("1//OVERWRITE/DOWN", null)]
+        public void ExcelExportIntoTemplateFillsPlaceholders(string context, string belowData)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string template = Path.Combine(dir, "template.xlsx"), output = Path.Combine(dir, "out.xlsx");
+            var templateBook = PExcelFactory.CreateWorkbook();
+            var sheet = templateBook.Worksheets.Add();
+            sheet.Cells[1, 1].Value = "{=Title}";
+            sheet.Cells[3, 2].Value = "{Name}";
+            sheet.Cells[4, 2].Value = "Total";
+            using (var fs = File.Create(template))
+                templateBook.SaveAs(fs, NativeExcel.XlFileFormat.xlOpenXMLWorkbook);
+            var table = new DataTable();
+            table.Columns.Add("Name");
+            table.Rows.Add("Ann");
+            table.Rows.Add("Bob");
+
+            PExcel2.Export(output, table, context, template, new Dictionary<string, object> { { "Title", "Stock" } });
+
+            var result = PExcelFactory.GetWorksheet(output);
+            Assert.Equal("Stock", result.Cells[1, 1].Value);
+            Assert.Equal("Ann", result.Cells[3, 2].Value);
+            Assert.Equal("Bob", result.Cells[4, 2].Value);
+            Assert.Equal(belowData, result.Cells[5, 2].Value);
+        }
+
+        [Fact]
+        public void CsvKeepsQuotedSeparatorInsideTheField()
+        {
+            string csv = "Name,Price\r\n\"Smith, John\",2.5\r\nBolt,7\r\n";
+            DataTable read = PCsv.Select(new MemoryStream(Encoding.UTF8.GetBytes(csv)), "1/,/\"/.", "");
+
+            Assert.Equal(2, read.Columns.Count);
+            Assert.Equal("Smith, John", read.Rows[0]["Name"]);
+            Assert.Equal(2.5, read.Rows[0]["Price"]);
+            Assert.Equal(7.0, read.Rows[1]["Price"]);
+        }
+    }
+}
