@@ -35,8 +35,8 @@ namespace Renraro.Tests
         }
 
         [Theory]
-        [InlineData("1//INSERT/DOWN", "Total")]
-        [InlineData("1//OVERWRITE/DOWN", null)]
+        [InlineData("1//I/D", "Total")]
+        [InlineData("1//O/D", null)]
         public void ExcelExportIntoTemplateFillsPlaceholders(string context, string belowData)
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));

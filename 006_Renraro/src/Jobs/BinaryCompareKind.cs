@@ -7,5 +7,7 @@ namespace Renraro.Jobs
     {
         DoCompareBinaries,
         DoNotCompareBinaries,
+        CompareBinaries = DoCompareBinaries,
+        AlsoCompareBinaryContents = DoCompareBinaries,
     }
 }

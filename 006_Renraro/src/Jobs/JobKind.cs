@@ -6,6 +6,7 @@ namespace Renraro.Jobs
     public enum JobKind
     {
         JobHandling,
-        System
+        System,
+        DataHandling = JobHandling
     }
 }

@@ -12,6 +12,13 @@ namespace Renraro.Jobs
 		Running = 30,
 		Failed = 40,
 		Warning = 50,
-		Succes = 60
+		Succes = 60,
+		// Done and Completed are other names of Succes.
+		Done = Succes,
+		Completed = Succes,
+		WaitingToUploadFiles = 70,
+		ReadyToExecute = 80,
+		TechnicalFailure = 90,
+		Cancelled = 100
 	}
 }

@@ -6,7 +6,8 @@ namespace Renraro.Jobs
     public enum NullHandling
     {
         DoNotAllowNull,
-        AllowNull
+        AllowNull,
+        ThrowError = DoNotAllowNull
 
     }
 }

@@ -1,0 +1,30 @@
+using Renraro.Localization;
+
+namespace Renraro.Translation
+{
+	/// <summary>
+	/// Which translation service to use, and its keys.
+	/// </summary>
+	public class TranslationSettings
+	{
+		public TranslationServiceType TranslationService { get; set; }
+		public string GoogleTranslateAPIKey { get; set; }
+		public string DeepLAPIKey { get; set; }
+		public TranslationDeepLAccountType DeepLAccountType { get; set; }
+
+		/// <summary>
+		/// The chosen service needs its API key.
+		/// </summary>
+		public void Validate()
+		{
+			if (TranslationService == TranslationServiceType.GoogleTranslate && string.IsNullOrWhiteSpace(GoogleTranslateAPIKey))
+			{
+				throw new PUserException(LOC.TEXT(LOC.ID.GUI_Settings_Translation_Validation_GoogleTranslateAPIKeyMissing));
+			}
+			if (TranslationService == TranslationServiceType.DeepL && string.IsNullOrWhiteSpace(DeepLAPIKey))
+			{
+				throw new PUserException(LOC.TEXT(LOC.ID.GUI_Settings_Translation_Validation_DeepLAPIKeyMissing));
+			}
+		}
+	}
+}
