@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Renraro.Model.CommonPTableImport;
+using Renraro.Model.ImporterExporterCommon;
 
 namespace Renraro.CommonImportExport
 {

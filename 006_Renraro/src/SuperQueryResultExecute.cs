@@ -7,6 +7,11 @@ namespace Renraro {
     [PublicAPI]
     public enum SuperQueryResultExecute {
         /// <summary>
+        /// Not set; not written to XML.
+        /// </summary>
+        Undefined = -1,
+
+        /// <summary>
         /// The execution logic should present the user with an options dialog presenting the available execution options.
         /// </summary>
         ShowOptions = 0,

@@ -69,6 +69,28 @@ namespace Renraro.Tests
 			}
 		}
 
+		private class MemorySettingsDb : SettingsDb
+		{
+			public readonly System.Collections.Generic.Dictionary<Renraro.Model.SettingType, string> Rows = new System.Collections.Generic.Dictionary<Renraro.Model.SettingType, string>();
+			public MemorySettingsDb() : base(new RenraroConnectionStringSettings("Data Source=none")) { }
+			protected override (string value, bool sensitive)? getRow(Renraro.Model.SettingType type, Guid? environmentId)
+				=> Rows.TryGetValue(type, out var v) ? (v, IsSensitive(type)) : ((string, bool)?)null;
+			protected override void upsert(Renraro.Model.SettingType type, Guid? environmentId, string value)
+				=> Rows[type] = IsSensitive(type) ? DataProtection.Encrypt(value) : value;
+		}
+
+		[Fact]
+		public void SettingsAreStoredByTypeAndSecretsEncrypted()
+		{
+			var db = new MemorySettingsDb();
+			Assert.Null(db.Get<Renraro.Model.ClientApiSecret>());
+
+			db.Save(new Renraro.Model.ClientApiSecret("k3y"));
+
+			Assert.DoesNotContain("k3y", db.Rows[Renraro.Model.SettingType.ClientApiSecret]);
+			Assert.Equal("k3y", db.Get<Renraro.Model.ClientApiSecret>().Key);
+		}
+
 		[Fact]
 		public void MessageTextsFillTheirTags()
 		{

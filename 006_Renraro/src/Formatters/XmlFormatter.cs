@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.IO;
-using Renraro.Utilities;
 using System.Text;
 
 namespace Renraro.Formatters

@@ -1,6 +1,7 @@
 using Renraro.Drawing;
 using Renraro.Localization;
 using Renraro.Model.Binaries;
+using Lorviro;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 #nullable enable
 
-using Renraro.Base;
 using Renraro.Data;
 using Renraro.Localization;
 using Renraro.Model;
@@ -63,7 +62,7 @@ namespace Renraro.Jobs
             Result = null;
             ResultSize = null;
             Exception = null;
-            Created = DateTimeUtil.NowInUtcTime;
+            Created = Renraro.Data.DateTimeUtil.NowInUtcTime;
             Completed = null;
             Duration = null;
         }
@@ -480,7 +479,7 @@ namespace Renraro.Jobs
         {
             // Refers to an already stored file by id, so no stream is passed and the storage kind
             // is ReadFile.
-            var jobAction = new JobAction_Import(context, importType, parameters, importStream: null, importFileId: importFileId, filename: filename, false, BinaryStorageKind.ReadFile);
+            var jobAction = new JobAction_Import(context, importType, parameters, importFile: null, binaryId: importFileId, filename: filename, false, BinaryStorageKind.ReadFile);
             return jobAction;
         }
 
@@ -491,8 +490,8 @@ namespace Renraro.Jobs
         }
 
         public static JobAction_SupplierItemsImport CreateSupplierItemsImport(Stream excelFile, string excelFilename, Stream? assetZipFile, string? assetFileName, int beseFeatureId,
-            SupplierPortal.SupplierItemStatus wantedNewItemStatus,
-            ImporterSupplierItems.MandatoryValuesHandling mandatoryValuesHandling, ImporterSupplierItems.LockedItemHandling lockedItemHandling, string? culture)
+            Model.SupplierPortal.SupplierItemStatus wantedNewItemStatus,
+            Model.ImporterSupplierItems.MandatoryValuesHandling mandatoryValuesHandling, Model.ImporterSupplierItems.LockedItemHandling lockedItemHandling, string? culture)
         {
             var jobAction = JobAction_SupplierItemsImport.CreateJobAction_SupplierItemsImport(excelFile, excelFilename, assetZipFile, assetFileName, beseFeatureId, wantedNewItemStatus, mandatoryValuesHandling, lockedItemHandling, culture);
             return jobAction;
@@ -505,14 +504,14 @@ namespace Renraro.Jobs
         }
 
         public static JobAction_StandardItemsImport CreateStandardItemsImport(Stream excelFile, string excelFilename, Stream? assetZipFile,
-            string? assetFileName, ImporterStandardItems.IImportStandardItemsSettings settings)
+            string? assetFileName, Model.ImporterStandardItems.IImportStandardItemsSettings settings)
         {
             var jobAction = JobAction_StandardItemsImport.CreateJobAction_StandardItemsImport(excelFile, excelFilename, assetZipFile, assetFileName, settings);
             return jobAction;
         }
 
         public static JobAction_StandardItemsImport CreateStandardItemsImport(string excelFileName, Guid excelBinaryId, Guid? assetsBinaryId,
-            ImporterStandardItems.IImportStandardItemsSettings settings)
+            Model.ImporterStandardItems.IImportStandardItemsSettings settings)
         {
             var jobAction = JobAction_StandardItemsImport.CreateJobAction_StandardItemsImport(excelFileName, excelBinaryId, assetsBinaryId, settings);
             return jobAction;
@@ -521,14 +520,14 @@ namespace Renraro.Jobs
         public static JobAction_Report CreateReport(IEnumerable<string> languages, IEnumerable<int> contextItemIDs, int? leftFeatureId, int? rightFeatureId, int reportId, string? reportName,
             Pdf.PdfImageQuality? imageQuality, float? customDPI, ExportStreamingFormat streamFormat, XDocument parameters)
         {
-            var jobAction = new JobAction_Report(languages, contextItemIDs, leftFeatureId, rightFeatureId, reportId, reportName, imageQuality, customDPI, exportStreamingFormat: streamFormat, parameters);
+            var jobAction = new JobAction_Report(languages, contextItemIDs, leftFeatureId, rightFeatureId, reportId, reportName, imageQuality, customDPI, streamFormat: streamFormat, parameters);
             return jobAction;
         }
 
         public static JobAction_ExportReportData CreateExportReportData(List<string> languages, List<int> contextItemIDs, int? leftFeatureId, int? rightFeatureId, int reportId,
             string? reportName, Pdf.PdfImageQuality? imageQuality, float? customDPI, ExportStreamingFormat streamFormat, XDocument? parameters, ExportReportDataOutputParams exportReportDataOutputParams)
         {
-            var jobAction = new JobAction_ExportReportData(languages, contextItemIDs, leftFeatureId, rightFeatureId, reportId, reportName, imageQuality, customDPI, exportStreamingFormat: streamFormat, parameters: parameters, exportReportDataOutputParams: exportReportDataOutputParams);
+            var jobAction = new JobAction_ExportReportData(languages, contextItemIDs, leftFeatureId, rightFeatureId, reportId, reportName, imageQuality, customDPI, streamFormat: streamFormat, parameters: parameters, exportReportDataOutputParams: exportReportDataOutputParams);
             return jobAction;
         }
 

@@ -3,12 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using Renraro.Api;
-using Renraro.Data.Implementation;
-using Renraro.EIH;
-using Renraro.Elements.UltimateGridOverride;
-using Renraro.Formulas;
 using Renraro.Model;
-using Renraro.Updates;
 
 namespace Renraro.Jobs
 {

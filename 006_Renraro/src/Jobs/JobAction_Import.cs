@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using Renraro.Exceptions;
 using Renraro.Logging;
 
 // $Id: 08b93c8ddd6859f45320268e4253eefe305131e2 $

@@ -1,5 +1,4 @@
 using System.Xml.Linq;
-using Renraro.Exceptions;
 
 // $Id: 7e220699d291aadb2bbe62574e65821d1c546537 $
 

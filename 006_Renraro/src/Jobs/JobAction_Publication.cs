@@ -1,5 +1,4 @@
 using System.Xml.Linq;
-using Renraro.Exceptions;
 using Renraro.Localization;
 using Renraro.Queries.Xml;
 

@@ -1,5 +1,4 @@
 using System.Xml.Linq;
-using Renraro.Exceptions;
 
 // $Id: 13f37c4417f085a7dfc6071a5476999368efa0b2 $
 

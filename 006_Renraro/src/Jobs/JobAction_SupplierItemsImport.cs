@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Renraro.Serialization;
 using Renraro.Formatters;
 using Renraro.Model.ImporterSupplierItems;
 using Renraro.Model.SupplierPortal;

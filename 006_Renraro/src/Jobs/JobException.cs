@@ -5,12 +5,8 @@ using System.Xml.Linq;
 using Renraro.Api;
 using Renraro.Config;
 using Renraro.Data;
-using Renraro.Exceptions;
-using Renraro.Interfaces;
 using Renraro.Model;
-using Renraro.Publishmentmanager;
 using Renraro.Utils;
-using Renraro.Utils.security;
 
 using Renraro.Logging;
 

@@ -11,6 +11,7 @@ using Renraro.Model.ImporterSupplierItems;
 using Renraro.Model.SupplierPortal;
 using Renraro.Pdf;
 using Renraro.Queries.Xml;
+using Renraro.Utils;
 
 
 namespace Renraro.Jobs {

@@ -2,10 +2,7 @@ using System;
 
 using Renraro.Config;
 using Renraro.Data;
-using Renraro.Exceptions;
-using Renraro.Interfaces;
 using Renraro.Model;
-using Renraro.Publishmentmanager;
 using Renraro.Utils;
 
 namespace Renraro.Jobs

@@ -1,4 +1,5 @@
 using Renraro.Model;
+using Renraro.Utils;
 using System;
 using System.Drawing;
 using System.IO;

@@ -300,8 +300,8 @@ namespace Renraro.Publication
                 // that differ only there count as equal.
                 var analysisCube1 = XDocument.Parse(x.ToString());
                 var analysisCube2 = XDocument.Parse(y.ToString());
-                analysisCube1.RemoveAttributesByName("input");
-                analysisCube2.RemoveAttributesByName("input");
+                XDocumentUtility.RemoveAttributesByName(analysisCube1, "input");
+                XDocumentUtility.RemoveAttributesByName(analysisCube2, "input");
                 return String.Compare(analysisCube1.ToString(), analysisCube2.ToString()) == 0;
             }
 

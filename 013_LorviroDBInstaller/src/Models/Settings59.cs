@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using Renraro.Model;
 using Renraro.Model.Admin;
 using Renraro.Utils;
 

@@ -163,7 +163,7 @@ namespace Renraro.Queries.Xml
                     // fall through to the plain conversion.
                     if (SystemDateVariableExpressionParser.TryParseDateVariableValue(value, out var dateVariableValue))
                     {
-                        var d = DateTimeUtil.NowInTimeZoneTypeTime(dateVariableValue.TimeZoneType);
+                        var d = Renraro.Data.DateTimeUtil.NowInTimeZoneTypeTime(dateVariableValue.TimeZoneType);
                         d = SystemDateVariableExpressionParser.ApplyOffset(d, dateVariableValue);
                         result = (T)Convert.ChangeType(d, typeof(T));
                         ok = true;

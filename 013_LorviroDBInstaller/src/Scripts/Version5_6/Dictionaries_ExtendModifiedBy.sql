@@ -1,0 +1,1 @@
+ALTER TABLE dbo.Dictionaries ALTER COLUMN ModifiedBy nvarchar(256) NULL;

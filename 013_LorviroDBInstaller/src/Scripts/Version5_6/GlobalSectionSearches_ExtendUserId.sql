@@ -1,0 +1,1 @@
+ALTER TABLE dbo.GlobalSectionSearches ALTER COLUMN UserId nvarchar(256) NULL;

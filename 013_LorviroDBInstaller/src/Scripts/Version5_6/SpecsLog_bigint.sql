@@ -1,0 +1,1 @@
+ALTER TABLE dbo.SpecsLog ALTER COLUMN BinaryID bigint NULL;

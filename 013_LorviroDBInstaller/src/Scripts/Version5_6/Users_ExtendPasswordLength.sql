@@ -1,0 +1,1 @@
+ALTER TABLE dbo.Users ALTER COLUMN Password nvarchar(500) NULL;

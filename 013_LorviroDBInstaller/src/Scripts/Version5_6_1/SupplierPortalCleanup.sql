@@ -1,0 +1,1 @@
+DELETE FROM dbo.SupplierItems WHERE LinkItemId IS NOT NULL AND LinkItemId NOT IN (SELECT ID FROM dbo.Items);

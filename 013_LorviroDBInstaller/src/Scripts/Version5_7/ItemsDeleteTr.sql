@@ -1,0 +1,4 @@
+CREATE OR ALTER TRIGGER dbo.ItemsDeleteTr ON dbo.Items AFTER DELETE AS
+SET NOCOUNT ON;
+DELETE C FROM dbo.NotificationComments C JOIN deleted D ON D.ID = C.ItemID;
+UPDATE dbo.CacheInfo SET LastChanged = GETUTCDATE() WHERE Name = N'ItemsStatistics';

@@ -1,0 +1,1 @@
+ALTER TABLE dbo.SupplierPortalMailTemplates ALTER COLUMN CompanyId int NULL;

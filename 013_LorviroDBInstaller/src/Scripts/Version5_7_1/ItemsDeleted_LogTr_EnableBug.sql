@@ -1,0 +1,1 @@
+ENABLE TRIGGER dbo.ItemsDeleted_LogTr ON dbo.Items;

@@ -1,0 +1,3 @@
+INSERT INTO dbo.UserRoles (UserID, RoleName)
+SELECT U.Id, N'ContentStore' FROM dbo.Users U
+WHERE U.Id IN (N'Admins', N'SuperUsers') AND NOT EXISTS (SELECT 1 FROM dbo.UserRoles R WHERE R.UserID = U.Id AND R.RoleName = N'ContentStore');

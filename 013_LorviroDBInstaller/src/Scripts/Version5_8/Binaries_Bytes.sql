@@ -1,0 +1,1 @@
+ALTER TABLE dbo.Binaries ALTER COLUMN Bytes varbinary(max) NULL;

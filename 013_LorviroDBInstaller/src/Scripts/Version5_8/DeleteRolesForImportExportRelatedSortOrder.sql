@@ -1,0 +1,1 @@
+DELETE FROM dbo.UserRoles WHERE RoleName IN (N'ImportSortOrder', N'ExportSortOrder');

@@ -1,0 +1,1 @@
+ALTER TABLE dbo.Dictionaries ALTER COLUMN Bytes varbinary(max) NULL;

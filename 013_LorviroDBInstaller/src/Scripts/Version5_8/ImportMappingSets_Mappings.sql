@@ -1,0 +1,1 @@
+ALTER TABLE dbo.ImportMappingSets ALTER COLUMN Mappings nvarchar(max) NULL;

@@ -1,0 +1,1 @@
+ALTER TABLE dbo.ImportMappingSets ALTER COLUMN Settings nvarchar(max) NULL;

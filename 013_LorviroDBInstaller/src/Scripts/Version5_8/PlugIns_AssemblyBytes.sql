@@ -1,0 +1,1 @@
+ALTER TABLE dbo.PlugIns ALTER COLUMN AssemblyBytes varbinary(max) NULL;

@@ -1,0 +1,1 @@
+DROP FUNCTION IF EXISTS dbo.fnGetItemPath, dbo.fnGetSupplierItemPath;

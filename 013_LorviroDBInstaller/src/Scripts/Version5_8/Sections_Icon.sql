@@ -1,0 +1,1 @@
+ALTER TABLE dbo.Sections ALTER COLUMN Icon varbinary(max) NULL;

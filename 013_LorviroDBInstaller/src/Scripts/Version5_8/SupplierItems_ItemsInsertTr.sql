@@ -1,0 +1,2 @@
+CREATE OR ALTER TRIGGER dbo.SupplierItemsInsertTr ON dbo.SupplierItems AFTER INSERT AS
+SET NOCOUNT ON;

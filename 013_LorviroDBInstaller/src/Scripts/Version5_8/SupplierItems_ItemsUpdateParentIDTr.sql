@@ -1,0 +1,2 @@
+CREATE OR ALTER TRIGGER dbo.SupplierItemsUpdateParentIDTr ON dbo.SupplierItems AFTER UPDATE AS
+SET NOCOUNT ON;

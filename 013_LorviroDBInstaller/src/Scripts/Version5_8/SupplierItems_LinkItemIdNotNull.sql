@@ -1,0 +1,3 @@
+DELETE FROM dbo.SupplierItems WHERE LinkItemId IS NULL;
+GO
+ALTER TABLE dbo.SupplierItems ALTER COLUMN LinkItemId int NOT NULL;

@@ -1,0 +1,2 @@
+CREATE OR ALTER TRIGGER dbo.BinariesUpdated_LogTr ON dbo.Binaries AFTER UPDATE AS
+SET NOCOUNT ON;

@@ -1,0 +1,1 @@
+ENABLE TRIGGER dbo.SpecsChanged_EventHandlingTr ON dbo.Specs;

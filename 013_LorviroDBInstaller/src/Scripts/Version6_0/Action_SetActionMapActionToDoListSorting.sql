@@ -1,0 +1,1 @@
+UPDATE dbo.Actions SET DoListSorting = 1 WHERE ActionMap IS NOT NULL;

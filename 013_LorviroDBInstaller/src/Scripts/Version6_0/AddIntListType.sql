@@ -1,0 +1,2 @@
+IF TYPE_ID(N'dbo.IntList') IS NULL
+    CREATE TYPE dbo.IntList AS TABLE (Value int NOT NULL PRIMARY KEY);

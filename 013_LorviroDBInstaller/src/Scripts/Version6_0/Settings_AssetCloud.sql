@@ -1,0 +1,1 @@
+ALTER TABLE dbo.Settings ALTER COLUMN Value nvarchar(max) NULL;

@@ -1,0 +1,2 @@
+DROP INDEX IF EXISTS CIX_SpecsLog ON dbo.SpecsLog;
+CREATE CLUSTERED INDEX CIX_SpecsLog ON dbo.SpecsLog (LogDate, LogID);
