@@ -1,6 +1,6 @@
 // Stand-in for SQL Server, for running the database installer here: the little state the installer reads back
 // (databases with collation and Query Store flag; per product database the tables Metadata, Tasks, Settings,
-// Users, EnvironmentDefinitions as the installer's code uses them) and the statements answered from it: server
+// Users, EnvironmentDefinitions, Types, RemoteConnectionInfos, UserClientSettingsExtended as the installer's code uses them) and the statements answered from it: server
 // properties, the sys.databases / sysdatabases / sys.columns / OBJECT_ID lookups, CREATE / ALTER DATABASE, USE,
 // IF EXISTS ... ELSE, and single-table SELECT / INSERT / UPDATE on the kept tables. Every other batch (DDL,
 // migration scripts) is accepted and answered with an empty DONE.
@@ -69,6 +69,8 @@ namespace SqlServerStandIn
                 db.Tables["Users"] = users;
                 db.Tables["Types"] = new Table("ID", ("ID", ColType.Int), ("Name", ColType.Str), ("ParentID", ColType.Int));
                 db.Tables["EnvironmentDefinitions"] = new Table("ID", ("ID", ColType.Int), ("EnvironmentId", ColType.Guid));
+                db.Tables["RemoteConnectionInfos"] = new Table("Id", ("Id", ColType.Int), ("RemoteConnectionId", ColType.Guid), ("EnvironmentId", ColType.BigInt), ("ConnectionInfo", ColType.Str));
+                db.Tables["UserClientSettingsExtended"] = new Table(null, ("UserID", ColType.Str), ("GeneralClientSettings", ColType.Str));
             }
             databases[name] = db;
             return db;
@@ -90,7 +92,7 @@ namespace SqlServerStandIn
             public void Changed(Action undo) => S.Undo?.Add(undo);
         }
 
-        static readonly string[] kept = { "Metadata", "Tasks", "Settings", "Users", "EnvironmentDefinitions", "Types" };
+        static readonly string[] kept = { "Metadata", "Tasks", "Settings", "Users", "EnvironmentDefinitions", "Types", "RemoteConnectionInfos", "UserClientSettingsExtended" };
         const RegexOptions Ci = RegexOptions.IgnoreCase | RegexOptions.Singleline;
         const string DbName = @"(?:\[(?<n>(?:[^\]]|\]\])+)\]|(?<n>\w+))";
         const string Rest = @"(?<a>.+?)(?: ELSE (?<b>.+))?$";

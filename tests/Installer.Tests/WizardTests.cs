@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Lorviro.DBInstaller.Dialogs;
@@ -9,6 +7,9 @@ using Lorviro.DBInstaller.Dialogs.Upgrade;
 using Microsoft.Data.SqlClient;
 using Renraro.Win;
 using Xunit;
+
+// WinForms under Mono is driven from one test at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Lorviro.DBInstaller.Tests
 {
@@ -136,36 +137,5 @@ namespace Lorviro.DBInstaller.Tests
         private static T find<T>(WizardDialog wd, string name) where T : Control => (T)wd.Controls.Find(name, true)[0];
 
         private static void set(WizardDialog wd, string name, string text) => find<TextBox>(wd, name).Text = text;
-
-        /// <summary>
-        /// The SQL Server stand-in on a free port; Dispose stops it.
-        /// </summary>
-        private sealed class StandIn : IDisposable
-        {
-            private readonly Process process;
-
-            public StandIn(params string[] args)
-            {
-                string dir = AppDomain.CurrentDomain.BaseDirectory;
-                while (!Directory.Exists(Path.Combine(dir, "stubs", "SqlServerStandIn")))
-                    dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
-                string exe = Directory.GetFiles(Path.Combine(dir, "stubs", "SqlServerStandIn", "bin"), "SqlServerStandIn.exe", SearchOption.AllDirectories)[0];
-                process = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" --port 0 " + string.Join(" ", args))
-                {
-                    UseShellExecute = false,
-                    RedirectStandardOutput = true
-                });
-                string line = process.StandardOutput.ReadLine();
-                Port = int.Parse(line.Substring(line.LastIndexOf(':') + 1));
-            }
-
-            public int Port { get; }
-
-            public void Dispose()
-            {
-                process.Kill();
-                process.Dispose();
-            }
-        }
     }
 }

@@ -142,7 +142,7 @@ namespace Renraro.Jobs
             CompareHelper.ThrowIfValuesAreNotEqual("TemplateId", TemplateId, otherExecuteAiTemplateAction.TemplateId);
             CompareHelper.ThrowIfValuesAreNotEqual("Language", Language, otherExecuteAiTemplateAction.Language);
             CompareHelper.ThrowIfValuesAreNotEqual("LogCommandForEveryXStep", LogCommandForEveryXStep, otherExecuteAiTemplateAction.LogCommandForEveryXStep);
-            CompareHelper.ThrowIfValuesAreNotEqual("InputItemIds", LogCommandForEveryXStep, otherExecuteAiTemplateAction.LogCommandForEveryXStep);
+            CompareHelper.ThrowIfValuesAreNotEqual("InputItemIds", string.Join(",", InputItemIds), string.Join(",", otherExecuteAiTemplateAction.InputItemIds));
         }
 
         public override object Clone()

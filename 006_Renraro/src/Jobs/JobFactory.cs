@@ -29,12 +29,12 @@ namespace Renraro.Jobs {
 		}
 
 		public static Job CreateTestLogLineJob(string userId, int seconds) {
-			Job result = Job.CreateJobToRun(userId, JobActionFactory.CreateTestLogEveryXSecondsInYSeconds(1, 10, CancellationHandling.Handle).ToOneElementList(), LOC.TEXT(LOC.ID._853_JobFactory_LogEvery3SecondsInXSeconds, seconds), LOC.TEXT(LOC.ID._839_JobFactory_LogEverySecondInXSeconds, seconds));
+			Job result = Job.CreateJobToRun(userId, JobActionFactory.CreateTestLogEveryXSecondsInYSeconds(1, seconds, CancellationHandling.Handle).ToOneElementList(), LOC.TEXT(LOC.ID._853_JobFactory_LogEvery3SecondsInXSeconds, seconds), LOC.TEXT(LOC.ID._839_JobFactory_LogEverySecondInXSeconds, seconds));
 			return result;
 		}
 
 		public static Job CreateTestFailsAfterXSec(string userId, int seconds) {
-			Job result = Job.CreateJobToRun(userId, JobActionFactory.CreateTestFailsAfterXSec(10, 2).ToOneElementList(), LOC.TEXT(LOC.ID._854_JobFactory_FailsAfterXSeconds, seconds), LOC.TEXT(LOC.ID._854_JobFactory_FailsAfterXSeconds, seconds));
+			Job result = Job.CreateJobToRun(userId, JobActionFactory.CreateTestFailsAfterXSec(seconds, 2).ToOneElementList(), LOC.TEXT(LOC.ID._854_JobFactory_FailsAfterXSeconds, seconds), LOC.TEXT(LOC.ID._854_JobFactory_FailsAfterXSeconds, seconds));
 			return result;
 		}
 		#endregion

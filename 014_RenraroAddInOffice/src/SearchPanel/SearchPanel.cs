@@ -21,11 +21,12 @@ using Renraro.AddIn.Office.Properties;
 using Renraro.Data;
 using Renraro.Drawing;
 using Renraro.Formatters;
-using Copy = Renraro.COMLib.ClipboardCopy;
 using System.Diagnostics;
 
 namespace Renraro.AddIn.Office.SearchPanel
 {
+    using Copy = Renraro.COMLib.ClipboardCopy;
+
     public class SearchPanel : XtraUserControl
     {
         private const int IMAGE_NODE_HEIGHT = 64;

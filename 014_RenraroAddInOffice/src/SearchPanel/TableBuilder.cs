@@ -10,10 +10,11 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Command = Renraro.Win.CmdMgr.Command;
-using Copy = Renraro.COMLib.ClipboardCopy;
 
 namespace Renraro.AddIn.Office.SearchPanel
 {
+    using Copy = Renraro.COMLib.ClipboardCopy;
+
     public class TableBuilder : UserControl, ITableBuilder
     {
         private enum ChangeType

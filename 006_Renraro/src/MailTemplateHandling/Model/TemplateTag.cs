@@ -18,8 +18,10 @@ namespace Renraro.MailTemplateHandling.Model
             get
             {
                 // Only the outermost result gets the braces; parents contribute their bare path,
-                // so parent "Order" and name "Id" give "{{ Order.Id }}".
-                var res = "{{ " + getTag() + " }}";
+                // so parent "Order" and name "Id" give "{{ Order.Id }}". An image tag is already a
+                // Liquid block ({% if ... %}) and is not wrapped again.
+                var tag = getTag();
+                var res = tag.StartsWith("{%") ? tag : "{{ " + tag + " }}";
                 return res;
             }
         }

@@ -35,11 +35,12 @@ namespace Renraro.Model.ImporterStandardItems
         {
             if (x == null || y == null)
                 return x == null && y == null;
-            return x.ExcelHeader == y.ExcelHeader && x.FeatureNameOrId == y.FeatureNameOrId && x.Language == y.Language
-                && x.ByValueOrItemId == y.ByValueOrItemId && x.DoImport == y.DoImport;
+            // A missing text equals an empty one (XML stores both as an empty element).
+            return (x.ExcelHeader ?? "") == (y.ExcelHeader ?? "") && (x.FeatureNameOrId ?? "") == (y.FeatureNameOrId ?? "")
+                && (x.Language ?? "") == (y.Language ?? "") && x.ByValueOrItemId == y.ByValueOrItemId && x.DoImport == y.DoImport;
         }
 
-        public int GetHashCode(ImportMapping obj) => (obj?.ExcelHeader?.GetHashCode() ?? 0) ^ (obj?.FeatureNameOrId?.GetHashCode() ?? 0);
+        public int GetHashCode(ImportMapping obj) => (obj?.ExcelHeader ?? "").GetHashCode() ^ (obj?.FeatureNameOrId ?? "").GetHashCode();
     }
 
     /// <summary>

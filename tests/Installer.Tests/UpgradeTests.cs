@@ -1,0 +1,57 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Lorviro.DBInstaller.Dialogs.Upgrade;
+using Microsoft.Data.SqlClient;
+using Renraro;
+using Xunit;
+
+namespace Lorviro.DBInstaller.Tests
+{
+    /// <summary>
+    /// The upgrade of a seeded 5.9 database against the SQL Server stand-in, as the upgrade pages run it.
+    /// </summary>
+    public class UpgradeTests
+    {
+        private static Hashtable state(StandIn server, string version) => new Hashtable
+        {
+            ["DatabaseProperties"] = new DatabaseProperties { ConnectionString = server.ConnectionString, DatabaseName = "Renraro", Version = version }
+        };
+
+        [Fact]
+        public void Upgrade_From59To60_StoresTheNewVersionAndCreatesTheMaintenanceTasks()
+        {
+            using (var server = new StandIn("--seed", "Renraro=5.9"))
+            {
+                var st = state(server, "6.0");
+                Assert.IsType<UpgradeScheduledTasks>(APP.GetNextUpgradeForm(st));
+                var progress = new List<string>();
+
+                new DBSetupBase(st).MasterUpgrade(progress.Add, new Version("6.0"));
+
+                var props = (DatabaseProperties)st["DatabaseProperties"];
+                using (var cn = new SqlConnection(props.RenraroDatabaseConnectionString))
+                {
+                    cn.Open();
+                    Assert.Equal("6.0", new SqlCommand("SELECT DatabaseVersion FROM Metadata", cn).ExecuteScalar());
+                }
+                Assert.NotNull(SystemTaskHelper.GetUpdateLicenseTask(props));
+                Assert.NotNull(SystemTaskHelper.GetUpdateStatisticsTask(props));
+                Assert.NotNull(SystemTaskHelper.GetRebuildIndexesTask(props));
+                Assert.Contains(progress, p => p.Contains("Upgrading to version 6.0"));
+            }
+        }
+
+        [Theory]
+        [InlineData("5.8.4", "You cannot downgrade")]
+        [InlineData("5.9", "already version '5.9'")]
+        public void Upgrade_ToAnOlderOrTheSameVersion_IsRefused(string version, string message)
+        {
+            using (var server = new StandIn("--seed", "Renraro=5.9"))
+            {
+                var ex = Assert.Throws<PUserException>(() => APP.GetNextUpgradeForm(state(server, version)));
+                Assert.Contains(message, ex.Message);
+            }
+        }
+    }
+}

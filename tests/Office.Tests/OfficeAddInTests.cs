@@ -1,0 +1,153 @@
+using System;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraTreeList;
+using Microsoft.Office.Tools;
+using Renraro.AddIn.Office;
+using Renraro.AddIn.Office.SearchPanel;
+using Renraro.Formatters;
+using WebServiceStandIn;
+using Xunit;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace Renraro.Tests.Office
+{
+    /// <summary>
+    /// The add-in started as the host starts it (ThisAddIn into a task pane of a window, Word stand-in as the Office
+    /// application), talking to the web service stand-in. Needs an X display (xvfb-run).
+    /// </summary>
+    public class OfficeAddInTests : IDisposable
+    {
+        private readonly StandInServer service;
+        private readonly Word.Application word = new Word.Application();
+        private Form form;
+
+        public OfficeAddInTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            service = new StandInServer(new Catalogue(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "catalogue.xml")), ((IPEndPoint)port.LocalEndpoint).Port);
+            port.Stop();
+            service.Start();
+            saveConnection(service.Url);
+        }
+
+        public void Dispose()
+        {
+            form?.Dispose();
+            service.Dispose();
+        }
+
+        private static void saveConnection(string url)
+        {
+            var settings = new SearchPanelSettings { WebServiceChoice = "Stand-in" };
+            settings.ConnectionHistory.Add(new WebServiceConnection { Name = "Stand-in", Url = url });
+            RegHlp.Set("SearchPanelSettings", Serializer.SerializeToXml(settings));
+        }
+
+        /// <summary>Starts the add-in in a new window and waits until the panel has connected and loaded its features.</summary>
+        private SearchPanel start()
+        {
+            form?.Dispose();
+            form = new Form();
+            var addIn = new ThisAddIn(word, new TaskPaneHost(form));
+            addIn.ThisAddIn_Startup(addIn, EventArgs.Empty);
+            form.Show();
+            var panel = (SearchPanel)addIn.CustomTaskPanes.Single().Control;
+            Assert.True(addIn.Visible);
+            pumpUntil(() => panel.BSrcFeatures.DataSource is FeatureList || find<Control>(panel, "defaultsEdit").Text.Contains("could not"));
+            return panel;
+        }
+
+        private static void pumpUntil(Func<bool> done)
+        {
+            var until = DateTime.Now.AddSeconds(30);
+            while (!done())
+            {
+                Assert.True(DateTime.Now < until, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        private static T find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
+
+        private static void raise(Control control, string onEvent, EventArgs args) =>
+            control.GetType().GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { args.GetType() }, null).Invoke(control, new object[] { args });
+
+        private static DataTable search(SearchPanel panel, string text)
+        {
+            var box = find<ComboBox>(panel, "searchCtrl");
+            box.Text = text;
+            raise(box, "OnKeyUp", new KeyEventArgs(Keys.Return));
+            return (DataTable)((BindingSource)find<TreeList>(panel, "searchList").DataSource).DataSource;
+        }
+
+        [Fact]
+        public void ConnectsAndLoadsLanguagesAndFeatures()
+        {
+            var panel = start();
+
+            Assert.Equal(new[] { "EN", "DEU" }, ((LanguageList)panel.BSrcViewLanguages.DataSource).Languages.Select(l => l.Value));
+            // Only String, Text, Image and File features can be the base feature (not the Number feature Weight).
+            Assert.Equal(new[] { "Colour", "Description", "Picture", "Product" }, ((FeatureList)panel.BSrcFeatures.DataSource).Features.Select(f => f.Value));
+        }
+
+        [Fact]
+        public void UnreachableServiceIsReported()
+        {
+            service.Dispose();
+            var panel = start();
+
+            Assert.False(panel.WebServiceIsValid);
+            Assert.Equal("Renraro service could not be found.", find<Control>(panel, "defaultsEdit").Text);
+        }
+
+        [Fact]
+        public void TextSearchReturnsItems()
+        {
+            var results = search(start(), "cordless drill");
+
+            Assert.Equal(new[] { "Cordless drill CD-12", "Cordless drill CD-18" }, results.Rows.Cast<DataRow>().Select(r => (string)r["Value"]).OrderBy(v => v));
+        }
+
+        [Fact]
+        public void SelectedPropertiesAreInsertedAsTable()
+        {
+            var panel = start();
+            search(panel, "TB-40");
+            var properties = find<TreeList>(panel, "propertyTableList");
+            pumpUntil(() => properties.Nodes.Count > 0);
+            var rows = properties.Nodes.Where(n => new[] { "Product", "Picture" }.Contains((string)n["ID"])).ToList();
+            rows.ForEach(properties.Selection.Add);
+
+            raise(properties, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+
+            var table = word.ActiveDocument.Tables.Cast<Word.Table>().Single();
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal("Product", table.Rows[1].Cells[1].Range.Text);
+            Assert.Equal("Tool box TB-40", table.Rows[1].Cells[2].Range.Text);
+            Assert.Equal("Picture", table.Rows[2].Cells[1].Range.Text);
+            Assert.Equal(1, table.Rows[2].Cells[2].Range.InlineShapes.Count);
+        }
+
+        [Fact]
+        public void SettingsAreSavedAndReadBack()
+        {
+            search(start(), "drill");
+
+            var panel = start();
+
+            Assert.Equal("drill", find<ComboBox>(panel, "searchCtrl").Text);
+            Assert.Equal(service.Url, ((WebServiceConnection)find<ComboBox>(panel, "webServicesCtrl").SelectedItem).Url);
+        }
+    }
+}
