@@ -197,11 +197,11 @@ namespace DevExpress.XtraTreeList
 
         public object GetDataRecordByNode(TreeListNode node) { return node?.Record; }
 
-        /// <summary>One visible column per field, except the key and parent fields.</summary>
+        /// <summary>One visible column per field, except the key and parent fields; nothing happens while unbound.</summary>
         public void PopulateColumns()
         {
-            Columns.Clear();
             if (props == null) return;
+            Columns.Clear();
             foreach (PropertyDescriptor p in props)
             {
                 if (p.Name == keyFieldName || p.Name == parentFieldName) continue;

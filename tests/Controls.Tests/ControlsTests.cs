@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Renraro.Win;
+using Renraro.Win.CmdMgr;
 using Xunit;
 
 namespace Renraro.Tests
@@ -112,6 +113,47 @@ namespace Renraro.Tests
                 Assert.Equal(1, clicked);
                 Assert.Equal(1, crumbs.Value);
             }
+        }
+        [Fact]
+        public void CheckListTogglesRowInChecksTable()
+        {
+            var checks = new DataTable();
+            checks.Columns.Add("ID", typeof(int));
+            using (var form = new Form())
+            {
+                var list = new XTreeCheckList { Dock = DockStyle.Fill };
+                form.Controls.Add(list);
+                list.DataSource = tree();
+                list.ChecksDataSource = checks;
+                list.Check += (s, node) => checks.Rows.Add(node["ID"]);
+                form.Show();
+                list.SelectItemByID(3, 0);
+                MethodInfo keyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                keyPress.Invoke(list, new object[] { new KeyPressEventArgs(' ') });
+                Assert.Equal(3, checks.Rows[0]["ID"]);
+                // A parent shows checked while a child is.
+                Assert.Equal(Renraro.Win.CheckState.Checked, list.GetCheckState(list.Nodes[0]));
+
+                keyPress.Invoke(list, new object[] { new KeyPressEventArgs(' ') });
+                Assert.Equal(0, checks.Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void CommandRunsFromItsMenuItem()
+        {
+            var manager = new CommandManager();
+            int runs = 0;
+            manager.Commands.Add(new Command("Go", c => runs++, c => { }));
+            var item = new ToolStripMenuItem();
+            manager.Commands["Go"].CommandInstances.Add(item);
+
+            item.PerformClick();
+            manager.Commands["Go"].Enabled = false;
+
+            Assert.Equal(1, runs);
+            Assert.False(item.Enabled);
         }
     }
 }

@@ -209,6 +209,8 @@ namespace Renraro.AddIn.Office.SearchPanel
                 validBaseFeature = false;
             
             BSrcFeatures.DataSource = featureListDataSource;
+            // Set again: Mono's BindingSource drops it against the designer's typeof(FeatureList).
+            BSrcFeatures.DataMember = "Features";
             EndBinding();
         }
 

@@ -162,6 +162,10 @@ namespace Renraro.AddIn.Office.SearchPanel {
                     search.BeginBinding();
                     search.BSrcViewLanguages.DataSource = languageList;
                     search.BSrcDataLanguages.DataSource = languageList;
+                    // Mono's BindingSource drops a DataMember set against a type data source (the
+                    // designer's typeof(LanguageList)), so it is set again for the list.
+                    search.BSrcViewLanguages.DataMember = "Languages";
+                    search.BSrcDataLanguages.DataMember = "Languages";
                     search.EndBinding();
 
                 }
