@@ -109,6 +109,8 @@ namespace Lorviro.DBInstaller.Dialogs
             this.grpServer.Controls.Add(this.lblPassword);
             this.grpServer.Controls.Add(this.txtPassword);
             this.grpServer.Controls.Add(this.chkEncrypt);
+            this.grpServer.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.grpServer.Location = new System.Drawing.Point(16, 8);
             this.grpServer.Name = "grpServer";
             this.grpServer.Size = new System.Drawing.Size(528, 104);
@@ -126,6 +128,8 @@ namespace Lorviro.DBInstaller.Dialogs
             // 
             // txtServer
             // 
+            this.txtServer.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.txtServer.Location = new System.Drawing.Point(136, 21);
             this.txtServer.Name = "txtServer";
             this.txtServer.Size = new System.Drawing.Size(376, 20);
@@ -156,6 +160,8 @@ namespace Lorviro.DBInstaller.Dialogs
             // 
             // txtPassword
             // 
+            this.txtPassword.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.txtPassword.Location = new System.Drawing.Point(372, 47);
             this.txtPassword.Name = "txtPassword";
             this.txtPassword.PasswordChar = '*';
@@ -177,6 +183,8 @@ namespace Lorviro.DBInstaller.Dialogs
             this.grpDatabase.Controls.Add(this.txtDatabaseName);
             this.grpDatabase.Controls.Add(this.lblVersion);
             this.grpDatabase.Controls.Add(this.cboVersion);
+            this.grpDatabase.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.grpDatabase.Location = new System.Drawing.Point(16, 120);
             this.grpDatabase.Name = "grpDatabase";
             this.grpDatabase.Size = new System.Drawing.Size(528, 108);
@@ -217,8 +225,7 @@ namespace Lorviro.DBInstaller.Dialogs
             // 
             // ConnectionPage
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            // AutoScale is set by the derived page, after it has added its own controls.
             this.Controls.Add(this.grpServer);
             this.Controls.Add(this.grpDatabase);
             this.Name = "ConnectionPage";

@@ -118,6 +118,8 @@ namespace Lorviro.DBInstaller.Dialogs
             // 
             // txtSummary
             // 
+            this.txtSummary.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.txtSummary.Location = new System.Drawing.Point(16, 8);
             this.txtSummary.Multiline = true;
             this.txtSummary.Name = "txtSummary";
@@ -136,6 +138,9 @@ namespace Lorviro.DBInstaller.Dialogs
             // 
             // txtProgress
             // 
+            this.txtProgress.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.txtProgress.Location = new System.Drawing.Point(16, 180);
             this.txtProgress.Multiline = true;
             this.txtProgress.Name = "txtProgress";

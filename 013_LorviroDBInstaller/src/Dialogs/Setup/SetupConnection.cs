@@ -55,6 +55,8 @@ namespace Lorviro.DBInstaller.Dialogs.Setup
             // 
             // SetupConnection
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.grpDatabase.Controls.Add(this.chkIncludeDemoData);
             this.Name = "SetupConnection";
             this.grpDatabase.ResumeLayout(false);

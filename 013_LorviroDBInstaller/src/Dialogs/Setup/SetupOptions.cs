@@ -115,6 +115,8 @@ namespace Lorviro.DBInstaller.Dialogs.Setup
             this.grpFiles.Controls.Add(this.txtDataLocation);
             this.grpFiles.Controls.Add(this.lblLogLocation);
             this.grpFiles.Controls.Add(this.txtLogLocation);
+            this.grpFiles.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.grpFiles.Location = new System.Drawing.Point(16, 8);
             this.grpFiles.Name = "grpFiles";
             this.grpFiles.Size = new System.Drawing.Size(528, 128);
@@ -135,13 +137,13 @@ namespace Lorviro.DBInstaller.Dialogs.Setup
             this.cboCollation.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboCollation.Location = new System.Drawing.Point(136, 19);
             this.cboCollation.Name = "cboCollation";
-            this.cboCollation.Size = new System.Drawing.Size(200, 21);
+            this.cboCollation.Size = new System.Drawing.Size(150, 21);
             this.cboCollation.TabIndex = 1;
             // 
             // lblRecoveryModel
             // 
             this.lblRecoveryModel.AutoSize = true;
-            this.lblRecoveryModel.Location = new System.Drawing.Point(348, 22);
+            this.lblRecoveryModel.Location = new System.Drawing.Point(300, 22);
             this.lblRecoveryModel.Name = "lblRecoveryModel";
             this.lblRecoveryModel.TabIndex = 2;
             this.lblRecoveryModel.Text = "&Recovery";
@@ -150,9 +152,9 @@ namespace Lorviro.DBInstaller.Dialogs.Setup
             // 
             this.cboRecoveryModel.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboRecoveryModel.Items.AddRange(new object[] { "(Server default)", "Simple", "Full", "BulkLogged" });
-            this.cboRecoveryModel.Location = new System.Drawing.Point(408, 19);
+            this.cboRecoveryModel.Location = new System.Drawing.Point(364, 19);
             this.cboRecoveryModel.Name = "cboRecoveryModel";
-            this.cboRecoveryModel.Size = new System.Drawing.Size(104, 21);
+            this.cboRecoveryModel.Size = new System.Drawing.Size(100, 21);
             this.cboRecoveryModel.TabIndex = 3;
             // 
             // chkUseDefaultLocation
@@ -178,6 +180,8 @@ namespace Lorviro.DBInstaller.Dialogs.Setup
             // txtDataLocation
             // 
             this.txtDataLocation.Enabled = false;
+            this.txtDataLocation.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.txtDataLocation.Location = new System.Drawing.Point(136, 71);
             this.txtDataLocation.Name = "txtDataLocation";
             this.txtDataLocation.Size = new System.Drawing.Size(376, 20);
@@ -194,6 +198,8 @@ namespace Lorviro.DBInstaller.Dialogs.Setup
             // txtLogLocation
             // 
             this.txtLogLocation.Enabled = false;
+            this.txtLogLocation.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.txtLogLocation.Location = new System.Drawing.Point(136, 97);
             this.txtLogLocation.Name = "txtLogLocation";
             this.txtLogLocation.Size = new System.Drawing.Size(376, 20);
@@ -204,6 +210,8 @@ namespace Lorviro.DBInstaller.Dialogs.Setup
             this.grpTasks.Controls.Add(this.chkUpdateLicense);
             this.grpTasks.Controls.Add(this.chkEnableUpdateDatabaseStatisticsTask);
             this.grpTasks.Controls.Add(this.chkEnableRebuildDatabaseIndicesTask);
+            this.grpTasks.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.grpTasks.Location = new System.Drawing.Point(16, 140);
             this.grpTasks.Name = "grpTasks";
             this.grpTasks.Size = new System.Drawing.Size(528, 48);
@@ -248,6 +256,8 @@ namespace Lorviro.DBInstaller.Dialogs.Setup
             // 
             this.grpServiceAccount.Controls.Add(this.lblServiceAccountPassword);
             this.grpServiceAccount.Controls.Add(this.txtServiceAccountPassword);
+            this.grpServiceAccount.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.grpServiceAccount.Location = new System.Drawing.Point(16, 192);
             this.grpServiceAccount.Name = "grpServiceAccount";
             this.grpServiceAccount.Size = new System.Drawing.Size(528, 48);
@@ -265,6 +275,8 @@ namespace Lorviro.DBInstaller.Dialogs.Setup
             // 
             // txtServiceAccountPassword
             // 
+            this.txtServiceAccountPassword.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
             this.txtServiceAccountPassword.Location = new System.Drawing.Point(208, 19);
             this.txtServiceAccountPassword.Name = "txtServiceAccountPassword";
             this.txtServiceAccountPassword.PasswordChar = '*';

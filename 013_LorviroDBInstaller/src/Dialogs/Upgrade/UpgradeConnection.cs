@@ -62,6 +62,8 @@ namespace Lorviro.DBInstaller.Dialogs.Upgrade
             // 
             // UpgradeConnection
             // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.grpDatabase.Controls.Add(this.lblSourceVersion);
             this.grpDatabase.Controls.Add(this.cboSourceVersion);
             this.Name = "UpgradeConnection";
