@@ -1,6 +1,6 @@
 // Stand-in for the commercial ImageGlue 7 imaging library (not served): only the members 010's
 // PImageIOImageGlue calls, doing the work with Magick.NET (PSD natively; PDF and EPS need Ghostscript).
-// Installing a licence only records the key: nothing here is licensed, Magick.NET needs no key.
+// Installing a licence does nothing: nothing here is licensed, Magick.NET needs no key.
 using System;
 using System.Drawing;
 using System.IO;
@@ -12,10 +12,9 @@ namespace WebSupergoo.ImageGlue7
 
     public static class XSettings
     {
-        public static string RedistributionLicense { get; private set; }
         public static XConfig Config { get; } = new XConfig();
 
-        public static void InstallRedistributionLicense(string license) => RedistributionLicense = license;
+        public static void InstallRedistributionLicense(string license) { }
     }
 
     public class XConfig

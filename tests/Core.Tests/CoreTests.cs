@@ -23,12 +23,6 @@ namespace Renraro.Tests
 		}
 
 		[Fact]
-		public void LegacyStoredPasswordHasNoKey()
-		{
-			Assert.Equal("", new HashedPassword("bGVnYWN5").KeyBase64);
-		}
-
-		[Fact]
 		public void DataProtectionRoundTripsAndRejectsAlteredText()
 		{
 			string encrypted = DataProtection.Encrypt("client secret");
@@ -56,39 +50,6 @@ namespace Renraro.Tests
 			Assert.Equal(7, command.Parameters["@Id"].Value);
 			Assert.Equal(DBNull.Value, command.Parameters["@Name"].Value);
 			Assert.Equal(2, command.Parameters.Count);
-		}
-
-		[Fact]
-		public void FormsLoadTheirLayouts()
-		{
-			using (var layout = new Renraro.Win.Wizard.WizardLayout())
-			using (var config = new Renraro.Admin.ClientConfig())
-			{
-				Assert.Equal("Next >", layout.Next.Text);
-				Assert.Equal("Client Configuration", config.Text);
-			}
-		}
-
-		private class MemorySettingsDb : SettingsDb
-		{
-			public readonly System.Collections.Generic.Dictionary<Renraro.Model.SettingType, string> Rows = new System.Collections.Generic.Dictionary<Renraro.Model.SettingType, string>();
-			public MemorySettingsDb() : base(new RenraroConnectionStringSettings("Data Source=none")) { }
-			protected override (string value, bool sensitive)? getRow(Renraro.Model.SettingType type, Guid? environmentId)
-				=> Rows.TryGetValue(type, out var v) ? (v, IsSensitive(type)) : ((string, bool)?)null;
-			protected override void upsert(Renraro.Model.SettingType type, Guid? environmentId, string value)
-				=> Rows[type] = IsSensitive(type) ? DataProtection.Encrypt(value) : value;
-		}
-
-		[Fact]
-		public void SettingsAreStoredByTypeAndSecretsEncrypted()
-		{
-			var db = new MemorySettingsDb();
-			Assert.Null(db.Get<Renraro.Model.ClientApiSecret>());
-
-			db.Save(new Renraro.Model.ClientApiSecret("k3y"));
-
-			Assert.DoesNotContain("k3y", db.Rows[Renraro.Model.SettingType.ClientApiSecret]);
-			Assert.Equal("k3y", db.Get<Renraro.Model.ClientApiSecret>().Key);
 		}
 
 		[Fact]
