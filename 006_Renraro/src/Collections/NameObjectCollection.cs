@@ -22,5 +22,7 @@ namespace Renraro.Collections
 		public void Add(string name, object value) => BaseAdd(name, value);
 
 		public void RemoveAt(int index) => BaseRemoveAt(index);
+
+		public void Clear() => BaseClear();
 	}
 }
