@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization.Formatters.Soap;
@@ -34,6 +35,19 @@ namespace Renraro.Formatters
             stream.Close();
 
             return graph;
+        }
+
+        /// <summary>
+        /// XmlSerializer round trip (see PXmlSerializer).
+        /// </summary>
+        public static string SerializeToXml(object graph)
+        {
+            return PXmlSerializer.SerializeToXml(graph);
+        }
+
+        public static object DeserializeFromXml(string xml, Type type)
+        {
+            return PXmlSerializer.DeserializeFromXml(xml, type);
         }
     }
 }

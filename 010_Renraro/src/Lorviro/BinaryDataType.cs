@@ -7,7 +7,12 @@ namespace Lorviro
         /// </summary>
         Image = 5,
 
-        File = 6
+        File = 6,
+
+        /// <summary>
+        /// Any digital asset, image or file (the default of an asset download).
+        /// </summary>
+        Digital = 7
     }
 
 
