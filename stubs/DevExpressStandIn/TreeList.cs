@@ -74,7 +74,7 @@ namespace DevExpress.XtraTreeList
         void bind()
         {
             foreach (IBindingList b in watched) b.ListChanged -= listChanged;
-            list = dataSource == null ? null : ListBindingHelper.GetList(dataSource, dataMember) as IList;
+            list = resolveList();
             props = list == null ? null : ListBindingHelper.GetListItemProperties(list);
             watched = new[] { dataSource, list }.OfType<IBindingList>().Distinct().ToArray();
             foreach (IBindingList b in watched) b.ListChanged += listChanged;
@@ -82,9 +82,16 @@ namespace DevExpress.XtraTreeList
             LoadNodes();
         }
 
+        // a data member that does not resolve yet (the source is still a type) binds no list until it does
+        IList resolveList()
+        {
+            try { return dataSource == null ? null : ListBindingHelper.GetList(dataSource, dataMember) as IList; }
+            catch (ArgumentException) { return null; }
+        }
+
         void listChanged(object sender, ListChangedEventArgs e)
         {
-            if (e.ListChangedType == ListChangedType.Reset && sender == dataSource && list != ListBindingHelper.GetList(dataSource, dataMember)) bind();
+            if (e.ListChangedType == ListChangedType.Reset && sender == dataSource && list != resolveList()) bind();
             else
             {
                 if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted || e.ListChangedType == ListChangedType.Reset)
