@@ -8,9 +8,6 @@ using Microsoft.Data.SqlClient;
 using Renraro.Win;
 using Xunit;
 
-// WinForms under Mono is driven from one test at a time
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Lorviro.DBInstaller.Tests
 {
     /// <summary>
