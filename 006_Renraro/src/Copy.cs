@@ -29,17 +29,6 @@ namespace Renraro
 			source.WriteTo(stream);
 		}
 
-		public static byte[] ToBytes(Stream stream)
-		{
-			if (stream is MemoryStream memoryStream)
-			{
-				return memoryStream.ToArray();
-			}
-			using (var copy = new MemoryStream())
-			{
-				stream.CopyTo(copy);
-				return copy.ToArray();
-			}
-		}
+		public static byte[] ToBytes(Stream stream) => Utils.StreamUtils.ToByteArray(stream);
 	}
 }

@@ -385,7 +385,7 @@ namespace Renraro.Scheduling
 
         public string ToDisplay()
         {
-            // Same format as DisplayName, but the placeholder name comes from MSG.
+            // Same format as DisplayName, but the placeholder name comes from LOC.
             string nameToUse = !string.IsNullOrEmpty(Name) ? Name : LOC.TEXT(LOC.ID.Task_Unknown);
             string idToUse = Id.HasValue ? Id.Value.ToString() : "-";
 
