@@ -58,7 +58,6 @@ namespace WebSupergoo.ImageGlue7
     public class XImage : IDisposable
     {
         private readonly MagickImageCollection frames;
-        private long frame = 1;
 
         private XImage(MagickImageCollection frames, XImageLoadOptions.ModuleType format)
         {
@@ -102,15 +101,11 @@ namespace WebSupergoo.ImageGlue7
             }
         }
 
-        internal IMagickImage<byte> Current => frames[(int)Math.Max(0, Math.Min(frame - 1, frames.Count - 1))];
+        internal IMagickImage<byte> Current => frames[(int)Math.Max(0, Math.Min(Frame - 1, frames.Count - 1))];
 
         public XImageLoadOptions.ModuleType Format { get; }
         public long FrameCount => frames.Count;
-        public long Frame
-        {
-            get => frame;
-            set => frame = value;
-        }
+        public long Frame { get; set; } = 1;
         public int Width => (int)Current.Width;
         public int Height => (int)Current.Height;
         public double HRes => ppi(Current.Density).X;

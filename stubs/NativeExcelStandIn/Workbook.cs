@@ -254,8 +254,9 @@ namespace NativeExcel
                 Sheet.RemoveRow(r);
         }
 
-        internal static object ValueOf(ICell cell)
+        internal object GetValue(int row, int column)
         {
+            ICell cell = Cell(row, column);
             if (cell == null)
                 return null;
             CellType type = cell.CellType == CellType.Formula ? cell.CachedFormulaResultType : cell.CellType;
@@ -271,8 +272,6 @@ namespace NativeExcel
                     return null;
             }
         }
-
-        internal object GetValue(int row, int column) => ValueOf(Cell(row, column));
 
         internal string GetDisplayText(int row, int column)
         {
