@@ -1,6 +1,6 @@
 // Stand-in for the commercial control library (not served), written for running this project here.
 // A self-drawn tree list on a plain WinForms Control: shows the rows of its data source as nodes
-// (parents found through KeyFieldName/ParentFieldName), with columns, sorting, selection, a focused
+// (parents found through KeyFieldName and the ParentID field), with columns, sorting, selection, a focused
 // node kept in step with the binding position, check boxes, state images and an in-place text editor.
 using System;
 using System.Collections;
@@ -23,7 +23,8 @@ namespace DevExpress.XtraTreeList
         const int HeaderHeight = 20, RowHeight = 18, Indent = 16;
 
         object dataSource;
-        string dataMember = "", keyFieldName = "ID", parentFieldName = "ParentID";
+        string dataMember = "", keyFieldName = "ID";
+        const string parentFieldName = "ParentID";
         IList list;
         IBindingList[] watched = new IBindingList[0];
         PropertyDescriptorCollection props;
@@ -63,12 +64,6 @@ namespace DevExpress.XtraTreeList
         {
             get { return keyFieldName; }
             set { keyFieldName = value ?? ""; LoadNodes(); }
-        }
-
-        public string ParentFieldName
-        {
-            get { return parentFieldName; }
-            set { parentFieldName = value ?? ""; LoadNodes(); }
         }
 
         void bind()
@@ -255,7 +250,7 @@ namespace DevExpress.XtraTreeList
         public event ColumnChangedEventHandler ColumnChanged;
         internal void OnColumnChanged(TreeListColumn column)
         {
-            ColumnChanged?.Invoke(this, new ColumnChangedEventArgs(column));
+            ColumnChanged?.Invoke(this, new ColumnChangedEventArgs());
             Invalidate();
         }
 
@@ -267,7 +262,6 @@ namespace DevExpress.XtraTreeList
             {
                 if (value == focusedNode) return;
                 CloseEditor();
-                TreeListNode old = focusedNode;
                 focusedNode = value;
                 if (!OptionsSelection.MultiSelect || Selection.Count == 0) Selection.Set(value);
                 if (value != null) makeVisible(value);
@@ -276,7 +270,7 @@ namespace DevExpress.XtraTreeList
                     var cm = BindingContext[dataSource, dataMember] as CurrencyManager;
                     if (cm != null && cm.List == list && cm.Position != value.Id) cm.Position = value.Id;
                 }
-                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
+                FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(value));
                 Invalidate();
             }
         }
@@ -509,13 +503,10 @@ namespace DevExpress.XtraTreeList
             foreach (var cw in widths)
             {
                 var bounds = new Rectangle(x, 0, cw.Value, HeaderHeight);
-                var a = new CustomDrawColumnHeaderEventArgs(cw.Key, g, bounds, new AppearanceObject { Font = Font });
+                var a = new CustomDrawColumnHeaderEventArgs(cw.Key, g, new AppearanceObject { Font = Font });
                 CustomDrawColumnHeader?.Invoke(this, a);
-                if (!a.Handled)
-                {
-                    ControlPaint.DrawButton(g, bounds, ButtonState.Normal);
-                    TextRenderer.DrawText(g, a.Caption, a.Appearance.Font, bounds, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
-                }
+                ControlPaint.DrawButton(g, bounds, ButtonState.Normal);
+                TextRenderer.DrawText(g, a.Caption, a.Appearance.Font, bounds, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
                 x += cw.Value;
             }
 
@@ -600,11 +591,7 @@ namespace DevExpress.XtraTreeList
             TreeListNode node = hit.Node;
             if (hit.HitInfoType == HitInfoType.Column && e.Button == MouseButtons.Left) dragColumn = hit.Column;
             else if (node != null && e.Button == MouseButtons.Left && hit.HitInfoType == HitInfoType.Button) node.Expanded = !node.Expanded;
-            else if (node != null && e.Button == MouseButtons.Left && hit.HitInfoType == HitInfoType.NodeCheckBox)
-            {
-                node.Checked = !node.Checked;
-                AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
-            }
+            else if (node != null && e.Button == MouseButtons.Left && hit.HitInfoType == HitInfoType.NodeCheckBox) toggleCheck(node);
             else if (node != null && e.Clicks == 1)
             {
                 bool wasFocused = node == focusedNode && hit.Column != null && hit.Column == focusedColumn;
@@ -657,17 +644,17 @@ namespace DevExpress.XtraTreeList
                 case Keys.Home: if (v.Count > 0) FocusedNode = v[0]; break;
                 case Keys.End: MoveLast(); break;
                 case Keys.F2: ShowEditor(); break;
-                case Keys.Space:
-                    if (OptionsView.ShowCheckBoxes && focusedNode != null)
-                    {
-                        focusedNode.Checked = !focusedNode.Checked;
-                        AfterCheckNode?.Invoke(this, new NodeEventArgs(focusedNode));
-                    }
-                    break;
+                case Keys.Space: if (OptionsView.ShowCheckBoxes && focusedNode != null) toggleCheck(focusedNode); break;
                 default: return;
             }
             if (!OptionsSelection.MultiSelect || (e.Modifiers & Keys.Shift) == 0) Selection.Set(focusedNode);
             else Selection.Add(focusedNode);
+        }
+
+        void toggleCheck(TreeListNode node)
+        {
+            node.Checked = !node.Checked;
+            AfterCheckNode?.Invoke(this, new NodeEventArgs(node));
         }
 
         protected override void OnResize(EventArgs e)

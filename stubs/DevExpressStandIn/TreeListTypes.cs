@@ -28,7 +28,7 @@ namespace DevExpress.XtraTreeList.Columns
         int width = 75, visibleIndex = -1;
         SortOrder sortOrder = SortOrder.None;
 
-        public TreeList TreeList { get; internal set; }
+        internal TreeList TreeList { get; set; }
         public string Name { get; set; } = "";
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
 
@@ -287,8 +287,7 @@ namespace DevExpress.XtraTreeList
 
     public class FocusedNodeChangedEventArgs : NodeEventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
-        public TreeListNode OldNode { get; }
+        public FocusedNodeChangedEventArgs(TreeListNode node) : base(node) { }
     }
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
 
@@ -306,11 +305,7 @@ namespace DevExpress.XtraTreeList
     }
     public delegate void GetStateImageEventHandler(object sender, GetStateImageEventArgs e);
 
-    public class ColumnChangedEventArgs : EventArgs
-    {
-        public ColumnChangedEventArgs(TreeListColumn column) { Column = column; }
-        public TreeListColumn Column { get; }
-    }
+    public class ColumnChangedEventArgs : EventArgs { }
     public delegate void ColumnChangedEventHandler(object sender, ColumnChangedEventArgs e);
 
     public class CellValueChangedEventArgs : NodeEventArgs
@@ -323,14 +318,12 @@ namespace DevExpress.XtraTreeList
 
     public class CustomDrawColumnHeaderEventArgs : EventArgs
     {
-        internal CustomDrawColumnHeaderEventArgs(TreeListColumn column, Graphics graphics, Rectangle bounds, AppearanceObject appearance)
-        { Column = column; Graphics = graphics; Bounds = bounds; Appearance = appearance; Caption = column.Caption; }
+        internal CustomDrawColumnHeaderEventArgs(TreeListColumn column, Graphics graphics, AppearanceObject appearance)
+        { Column = column; Graphics = graphics; Appearance = appearance; Caption = column.Caption; }
         public TreeListColumn Column { get; }
         public string Caption { get; set; }
         public Graphics Graphics { get; }
-        public Rectangle Bounds { get; }
         public AppearanceObject Appearance { get; }
-        public bool Handled { get; set; }
     }
     public delegate void CustomDrawColumnHeaderEventHandler(object sender, CustomDrawColumnHeaderEventArgs e);
 

@@ -88,7 +88,7 @@ namespace DevExpress.XtraBars
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
-    /// <summary>A toolbar button's state; no bar draws it here, PerformClick raises ItemClick.</summary>
+    /// <summary>A toolbar button's state; no bar draws it or raises ItemClick here.</summary>
     public class BarButtonItem : Component
     {
         public event ItemClickEventHandler ItemClick;
@@ -96,10 +96,5 @@ namespace DevExpress.XtraBars
         public BarItemVisibility Visibility { get; set; }
         public BarButtonStyle ButtonStyle { get; set; }
         public bool Down { get; set; }
-
-        public void PerformClick()
-        {
-            if (Enabled && Visibility != BarItemVisibility.Never) ItemClick?.Invoke(this, new ItemClickEventArgs(this));
-        }
     }
 }

@@ -59,9 +59,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public class CloseUpEventArgs : EventArgs
     {
-        public CloseUpEventArgs(object value, bool acceptValue) { Value = value; AcceptValue = acceptValue; }
-        public object Value { get; set; }
-        public bool AcceptValue { get; set; }
+        public bool AcceptValue { get; set; } = true;
     }
     public delegate void CloseUpEventHandler(object sender, CloseUpEventArgs e);
 
@@ -407,7 +405,7 @@ namespace DevExpress.XtraEditors
 
         protected virtual Control PopupContent { get { return null; } }
 
-        public void ShowPopup()
+        void ShowPopup()
         {
             Control content = PopupContent;
             if (content == null || (popupForm != null && popupForm.Visible)) return;
@@ -425,14 +423,12 @@ namespace DevExpress.XtraEditors
             Popup?.Invoke(this, EventArgs.Empty);
         }
 
-        /// <summary>Raises CloseUp, hides the popup and takes CloseUp's Value when accepted.</summary>
+        /// <summary>Raises CloseUp and hides the popup.</summary>
         public void ClosePopup()
         {
             if (popupForm == null || !popupForm.Visible) return;
-            var e = new CloseUpEventArgs(EditValue, true);
-            CloseUp?.Invoke(this, e);
+            CloseUp?.Invoke(this, new CloseUpEventArgs());
             popupForm.Hide();
-            if (e.AcceptValue) EditValue = e.Value;
         }
 
         protected override void OnButtonPressed(EditorButton button)

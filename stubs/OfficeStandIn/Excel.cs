@@ -1,9 +1,7 @@
 // Stand-in for the Excel host (Microsoft.Office.Interop.Excel), for running the add-in here: one plain in-memory worksheet
-// that records cell values, column widths, row heights and the pictures placed on it.
+// that records cell values, column widths and row heights, and sizes the pictures placed on it.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.IO;
 using System.Linq;
 using Microsoft.Office.Core;
 
@@ -95,48 +93,19 @@ namespace Microsoft.Office.Interop.Excel
 
     public class Shapes
     {
-        private readonly List<Shape> shapes = new List<Shape>();
-
-        public int Count => shapes.Count;
-        public Shape this[int Index] => shapes[Index - 1];
-
-        /// <summary>Reads the picture now (the file may be temporary) and places it at the given bounds.</summary>
-        public Shape AddPicture(string Filename, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height)
-        {
-            Size size;
-            using (var stream = new MemoryStream(File.ReadAllBytes(Filename)))
-            using (var image = Image.FromStream(stream))
-                size = image.Size;
-            var shape = new Shape(size, Left, Top, Width, Height);
-            shapes.Add(shape);
-            return shape;
-        }
+        /// <summary>Places the picture at the given bounds.</summary>
+        public Shape AddPicture(string Filename, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height) =>
+            new Shape { Width = Width, Height = Height };
     }
 
     public class Shape
     {
-        private readonly float originalWidth, originalHeight;
-
-        internal Shape(Size pictureSize, float left, float top, float width, float height)
-        {
-            PictureSize = pictureSize;
-            Left = left;
-            Top = top;
-            Width = originalWidth = width;
-            Height = originalHeight = height;
-        }
-
-        public Size PictureSize { get; }
-        public float Left { get; set; }
-        public float Top { get; set; }
         public float Width { get; set; }
         public float Height { get; set; }
 
-        /// <summary>Scales from the top-left corner, relative to the current or (msoTrue) the original size.</summary>
-        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale) =>
-            Width = (RelativeToOriginalSize == MsoTriState.msoTrue ? originalWidth : Width) * Factor;
+        /// <summary>Scales from the top-left corner, relative to the current size.</summary>
+        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale) => Width *= Factor;
 
-        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale) =>
-            Height = (RelativeToOriginalSize == MsoTriState.msoTrue ? originalHeight : Height) * Factor;
+        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale) => Height *= Factor;
     }
 }

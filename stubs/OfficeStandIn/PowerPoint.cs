@@ -1,8 +1,6 @@
 // Stand-in for the PowerPoint host (Microsoft.Office.Interop.PowerPoint), for running the add-in here: a plain in-memory
-// presentation of one slide that records the text boxes, pictures and tables placed on it and the current selection.
+// presentation of one slide that keeps the current selection and lays out the text boxes, pictures and tables placed on it.
 using System.Collections.Generic;
-using System.Drawing;
-using System.IO;
 using System.Linq;
 using Microsoft.Office.Core;
 
@@ -41,7 +39,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         private readonly List<Slide> slides;
         internal Slides(List<Slide> slides) { this.slides = slides; }
 
-        public int Count => slides.Count;
         public Slide this[int index] => slides[index - 1];
     }
 
@@ -94,7 +91,6 @@ namespace Microsoft.Office.Interop.PowerPoint
     {
         private readonly Application application;
         private readonly Slide slide;
-        private readonly List<Shape> shapes = new List<Shape>();
 
         internal Shapes(Application application, Slide slide)
         {
@@ -102,15 +98,8 @@ namespace Microsoft.Office.Interop.PowerPoint
             this.slide = slide;
         }
 
-        public int Count => shapes.Count;
-        public Shape this[int index] => shapes[index - 1];
-
-        private Shape add(float left, float top, float width, float height)
-        {
-            var shape = new Shape(application, slide) { Left = left, Top = top, Width = width, Height = height };
-            shapes.Add(shape);
-            return shape;
-        }
+        private Shape add(float left, float top, float width, float height) =>
+            new Shape(application, slide) { Left = left, Top = top, Width = width, Height = height };
 
         /// <summary>The cells share the table's bounds equally.</summary>
         public Shape AddTable(int NumRows, int NumColumns, float Left, float Top, float Width, float Height)
@@ -125,15 +114,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height) => add(Left, Top, Width, Height);
 
-        /// <summary>Reads the picture now (the file may be temporary).</summary>
-        public Shape AddPicture(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height)
-        {
-            var shape = add(Left, Top, Width, Height);
-            using (var stream = new MemoryStream(File.ReadAllBytes(FileName)))
-            using (var image = Image.FromStream(stream))
-                shape.PictureSize = image.Size;
-            return shape;
-        }
+        public Shape AddPicture(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height) => add(Left, Top, Width, Height);
     }
 
     public class Shape
@@ -153,8 +134,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float Height { get; set; }
         public Table Table { get; internal set; }
         public TextFrame TextFrame { get; } = new TextFrame();
-        /// <summary>Pixel size of a picture shape's picture; empty for other shapes.</summary>
-        public Size PictureSize { get; internal set; }
 
         public void Select(MsoTriState Replace) => application.ActiveWindow.Selection.Select(slide, this);
 

@@ -122,10 +122,9 @@ namespace Microsoft.Office.Interop.Word
         }
 
         internal Story Story { get; }
-        public int Start { get; }
-        public int End => end ?? Story.Items.Count;
+        internal int Start { get; }
+        internal int End => end ?? Story.Items.Count;
         public InlineShapes InlineShapes => new InlineShapes(this);
-        public ParagraphFormat ParagraphFormat => Story.ParagraphFormat;
         public string Text => string.Concat(Story.Items.Skip(Start).Take(End - Start).OfType<string>());
 
         public void InsertAfter(string Text) => Story.Items.Insert(End, Text);

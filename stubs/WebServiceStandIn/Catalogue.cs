@@ -14,15 +14,16 @@ namespace WebServiceStandIn
     {
         private readonly XElement data;
         private readonly string folder;
+        private readonly List<string> languageCodes;
 
         public Catalogue(string file)
         {
             data = XElement.Load(file);
             folder = Path.GetDirectoryName(Path.GetFullPath(file));
+            languageCodes = data.Element("Languages").Elements().Select(l => (string)l.Attribute("mscodexp")).ToList();
         }
 
         private IEnumerable<XElement> features => data.Element("Features").Elements();
-        private List<string> languageCodes => data.Element("Languages").Elements().Select(l => (string)l.Attribute("mscodexp")).ToList();
 
         public string GetLanguages() => new XElement("Languages", data.Element("Languages").Elements()).ToString();
 
