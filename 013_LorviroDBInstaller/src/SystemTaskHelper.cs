@@ -36,9 +36,8 @@ public static class SystemTaskHelper
     private static void createUpdateLicenseTask(Action<string> updateProgress, Tasks tasksDb, bool enable)
     {
         DateTime taskStartTimeWithJitter = SystemTaskHelper.getTaskStartTimeWithJitter(1);
-        // The start time is stored in UTC with an IANA zone id taken from the local Windows zone;
-        // "001" selects the default territory mapping.
-        TaskTrigger taskTrigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(taskStartTimeWithJitter), TZConvert.GetTimeZoneInfo(TZConvert.TryWindowsToIana(TimeZoneInfo.Local.Id, "001", out string ianaId) ? ianaId : TimeZoneInfo.Local.Id), 1, new List<DayOfWeek>()
+        // The start time is stored in UTC with the local time zone.
+        TaskTrigger taskTrigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(taskStartTimeWithJitter), TimeZoneInfo.Local, 1, new List<DayOfWeek>()
         {
             DayOfWeek.Sunday
         }));
@@ -134,7 +133,7 @@ public static class SystemTaskHelper
             action(str2);
             DateTime startup = SystemTaskHelper.getFirstComingSundayAtLocalHourInUTC(2);
             TaskAction taskActionWithDefaults = TaskAction.CreateTaskActionWithDefaults(taskActionType);
-            TaskTrigger trigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(startup), TZConvert.GetTimeZoneInfo(TZConvert.TryWindowsToIana(TimeZoneInfo.Local.Id, "001", out string ianaId) ? ianaId : TimeZoneInfo.Local.Id), 1, new List<DayOfWeek>()
+            TaskTrigger trigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(startup), TimeZoneInfo.Local, 1, new List<DayOfWeek>()
             {
                 DayOfWeek.Sunday
             }));
@@ -165,7 +164,7 @@ public static class SystemTaskHelper
             action(str2);
             DateTime startup = SystemTaskHelper.getFirstComingSundayAtLocalHourInUTC(3);
             TaskAction taskActionWithDefaults = TaskAction.CreateTaskActionWithDefaults(taskActionType);
-            TaskTrigger trigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(startup), TZConvert.GetTimeZoneInfo(TZConvert.TryWindowsToIana(TimeZoneInfo.Local.Id, "001", out string ianaId) ? ianaId : TimeZoneInfo.Local.Id), 1, new List<DayOfWeek>()
+            TaskTrigger trigger = TaskTrigger.CreateOnAScheduleTrigger(enable, Schedule.CreateWeeklySchedule(new DateTime?(startup), TimeZoneInfo.Local, 1, new List<DayOfWeek>()
             {
                 DayOfWeek.Sunday
             }));

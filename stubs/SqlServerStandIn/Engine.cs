@@ -326,7 +326,7 @@ namespace SqlServerStandIn
                 case ColType.BigInt: return Convert.ToInt64(v);
                 case ColType.TinyInt: return Convert.ToByte(v);
                 case ColType.Bit: return Convert.ToBoolean(v);
-                case ColType.DateTime: return v is DateTimeOffset o ? o.DateTime : Convert.ToDateTime(v);
+                case ColType.DateTime: return Convert.ToDateTime(v);
                 case ColType.Guid: return v is Guid g ? g : Guid.Parse(v.ToString());
                 default: return v;
             }
@@ -341,7 +341,7 @@ namespace SqlServerStandIn
         static readonly Dictionary<string, ColType> clrTypes = new Dictionary<string, ColType>
         {
             ["String"] = ColType.Str, ["Int32"] = ColType.Int, ["Int16"] = ColType.Int, ["Int64"] = ColType.BigInt, ["Byte"] = ColType.TinyInt,
-            ["Boolean"] = ColType.Bit, ["DateTime"] = ColType.DateTime, ["Guid"] = ColType.Guid, ["Decimal"] = ColType.Numeric,
+            ["Boolean"] = ColType.Bit, ["DateTime"] = ColType.DateTime, ["Guid"] = ColType.Guid,
         };
 
         /// <summary>Evaluates an expression: column, XML .value()/.exist(), parameter, literal or server function.</summary>
@@ -365,7 +365,6 @@ namespace SqlServerStandIn
             if ((m = Regex.Match(e, @"^@(\w+)$")).Success)
             {
                 if (!c.P.TryGetValue(m.Groups[1].Value, out object v)) throw new SqlError(137, 15, $"Must declare the scalar variable \"@{m.Groups[1].Value}\".");
-                v = v is DateTimeOffset o ? o.DateTime : v;
                 return ("", v == null ? ColType.Str : clrTypes.TryGetValue(v.GetType().Name, out ColType ct) ? ct : ColType.Str, v);
             }
             if ((m = Regex.Match(e, @"^N?'((?:[^']|'')*)'$")).Success) return ("", ColType.Str, m.Groups[1].Value.Replace("''", "'"));

@@ -345,8 +345,6 @@ namespace SqlServerStandIn
             }
             if (proc.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
                 state.Execute(this, (string)values[0], named, r);
-            else if (proc.Equals("sp_reset_connection", StringComparison.OrdinalIgnoreCase))
-            { rollback(); Database = loginDatabase; }
             else throw new SqlError(2812, 16, $"Could not find stored procedure '{proc}'.");
         }
 
@@ -378,7 +376,8 @@ namespace SqlServerStandIn
         }
     }
 
-    /// <summary>Decodes RPC parameter values (TYPE_INFO followed by the value).</summary>
+    /// <summary>Decodes RPC parameter values (TYPE_INFO followed by the value): the types SqlClient sends for the
+    /// installer's values (string, int, long, bool, Guid, DateTime).</summary>
     static class Params
     {
         public static object Read(Rd r)
@@ -386,68 +385,24 @@ namespace SqlServerStandIn
             byte t = r.U8();
             switch (t)
             {
-                case 0x30: return r.U8();
-                case 0x32: return r.U8() != 0;
-                case 0x34: return (short)r.U16();
-                case 0x38: return r.I32();
-                case 0x7F: return r.I64();
-                case 0x3D: return dateTime(r.I32(), r.I32());
-                case 0x3E: return BitConverter.Int64BitsToDouble(r.I64());
-                case 0x24: case 0x26: case 0x68: case 0x6D: case 0x6F:
+                case 0x24: case 0x26: case 0x68: case 0x6F:
                     {
                         r.U8();
                         int n = r.U8();
                         if (n == 0) return null;
                         if (t == 0x24) return new Guid(r.Bytes(16));
                         if (t == 0x68) return r.U8() != 0;
-                        if (t == 0x6D) return n == 4 ? (object)BitConverter.ToSingle(r.Bytes(4), 0) : BitConverter.ToDouble(r.Bytes(8), 0);
-                        if (t == 0x6F) return n == 8 ? dateTime(r.I32(), r.I32()) : new DateTime(1900, 1, 1).AddDays(r.U16()).AddMinutes(r.U16());
+                        if (t == 0x6F) return dateTime(r.I32(), r.I32());
                         long v = r.Le(n);
                         return n == 1 ? (object)(byte)v : n == 2 ? (short)v : n == 4 ? (int)v : (object)v;
                     }
-                case 0x6A: case 0x6C:
-                    {
-                        r.U8(); r.U8(); int scale = r.U8();
-                        int n = r.U8();
-                        if (n == 0) return null;
-                        bool positive = r.U8() == 1;
-                        var m = new BigInteger(r.Bytes(n - 1).Concat(new byte[1]).ToArray());
-                        decimal d = (decimal)m / (decimal)Math.Pow(10, scale);
-                        return positive ? d : -d;
-                    }
-                case 0x28: return r.U8() == 0 ? null : (object)new DateTime(r.Le(3) * TimeSpan.TicksPerDay);
-                case 0x29: case 0x2A: case 0x2B:
-                    {
-                        int scale = r.U8();
-                        if (r.U8() == 0) return null;
-                        long ticks = r.Le(scale <= 2 ? 3 : scale <= 4 ? 4 : 5) * (long)Math.Pow(10, 7 - scale);
-                        if (t == 0x29) return new TimeSpan(ticks);
-                        ticks += r.Le(3) * TimeSpan.TicksPerDay;
-                        if (t == 0x2A) return new DateTime(ticks);
-                        return new DateTimeOffset(new DateTime(ticks, DateTimeKind.Utc)).ToOffset(TimeSpan.FromMinutes((short)r.U16()));
-                    }
-                case 0xA5: case 0xA7: case 0xAD: case 0xAF: case 0xE7: case 0xEF:
+                case 0xE7:
                     {
                         int max = r.U16();
-                        bool text = t == 0xA7 || t == 0xAF || t == 0xE7 || t == 0xEF;
-                        if (text) r.Bytes(5);
+                        r.Bytes(5);  // collation
                         byte[] data = max == 0xFFFF ? plp(r) : shortLen(r);
-                        if (data == null || !text) return data;
-                        return t == 0xE7 || t == 0xEF ? Encoding.Unicode.GetString(data) : Encoding.GetEncoding(28591).GetString(data);
+                        return data == null ? null : Encoding.Unicode.GetString(data);
                     }
-                case 0x22: case 0x23: case 0x63:
-                    {
-                        r.I32();
-                        if (t != 0x22) r.Bytes(5);
-                        int n = r.I32();
-                        if (n == -1) return null;
-                        byte[] data = r.Bytes(n);
-                        return t == 0x22 ? (object)data : t == 0x63 ? Encoding.Unicode.GetString(data) : Encoding.GetEncoding(28591).GetString(data);
-                    }
-                case 0xF1:
-                    r.U8();
-                    byte[] xml = plp(r);
-                    return xml == null ? null : Encoding.Unicode.GetString(xml);
                 default: throw new SqlError(8016, 16, $"The incoming tabular data stream (TDS) remote procedure call (RPC) protocol stream is incorrect. Type 0x{t:X2} is not supported here.");
             }
         }
