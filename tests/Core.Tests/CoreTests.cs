@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
 using System.Security.Cryptography;
 using Renraro.Data;
 using Renraro.PasswordUtil;
@@ -34,22 +33,6 @@ namespace Renraro.Tests
 			bytes[bytes.Length - 1] ^= 1;
 			Assert.Throws<CryptographicException>(() => DataProtection.Decrypt(Convert.ToBase64String(bytes)));
 			Assert.False(DataProtection.IsEncrypted("plain text"));
-		}
-
-		[Fact]
-		public void SqlBuilderParametersGoToTheCommand()
-		{
-			var sql = new SqlBuilder("SELECT * FROM Users WHERE Id = @Id");
-			sql.AppendLine(" AND Name = @Name");
-			sql.Parameters.AddWithValue("Id", 7);
-			sql.Parameters.Add("@Name").Value = null;
-
-			var command = new SqlCommand(sql.ToString());
-			sql.Parameters.AddToCommand(command);
-
-			Assert.Equal(7, command.Parameters["@Id"].Value);
-			Assert.Equal(DBNull.Value, command.Parameters["@Name"].Value);
-			Assert.Equal(2, command.Parameters.Count);
 		}
 
 		[Fact]

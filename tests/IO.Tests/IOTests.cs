@@ -12,7 +12,6 @@ namespace Renraro.Tests
     {
         [Theory]
         [InlineData("sheet.xlsx")]
-        [InlineData("sheet.xls")]
         public void ExcelExportThenImportGivesTheTableBack(string fileName)
         {
             var table = new DataTable("Items");

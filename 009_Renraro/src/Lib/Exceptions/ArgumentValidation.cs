@@ -47,16 +47,5 @@ namespace Renraro.Lib.Exceptions
             if (value < minimum)
                 throw new ArgumentOutOfRangeException(paramName, value, $"The value must be at least {minimum}.");
         }
-
-        public static void ThrowIfNegative(int value, string paramName)
-        {
-            ThrowIfLessThan(value, 0, paramName);
-        }
-
-        public static void ThrowIf(bool condition, string paramName, string message)
-        {
-            if (condition)
-                throw new ArgumentException(message, paramName);
-        }
     }
 }
