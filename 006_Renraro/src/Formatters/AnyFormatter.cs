@@ -241,10 +241,10 @@ namespace Renraro.Formatters
 
             try
             {
-                if (AnyClass.HasInterface(typeof(ISerializable), entry))
+                if (typeof(ISerializable).IsAssignableFrom(entry.Type))
                 {
-                    // only works with public ISerializeable constructor
-                    entry.Value = new AnyClass(entry.Type, si, Context).Instance;
+                    // the ISerializable constructor is found whether it is public or not
+                    entry.Value = new AnyClass(entry.Type, new object[] { si, Context }).Instance;
                 }
                 else
                 {
@@ -255,7 +255,7 @@ namespace Renraro.Formatters
                     {
                         // Every serializable member must have been read. GetValue throws for a
                         // missing name, and the catch below wraps that.
-                        objects[i] = si.GetValue(members[i].Name, typeof(object));
+                        objects[i] = si.GetValue(members[i].Name, ((FieldInfo)members[i]).FieldType);
                     }
                     FormatterServices.PopulateObjectMembers(entry.Value, members, objects);
                 }

@@ -3,6 +3,7 @@ using System.Xml;
 using System.Xml.Schema;
 using System.IO;
 using System.Text;
+using System.Linq;
 
 namespace Renraro.Formatters
 {
@@ -143,7 +144,7 @@ namespace Renraro.Formatters
 				}
 				else
 				{
-					entry.Type = AnyClass.GetType(reader.Value);
+					entry.Type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(reader.Value)).FirstOrDefault(t => t != null);
 				}
 				reader.MoveToElement();
 			}

@@ -4,4 +4,8 @@ namespace Renraro.Win
     /// Raised after the data source is updated.
     /// </summary>
     public delegate void DataSourceUpdatedEventHandler(object sender, DataSourceUpdatedEventArgs e);
+
+    public class DataSourceUpdatedEventArgs : System.EventArgs
+    {
+    }
 }

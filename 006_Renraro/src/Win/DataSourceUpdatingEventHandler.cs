@@ -4,4 +4,8 @@ namespace Renraro.Win
     /// Raised before the data source is updated.
     /// </summary>
     public delegate void DataSourceUpdatingEventHandler(object sender, DataSourceUpdatingEventArgs e);
+
+    public class DataSourceUpdatingEventArgs : System.EventArgs
+    {
+    }
 }

@@ -1,0 +1,9 @@
+namespace Renraro.Data
+{
+	/// <summary>
+	/// What IEditor.Saving returns.
+	/// </summary>
+	public class EditorResult
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Renraro.Web
+{
+	/// <summary>
+	/// What an IRemoteCaller sends.
+	/// </summary>
+	public class RemoteCallData
+	{
+	}
+}

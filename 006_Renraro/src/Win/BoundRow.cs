@@ -1,0 +1,9 @@
+namespace Renraro.Win
+{
+	/// <summary>
+	/// The row an IDataEditor is bound to.
+	/// </summary>
+	public class BoundRow
+	{
+	}
+}
