@@ -33,6 +33,13 @@ namespace Renraro.ContentStore.Sync
         public Guid FileId { get; set; }
         public string SyncToken { get; set; }
     }
+
+    /// <summary>
+    /// An item configuration as it is sent to a content store to create or replace one.
+    /// </summary>
+    public class ItemConfiguration
+    {
+    }
 }
 
 namespace Renraro.Model
@@ -44,5 +51,12 @@ namespace Renraro.Model
     {
         public Guid FileId { get; set; }
         public string SyncToken { get; set; }
+    }
+
+    /// <summary>
+    /// An item configuration as it is sent to a content store to create or replace one.
+    /// </summary>
+    public class ItemConfiguration
+    {
     }
 }
