@@ -61,6 +61,7 @@ namespace Microsoft.Office.Interop.Word
             {
                 var table = new Table(document.Application, NumRows, NumColumns);
                 Range.Story.Items.Insert(Range.Start, table);
+                document.Application.Selection.MovePast(Range.Story, Range.Start);
                 document.tables.Add(table);
                 return table;
             }
@@ -87,6 +88,12 @@ namespace Microsoft.Office.Interop.Word
             this.story = story;
             this.start = start;
             this.end = end;
+        }
+
+        /// <summary>A caret where a table was put stays after the table, so the next insert follows it.</summary>
+        internal void MovePast(Story story, int at)
+        {
+            if (this.story == story && start == at && end == at) start = end = at + 1;
         }
 
         public Range Range => new Range(story, start, end);

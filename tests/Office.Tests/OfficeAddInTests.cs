@@ -140,6 +140,36 @@ namespace Renraro.Tests.Office
         }
 
         [Fact]
+        public void PropertiesAreInsertedInTheDataLanguage()
+        {
+            var panel = start();
+            find<ComboBox>(panel, "dataLangCtrl").SelectedValue = "DEU";
+            search(panel, "TB-40");
+            var properties = find<TreeList>(panel, "propertyTableList");
+            pumpUntil(() => properties.Nodes.Count > 0);
+            properties.Selection.Clear();
+            properties.Nodes.Where(n => (string)n["ID"] == "Description").ToList().ForEach(properties.Selection.Add);
+            properties.Nodes.Where(n => (string)n["ID"] == "Colour").ToList().ForEach(properties.Selection.Add);
+
+            raise(properties, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+
+            var table = word.ActiveDocument.Tables.Cast<Word.Table>().Single();
+            Assert.Equal("Werkzeugkasten aus Stahl, 40 cm", table.Rows[1].Cells[2].Range.Text);
+            Assert.Equal("Farbe", table.Rows[2].Cells[1].Range.Text);
+        }
+
+        [Fact]
+        public void ValueInsertedAfterATableWithANumberFollowsTheTable()
+        {
+            IOfficeTableHelper helper = new PWordHelper(word);
+            helper.InsertTable(1, 2).InsertObject(1, 2, 1.25);
+
+            helper.InsertValueAtInputFocus("Black");
+
+            Assert.Equal(new object[] { word.ActiveDocument.Tables.Cast<Word.Table>().Single(), "Black" }, word.ActiveDocument.Content);
+        }
+
+        [Fact]
         public void SettingsAreSavedAndReadBack()
         {
             search(start(), "drill");

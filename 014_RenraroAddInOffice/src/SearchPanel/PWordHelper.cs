@@ -57,10 +57,12 @@ namespace Renraro.AddIn.Office.SearchPanel {
                 cell.Range.InsertAfter(value != null ? value.ToString() ?? "" : "");
                 if (value is double) {
                     // Alignment is applied through the selection, so the cell is selected first;
-                    // this moves the user's selection.
-                    cell.Range.Select();
+                    // the user's selection is put back afterwards.
                     var selection = application.ActiveDocument.Application.Selection;
+                    var userRange = selection.Range;
+                    cell.Range.Select();
                     selection.ParagraphFormat.Alignment = Microsoft.Office.Interop.Word.WdParagraphAlignment.wdAlignParagraphRight;
+                    userRange.Select();
 
                 }
             }

@@ -524,7 +524,7 @@ namespace Renraro.AddIn.Office.SearchPanel
 
             // Two tables are built from the same elements. The one in the view language is shown
             // in the grid. The one in the data language is kept in tableWithPasteDetails for
-            // inserting into the document.
+            // inserting into the document (pasteRow).
             var dataTable = buildTable(docElements, features, args.SearchPanelSettings.ViewLangChoice.Value,featureDefinitions);
             tableWithPasteDetails = buildTable(docElements, features, args.SearchPanelSettings.DataLangChoice.Value, featureDefinitions);
 
@@ -1094,7 +1094,7 @@ namespace Renraro.AddIn.Office.SearchPanel
                 if (hit.Node != null && hit.Column != null)
                 {
                     var row = propertyTableList.GetDataRecordByNode(hit.Node) as DataRowView;
-                    insertRenraroDataAtInputFocus(row?.Row, hit.Column);
+                    insertRenraroDataAtInputFocus(pasteRow(row?.Row), hit.Column);
                 }
             }
             if (propertyTableList.Selection.Count > 1)
@@ -1112,7 +1112,7 @@ namespace Renraro.AddIn.Office.SearchPanel
                     for (int c = 0; c < propertyTableList.VisibleColumns.Count; c++)
                     {                        
                         var column = propertyTableList.VisibleColumns[c];
-                        var v = row.Row[column.FieldName]?.ToString() ?? "";
+                        var v = pasteRow(row.Row)[column.FieldName]?.ToString() ?? "";
                         if (Copy.TryGetGuid(v, out var guid))
                         {
                             var img = imageCache.GetImage(guid, leImageSize.EditValue?.ToString() ?? "");
@@ -1127,6 +1127,17 @@ namespace Renraro.AddIn.Office.SearchPanel
                 }
             }
             propertyTableList.Selection.Clear();
+        }
+
+        /// <summary>
+        /// The row of tableWithPasteDetails (data language) matching a row of the grid: the same feature, at the same place
+        /// among that feature's rows. The grid's row where the data language has none.
+        /// </summary>
+        private DataRow pasteRow(DataRow row)
+        {
+            if (row == null || tableWithPasteDetails == null) return row;
+            Func<DataTable, IEnumerable<DataRow>> same = t => t.Rows.Cast<DataRow>().Where(r => Equals(r["ID"], row["ID"]));
+            return same(tableWithPasteDetails).ElementAtOrDefault(same(row.Table).ToList().IndexOf(row)) ?? row;
         }
 
         /// <summary>
