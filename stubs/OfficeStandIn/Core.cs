@@ -7,6 +7,8 @@ namespace Microsoft.Office.Core
 
     public enum MsoScaleFrom { msoScaleFromTopLeft = 0 }
 
+    public enum MsoShapeType { msoPicture = 13, msoTextBox = 17, msoTable = 19 }
+
     public enum MsoTextOrientation { msoTextOrientationHorizontal = 1 }
 
     public enum MsoAppLanguageID { msoLanguageIDUI = 2 }

@@ -1,6 +1,7 @@
 // Stand-in for the Excel host (Microsoft.Office.Interop.Excel), for running the add-in here: one plain in-memory worksheet
-// that records cell values, column widths and row heights, and sizes the pictures placed on it.
+// that records cell values, column widths and row heights, and keeps the pictures placed on it.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Core;
@@ -32,7 +33,11 @@ namespace Microsoft.Office.Interop.Excel
         internal readonly Dictionary<int, double> ColumnWidths = new Dictionary<int, double>();
         internal readonly Dictionary<int, double> RowHeights = new Dictionary<int, double>();
 
-        public Shapes Shapes { get; } = new Shapes();
+        public Worksheet() { Shapes = new Shapes(this); }
+
+        public Shapes Shapes { get; }
+        /// <summary>All cells: [row, column] from A1.</summary>
+        public Range Cells => new Range(this, 1, 1);
 
         internal double ColumnWidth(int column) => ColumnWidths.TryGetValue(column, out var w) ? w : 8.43;
         internal double RowHeight(int row) => RowHeights.TryGetValue(row, out var h) ? h : 15;
@@ -52,6 +57,9 @@ namespace Microsoft.Office.Interop.Excel
             this.row = row;
             this.column = column;
         }
+
+        public int Row => row;
+        public int Column => column;
 
         /// <summary>Relative to this cell: [1, 1] is the cell itself.</summary>
         public object this[int RowIndex, int ColumnIndex] => new Range(sheet, row + RowIndex - 1, column + ColumnIndex - 1);
@@ -91,15 +99,30 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    public class Shapes
+    public class Shapes : IEnumerable
     {
-        /// <summary>Places the picture at the given bounds.</summary>
-        public Shape AddPicture(string Filename, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height) =>
-            new Shape { Width = Width, Height = Height };
+        private readonly Worksheet sheet;
+        private readonly List<Shape> shapes = new List<Shape>();
+
+        internal Shapes(Worksheet sheet) { this.sheet = sheet; }
+
+        /// <summary>Places the picture at the given bounds; its top-left cell is the cell at that corner.</summary>
+        public Shape AddPicture(string Filename, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height)
+        {
+            int column = 1, row = 1;
+            while ((double)new Range(sheet, 1, column + 1).Left <= Left) column++;
+            while ((double)new Range(sheet, row + 1, 1).Top <= Top) row++;
+            var shape = new Shape { Width = Width, Height = Height, TopLeftCell = new Range(sheet, row, column) };
+            shapes.Add(shape);
+            return shape;
+        }
+
+        public IEnumerator GetEnumerator() => shapes.GetEnumerator();
     }
 
     public class Shape
     {
+        public Range TopLeftCell { get; internal set; }
         public float Width { get; set; }
         public float Height { get; set; }
 

@@ -1,5 +1,6 @@
 // Stand-in for the PowerPoint host (Microsoft.Office.Interop.PowerPoint), for running the add-in here: a plain in-memory
-// presentation of one slide that keeps the current selection and lays out the text boxes, pictures and tables placed on it.
+// presentation of one slide that keeps the current selection and the text boxes, pictures and tables placed on it, in order.
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Core;
@@ -87,10 +88,11 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float Height { get; internal set; }
     }
 
-    public class Shapes
+    public class Shapes : IEnumerable
     {
         private readonly Application application;
         private readonly Slide slide;
+        private readonly List<Shape> shapes = new List<Shape>();
 
         internal Shapes(Application application, Slide slide)
         {
@@ -98,13 +100,19 @@ namespace Microsoft.Office.Interop.PowerPoint
             this.slide = slide;
         }
 
-        private Shape add(float left, float top, float width, float height) =>
-            new Shape(application, slide) { Left = left, Top = top, Width = width, Height = height };
+        private Shape add(MsoShapeType type, float left, float top, float width, float height)
+        {
+            var shape = new Shape(application, slide) { Type = type, Left = left, Top = top, Width = width, Height = height };
+            shapes.Add(shape);
+            return shape;
+        }
+
+        public IEnumerator GetEnumerator() => shapes.GetEnumerator();
 
         /// <summary>The cells share the table's bounds equally.</summary>
         public Shape AddTable(int NumRows, int NumColumns, float Left, float Top, float Width, float Height)
         {
-            var shape = add(Left, Top, Width, Height);
+            var shape = add(MsoShapeType.msoTable, Left, Top, Width, Height);
             float w = Width / NumColumns, h = Height / NumRows;
             shape.Table = new Table(new Rows(Enumerable.Range(0, NumRows).Select(r => new Row(new Cells(
                 Enumerable.Range(0, NumColumns).Select(c => new Cell(new Shape(application, slide)
@@ -112,9 +120,9 @@ namespace Microsoft.Office.Interop.PowerPoint
             return shape;
         }
 
-        public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height) => add(Left, Top, Width, Height);
+        public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height) => add(MsoShapeType.msoTextBox, Left, Top, Width, Height);
 
-        public Shape AddPicture(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height) => add(Left, Top, Width, Height);
+        public Shape AddPicture(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height) => add(MsoShapeType.msoPicture, Left, Top, Width, Height);
     }
 
     public class Shape
@@ -128,6 +136,7 @@ namespace Microsoft.Office.Interop.PowerPoint
             this.slide = slide;
         }
 
+        public MsoShapeType Type { get; internal set; }
         public float Left { get; set; }
         public float Top { get; set; }
         public float Width { get; set; }
