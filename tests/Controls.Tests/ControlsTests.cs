@@ -58,15 +58,24 @@ namespace Renraro.Tests
         }
 
         [Fact]
-        public void LookupReturnsValueSetWhileOpen()
+        public void LookupReturnsValueSetWhileOpenAndReenablesItsOwner()
         {
-            var editor = new LookupEditor(new Label());
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) => { timer.Stop(); editor.EditValue = 7; };
-            timer.Start();
+            using (var owner = new Form())
+            {
+                owner.Show();
+                var editor = new LookupEditor(new Label());
+                // The second lookup opens the same form again.
+                foreach (int value in new[] { 7, 8 })
+                {
+                    var timer = new Timer { Interval = 100 };
+                    timer.Tick += (s, e) => { timer.Stop(); editor.EditValue = value; };
+                    timer.Start();
 
-            Assert.Equal(DialogResult.OK, editor.DoLookup());
-            Assert.Equal(7, editor.EditValue);
+                    Assert.Equal(DialogResult.OK, editor.DoLookup());
+                    Assert.Equal(value, editor.EditValue);
+                    Assert.True(owner.Enabled);
+                }
+            }
         }
 
         [Fact]
@@ -94,11 +103,11 @@ namespace Renraro.Tests
         }
 
         [Fact]
-        public void BreadcrumbRaisesCrumbClick()
+        public void BreadcrumbAwayFromOriginRaisesCrumbClick()
         {
             using (var form = new Form { Size = new Size(500, 100) })
             {
-                var crumbs = new PBreadcrumb { Dock = DockStyle.Top, BaseValue = 3, Value = 3 };
+                var crumbs = new PBreadcrumb { Location = new Point(10, 40), Width = 470, BaseValue = 3, Value = 3 };
                 object clicked = null;
                 crumbs.CrumbClick += (s, e) => clicked = e.ID;
                 form.Controls.Add(crumbs);

@@ -54,7 +54,7 @@ namespace Renraro.Win {
     }
 
     public void CloseLookup() {
-      Close();
+      if (Modal) DialogResult = DialogResult.OK; else Close();
     }
 
     public void OpenLookup() {
@@ -66,11 +66,13 @@ namespace Renraro.Win {
     }
 
     /// <summary>
-    /// The close is always cancelled and the form hidden, so the form and its hosted control
+    /// A modal lookup ends through DialogResult, which only hides the form and re-enables its owner;
+    /// any other close is cancelled and the form hidden. Either way the form and its hosted control
     /// survive for the next lookup.
     /// </summary>
     protected override void OnClosing(System.ComponentModel.CancelEventArgs e) {
       base.OnClosing(e);
+      if (Modal) return;
       e.Cancel = true;
       this.Hide();
     }

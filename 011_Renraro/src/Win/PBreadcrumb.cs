@@ -225,10 +225,10 @@ namespace Renraro.Win
 		#region Painting Area
 		/// <summary>
 		/// This leaves 19 pixels on each side for the chevrons and 3 at top and bottom. For a 930
-		/// by 35 control at (0, 0) it gives (19, 3, 892, 29), and centerLine lies at Y 17.5. It is
-		/// based on Bounds, so the control's location shifts it.
+		/// by 35 control it gives (19, 3, 892, 29), and centerLine lies at Y 17.5. It is based on
+		/// the client area, so the control's location does not shift it.
 		/// </summary>
-		RectangleF crumbBounds  { get { RectangleF r = (RectangleF)this.Bounds; r.Inflate(-19, -3); return r; } }
+		RectangleF crumbBounds  { get { RectangleF r = (RectangleF)this.ClientRectangle; r.Inflate(-19, -3); return r; } }
 		RectangleF centerLine   { get { RectangleF r = crumbBounds; r.Height = 0; r.Y = crumbBounds.Y + crumbBounds.Height / 2; return r; } }
 		SizeF chevronSize       { get { return new SizeF(12, 16); } }
 		/// <summary>
@@ -236,7 +236,7 @@ namespace Renraro.Win
 		/// at X 2. With the sizes above, these are Y 16 and Y 3.
 		/// </summary>
 		PointF leftChevronPos   { get { return new PointF(2, crumbBounds.Y + crumbBounds.Height - chevronSize.Height); } }
-		PointF rightChevronPos  { get { return new PointF(this.Bounds.X + this.Bounds.Width - (chevronSize.Width + 2), leftChevronPos.Y); } }
+		PointF rightChevronPos  { get { return new PointF(this.ClientSize.Width - (chevronSize.Width + 2), leftChevronPos.Y); } }
 		RectangleF leftChevronBounds  { get { return new RectangleF(leftChevronPos, chevronSize); } }
 		RectangleF rightChevronBounds { get { return new RectangleF(rightChevronPos, chevronSize); } }
 		PointF infoChevronPos   { get { return new PointF(2, crumbBounds.Y); } }
