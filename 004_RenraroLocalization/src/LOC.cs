@@ -2304,7 +2304,8 @@ namespace Renraro.Localization
             _854_JobFactory_FailsAfterXSeconds,
             _855_JobFactory_PingJobName,
             Schedule_WhenUsingHourlyTheRecurEveryXHoursMustbeSetToANumberGreaterThanOrEqualTo1,
-            Schedule_WhenUsingMinutelyTheRecurEveryXMinutesMustBeSetToANumberGreaterThanOrEqualTo1
+            Schedule_WhenUsingMinutelyTheRecurEveryXMinutesMustBeSetToANumberGreaterThanOrEqualTo1,
+            TaskLocalization_SecondTolast
         }
 
         private const string TRANSLATION_DATA_FILE_LOCATION = "Renraro.Localization.Resources.";

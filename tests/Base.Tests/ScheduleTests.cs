@@ -35,5 +35,25 @@ namespace Renraro.Tests
                 TaskHelper.GetUtcNowOverride = null;
             }
         }
+
+        [Fact]
+        public void NextRun_EveryTwoWeeksKeepsTheStartsWeeks_SecondToLastFriday()
+        {
+            TaskHelper.GetUtcNowOverride = () => new DateTime(2024, 3, 12, 12, 0, 0, DateTimeKind.Utc);
+            try
+            {
+                var everyTwoWeeks = Schedule.CreateWeeklySchedule(utc(3, 4, 7), TimeZoneInfo.Utc, 2, new List<DayOfWeek> { DayOfWeek.Monday, DayOfWeek.Friday });
+                Assert.Equal(new[] { utc(3, 18, 7), utc(3, 22, 7), utc(4, 1, 7) }, everyTwoWeeks.NextDates.Take(3));
+
+                var allMonths = Enum.GetValues(typeof(MonthOfYear)).Cast<MonthOfYear>().Where(m => (int)m >= 1).ToList();
+                var secondToLastFriday = Schedule.CreateMonthlySchedule(utc(1, 1, 9), TimeZoneInfo.Utc, allMonths,
+                    new List<WeekdayOccurrence> { WeekdayOccurrence.SecondToLast }, new List<DayOfWeek> { DayOfWeek.Friday });
+                Assert.Equal(new[] { utc(3, 22, 9), utc(4, 19, 9), utc(5, 24, 9) }, secondToLastFriday.NextDates.Take(3));
+            }
+            finally
+            {
+                TaskHelper.GetUtcNowOverride = null;
+            }
+        }
     }
 }

@@ -138,9 +138,11 @@ namespace Renraro.Scheduling
                         var timeSpan = dateTimeNow - nextRunTime;
                         var commonDenominator = TimeSpan.FromDays(7);
                         // Tick division is integer before the cast, so this counts whole weeks,
-                        // rounded down. With 10 days elapsed it gives 1, leaving the start 3 days
-                        // in the past for the loop to advance.
+                        // rounded down, then down to a multiple of RecurEveryXWeeks so the start's
+                        // weeks are kept. With 10 days elapsed every week it gives 1, leaving the
+                        // start 3 days in the past for the loop to advance.
                         var numberOfWeeksHavePassedSinceMustRun = Math.Ceiling((double)(timeSpan.Ticks / commonDenominator.Ticks));
+                        numberOfWeeksHavePassedSinceMustRun -= numberOfWeeksHavePassedSinceMustRun % _schedule.RecurEveryXWeeks.Value;
 
                         nextRunTime = nextRunTime.AddDays(7 * numberOfWeeksHavePassedSinceMustRun);
                     }
@@ -377,7 +379,7 @@ namespace Renraro.Scheduling
 
         /// <summary>
         /// Days 1–7 are First, 8–14 Second, 15–21 Third and 22–28 Fourth, and days 29–31 get no
-        /// ordinal. A date can also be Last, so day 25 may be both Fourth and Last.
+        /// ordinal. A date can also be SecondToLast or Last, so day 25 may be both Fourth and Last.
         /// </summary>
         private List<WeekdayOccurrence> getWeekdayOccurrences(DateTime dateTime)
         {
@@ -400,6 +402,11 @@ namespace Renraro.Scheduling
             else if (weekIndex == 3)
             {
                 daterange.Add(WeekdayOccurrence.Fourth);
+            }
+
+            if (dateTime.IsSecondToLastWeekdayOfMonth())
+            {
+                daterange.Add(WeekdayOccurrence.SecondToLast);
             }
 
             if (dateTime.IsLastWeekdayOfMonth())

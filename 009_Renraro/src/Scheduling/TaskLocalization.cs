@@ -126,7 +126,7 @@ namespace Renraro.Scheduling {
         }
 
         /// <summary>
-        /// Only the five listed occurrences have text. Anything else gives an empty string.
+        /// Only the six listed occurrences have text. Anything else gives an empty string.
         /// </summary>
         public static string WeekdayOccurrenceToText(WeekdayOccurrence occurrence) {
             switch (occurrence) {
@@ -140,6 +140,8 @@ namespace Renraro.Scheduling {
                     return LOC.TEXT((LOC.ID)1951);
                 case WeekdayOccurrence.Last:
                     return LOC.TEXT((LOC.ID)1961);
+                case WeekdayOccurrence.SecondToLast:
+                    return LOC.TEXT(LOC.ID.TaskLocalization_SecondTolast);
             }
             return "";
         }

@@ -33,6 +33,11 @@ namespace Renraro.Scheduling
     /// Last means the final occurrence of the weekday in the month. It stays separate from Fourth
     /// because a month can have four or five of a given weekday.
     /// </summary>
-    Last = 5
+    Last = 5,
+
+    /// <summary>
+    /// Second to last occurrence of a weekday, counted back from the month's end
+    /// </summary>
+    SecondToLast = 6
   }
 }
