@@ -10,7 +10,7 @@ namespace ImageMagick
 {
     public static class MagickSystemDrawingExtensions
     {
-        /// <summary>Reads a bitmap: encoded in its own format when it has one GDI+ can write, else as PNG (keeps alpha).</summary>
+        /// <summary>Reads a bitmap: encoded in its own format when it has one GDI+ can write, else as PNG (keeps alpha); the bitmap's resolution becomes the density.</summary>
         public static IMagickImage<byte> Create(this IMagickImageFactory<byte> self, Bitmap bitmap)
         {
             var format = bitmap.RawFormat;
@@ -20,7 +20,9 @@ namespace ImageMagick
             {
                 bitmap.Save(memStream, format);
                 memStream.Position = 0;
-                return self.Create(memStream);
+                var image = self.Create(memStream);
+                image.Density = new Density(bitmap.HorizontalResolution, bitmap.VerticalResolution, DensityUnit.PixelsPerInch);
+                return image;
             }
         }
 

@@ -61,6 +61,18 @@ namespace Renraro.Tests
         }
 
         [Fact]
+        public async Task SavedTiffKeepsTheBitmapsResolution()
+        {
+            using (var bmp = new Bitmap(40, 20))
+            {
+                bmp.SetResolution(300, 300);
+                byte[] tif = await PImageIO.ToBytesAsync(bmp, PImageFormat.TIFF);
+                using (var img = PImageIO.FromBytes(PImageFormat.TIFF, tif))
+                    Assert.Equal(300, img.HorizontalResolution);
+            }
+        }
+
+        [Fact]
         public void SvgRendersToBitmap()
         {
             byte[] svg = Encoding.UTF8.GetBytes("<svg xmlns='http://www.w3.org/2000/svg' width='64' height='32'><rect width='64' height='32' fill='#00ff00'/></svg>");
