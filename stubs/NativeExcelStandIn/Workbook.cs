@@ -193,24 +193,22 @@ namespace NativeExcel
             }
         }
 
-        /// <summary>The block from the first to the last row and column holding a cell; A1 when empty.</summary>
+        /// <summary>From A1 to the last row and column holding a cell, as the callers count rows and columns from 1.</summary>
         public IRange UsedRange
         {
             get
             {
                 if (usedVersion != version)
                 {
-                    int r1 = int.MaxValue, c1 = int.MaxValue, r2 = 0, c2 = 0;
+                    int r2 = 1, c2 = 1;
                     foreach (IRow row in Rows())
                     {
                         if (row.LastCellNum <= 0)
                             continue;
-                        r1 = Math.Min(r1, row.RowNum + 1);
                         r2 = Math.Max(r2, row.RowNum + 1);
-                        c1 = Math.Min(c1, row.FirstCellNum + 1);
                         c2 = Math.Max(c2, row.LastCellNum);
                     }
-                    used = r2 == 0 ? new CellRange(this, 1, 1, 1, 1) : new CellRange(this, r1, c1, r2, c2);
+                    used = new CellRange(this, 1, 1, r2, c2);
                     usedVersion = version;
                 }
                 return used;
@@ -281,7 +279,8 @@ namespace NativeExcel
 
         /// <summary>
         /// Numbers are stored as doubles and dates with a date format. A leading apostrophe marks text
-        /// and is dropped, as Excel does. null or DBNull empties the cell and keeps its format.
+        /// and is dropped, as Excel does. null or DBNull empties the cell and keeps its format. A text
+        /// cell is emptied first: NPOI would keep an inline string's text and only add the new value.
         /// </summary>
         internal void SetValue(int row, int column, object value)
         {
@@ -291,6 +290,8 @@ namespace NativeExcel
                 return;
             }
             ICell cell = CellAt(row, column);
+            if (cell.CellType == CellType.String)
+                cell.SetBlank();
             TypeCode code = Convert.GetTypeCode(value);
             if (value is string s)
                 cell.SetCellValue(s.StartsWith("'") ? s.Substring(1) : s);

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.IO.Compression;
 using System.Text;
+using System.Text.RegularExpressions;
 using Renraro.IO;
 using Xunit;
 
@@ -35,9 +37,10 @@ namespace Renraro.Tests
         }
 
         [Theory]
-        [InlineData("1//I/D", "Total")]
-        [InlineData("1//O/D", null)]
-        public void ExcelExportIntoTemplateFillsPlaceholders(string context, string belowData)
+        [InlineData("1//I/D", "Total", false)]
+        [InlineData("1//O/D", null, false)]
+        [InlineData("1//I/D", "Total", true)]
+        public void ExcelExportIntoTemplateFillsPlaceholders(string context, string belowData, bool inlineStrings)
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -49,6 +52,16 @@ namespace Renraro.Tests
             sheet.Cells[4, 2].Value = "Total";
             using (var fs = File.Create(template))
                 templateBook.SaveAs(fs, NativeExcel.XlFileFormat.xlOpenXMLWorkbook);
+            if (inlineStrings)
+                using (var zip = new ZipArchive(File.Open(template, FileMode.Open), ZipArchiveMode.Update))
+                using (var entry = zip.GetEntry("xl/worksheets/sheet1.xml").Open())
+                {
+                    // The shared strings 0, 1, 2 become inline strings in the cells.
+                    string xml = new StreamReader(entry).ReadToEnd(), texts = "{=Title}|{Name}|Total";
+                    entry.SetLength(0);
+                    using (var w = new StreamWriter(entry))
+                        w.Write(Regex.Replace(xml, "t=\"s\"><v>(\\d)</v>", m => "t=\"inlineStr\"><is><t>" + texts.Split('|')[int.Parse(m.Groups[1].Value)] + "</t></is>"));
+                }
             var table = new DataTable();
             table.Columns.Add("Name");
             table.Rows.Add("Ann");
@@ -61,6 +74,23 @@ namespace Renraro.Tests
             Assert.Equal("Ann", result.Cells[3, 2].Value);
             Assert.Equal("Bob", result.Cells[4, 2].Value);
             Assert.Equal(belowData, result.Cells[5, 2].Value);
+        }
+
+        [Fact]
+        public void ExcelSelectReadsEveryRowOfATableThatStartsBelowRow1()
+        {
+            var table = new DataTable("Data");
+            table.Columns.Add("Name");
+            table.Rows.Add("Nut");
+            table.Rows.Add("Bolt");
+            table.Rows.Add("Washer");
+            var stream = new MemoryStream();
+            PExcel2.Export(stream, table, "Data/B2/I/D", "", null);
+            stream.Position = 0;
+
+            DataTable read = PExcel2.Select(stream, "Data/B:B/1/0");
+            Assert.Equal(3, read.Rows.Count);
+            Assert.Equal("Washer", read.Rows[2][0]);
         }
 
         [Fact]
