@@ -48,5 +48,14 @@ namespace Renraro.Tests
             Assert.Equal("Catalog", restored.Parameters.TemplateChoice);
             Assert.Equal(SuperQueryResultExecute.Export, restored.Execute);
         }
+
+        [Fact]
+        public void Publication_WithSpacedLanguages_IsSameAsItsClone()
+        {
+            var settings = new PXmlPublication("EN, DE", null, "pdf", "", ImageResolution.Medium, null, false, SuperQueryResultExecute.Export);
+            var publication = Publication.Publication.CreatePublication(1, null, "Catalog", settings, null, "user", null, null);
+
+            Assert.True(publication.IsSamePublication(publication.ClonePublication()));
+        }
     }
 }

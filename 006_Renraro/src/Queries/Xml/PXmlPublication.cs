@@ -32,7 +32,7 @@ namespace Renraro.Queries.Xml
         public PXmlPublication(string languages, ExportStreamingFormat? exportStreamingFormat, string outputFormat, string templateChoice, ImageResolution imageResolution, string saveToPath, bool bookletLayout, SuperQueryResultExecute execute)
             :base(NAME, "<" + NAME + " />")
         {
-            this.Languages = languages ?? "EN";
+            this.Languages = String.Join(",", (languages ?? "EN").Split(',').Select(v => v.Trim()));
             this.Execute = execute;
             
             this.Parameters.ExportStreamingFormat = exportStreamingFormat;
