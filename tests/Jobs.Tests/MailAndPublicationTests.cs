@@ -35,6 +35,16 @@ namespace Renraro.Tests
         }
 
         [Fact]
+        public void SignInCodeTag_OfferedToEditor_RendersTheCode()
+        {
+            var e = OrganizationMailTemplateModel.CreateEmpty();
+            var model = new OrganizationMailTemplateModel("", e.Company, e.Organization, e.OrganizationUser, e.Renraro, new MultiFactorAuthenticationModel(482913), e.SchedulerFailedTask);
+            var codeTag = e.GetTemplateTagsFlatten(null).Single(t => t.Name.EndsWith("SignInCode")).Tag;
+
+            Assert.Equal("482913", MailTemplateUtil.RenderTemplate(codeTag, model));
+        }
+
+        [Fact]
         public void Publication_SettingsSurviveXmlRoundTrip()
         {
             var settings = new PXmlPublication("EN, DE", ExportStreamingFormat.Pdf, "pdf", "Catalog", ImageResolution.High, null, true, SuperQueryResultExecute.Export);

@@ -33,10 +33,10 @@ public class MultiFactorAuthenticationModel : BaseMailTemplateModel
 
 	public override List<TemplateTag> GetTemplateTagsFlatten(string subModelName)
 	{
-		// The flat list ignores subModelName and has no parent.
+		// The flat list has no parent, so the tag is named under subModelName, as in the other models.
 		List<TemplateTag> list = new List<TemplateTag>
 		{
-			new TemplateTag(null, "SignInCode", Base64Wrap.DoNotWrapInConvertToBase64)
+			new TemplateTag(null, $"{subModelName}.{nameof(SignInCode)}", Base64Wrap.DoNotWrapInConvertToBase64)
 		};
 		return list;
 	}
