@@ -181,7 +181,7 @@ namespace Renraro.IO
               colType = PFixedWidthOptions.ColumnType.A;
 
             // Only unquoted fields made of digits and . , + - reach StringToObject, typed by
-            // zero-based column index or Varies when not configured. An empty field between
+            // zero-based column index or A (automatic) when not configured. An empty field between
             // delimiters takes this path with "".
             if (bAsString)
               returnList.Add(part.ToString());

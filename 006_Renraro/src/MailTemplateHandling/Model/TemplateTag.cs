@@ -49,8 +49,8 @@ namespace Renraro.MailTemplateHandling.Model
             var res = base.getTag();
             if (base64Wrap == Base64Wrap.DoWrapInConvertToBase64)
             {
-                // The dotted path is handed to the image helper, and Tag still wraps the result in
-                // braces.
+                // The dotted path is handed to the image helper, whose {% block Tag does not wrap
+                // in braces.
                 res = RazorTagUtil.GetImageTagForEmbeddedImage(res, 128, 64);
             }
             return res;
