@@ -35,6 +35,16 @@ namespace Renraro.Tests
         }
 
         [Fact]
+        public void SignInCodeTag_OfferedToEditor_RendersTheCode()
+        {
+            var e = OrganizationMailTemplateModel.CreateEmpty();
+            var model = new OrganizationMailTemplateModel("", e.Company, e.Organization, e.OrganizationUser, e.Renraro, new MultiFactorAuthenticationModel(482913), e.SchedulerFailedTask);
+            var codeTag = e.GetTemplateTagsFlatten(null).Single(t => t.Name.EndsWith("SignInCode")).Tag;
+
+            Assert.Equal("482913", MailTemplateUtil.RenderTemplate(codeTag, model));
+        }
+
+        [Fact]
         public void Publication_SettingsSurviveXmlRoundTrip()
         {
             var settings = new PXmlPublication("EN, DE", ExportStreamingFormat.Pdf, "pdf", "Catalog", ImageResolution.High, null, true, SuperQueryResultExecute.Export);
@@ -47,6 +57,15 @@ namespace Renraro.Tests
             Assert.Equal(4, restored.Parameters.BookletPages);
             Assert.Equal("Catalog", restored.Parameters.TemplateChoice);
             Assert.Equal(SuperQueryResultExecute.Export, restored.Execute);
+        }
+
+        [Fact]
+        public void Publication_WithSpacedLanguages_IsSameAsItsClone()
+        {
+            var settings = new PXmlPublication("EN, DE", null, "pdf", "", ImageResolution.Medium, null, false, SuperQueryResultExecute.Export);
+            var publication = Publication.Publication.CreatePublication(1, null, "Catalog", settings, null, "user", null, null);
+
+            Assert.True(publication.IsSamePublication(publication.ClonePublication()));
         }
     }
 }
