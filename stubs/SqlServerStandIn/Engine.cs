@@ -2,8 +2,9 @@
 // (databases with collation and Query Store flag; per product database the tables Metadata, Tasks, Settings,
 // Users, EnvironmentDefinitions, Types, RemoteConnectionInfos, UserClientSettingsExtended as the installer's code uses them) and the statements answered from it: server
 // properties, the sys.databases / sysdatabases / sys.columns / OBJECT_ID lookups, CREATE / ALTER DATABASE, USE,
-// IF EXISTS ... ELSE, and single-table SELECT / INSERT / UPDATE on the kept tables. Every other batch (DDL,
-// migration scripts) is accepted and answered with an empty DONE.
+// IF [NOT] EXISTS / OBJECT_ID / COL_LENGTH ... ELSE, single-table SELECT / INSERT / UPDATE, CREATE TABLE and ALTER TABLE
+// ADD / ALTER COLUMN / DROP COLUMN on the kept tables. Every other statement (triggers, indexes, procedures, tables
+// not kept) is only acknowledged: answered with an empty DONE and printed to stderr.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,31 +47,39 @@ namespace SqlServerStandIn
         public void Log(string line) { if (Verbose) Console.Error.WriteLine(line); }  // stdout carries only the port line
 
         /// <summary>A version makes it a product database at that version: Metadata holding the version, and the
-        /// other kept tables with the columns the installer's code reads and writes (the migration scripts, which
-        /// are not run here, are taken to have added them), plus the ServiceAccount user.</summary>
+        /// other kept tables with the columns the installer's code reads and writes, as that version has them (the
+        /// version steps' scripts and code add, read and drop them from there), plus the ServiceAccount user from 5.6 on.</summary>
         public Database CreateDatabase(string name, string collation, string version)
         {
             if (Find(name) != null) throw new SqlError(1801, 16, $"Database '{name}' already exists. Choose a different database name.");
             var db = new Database { Name = name, Collation = collation ?? DefaultCollation };
             if (version != null)
             {
-                Version.Parse(version);  // a seed must name a version
-                var metadata = new Table(null, ("DatabaseVersion", ColType.Str), ("Settings", ColType.Str));
+                Version v = Version.Parse(version);  // a seed must name a version
+                bool from(string step) => v >= Version.Parse(step);
+                void add(Table t, params (string, ColType)[] columns) => t.Columns.AddRange(columns);
+                var metadata = new Table(null, ("DatabaseVersion", ColType.Str));
+                if (!from("6.0")) add(metadata, ("Settings", ColType.Str));
                 metadata.Rows.Add(new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { ["DatabaseVersion"] = version });
                 db.Tables["Metadata"] = metadata;
                 db.Tables["Tasks"] = new Table("ID", ("ID", ColType.Int), ("FolderId", ColType.Int), ("Enabled", ColType.TinyInt), ("Name", ColType.Str),
                     ("Description", ColType.Str), ("Triggers", ColType.Str), ("Status", ColType.TinyInt), ("Actions", ColType.Str), ("Settings", ColType.Str),
                     ("LastResult", ColType.TinyInt), ("LastRunTime", ColType.DateTime), ("LastRunDuration", ColType.BigInt),
                     ("CreatedDate", ColType.DateTime), ("CreatedBy", ColType.Str), ("ModifiedDate", ColType.DateTime), ("ModifiedBy", ColType.Str));
-                db.Tables["Settings"] = new Table("Id", ("Id", ColType.Int), ("EnvironmentId", ColType.Int), ("Type", ColType.Int), ("Value", ColType.Str), ("ValueEncrypted", ColType.Bit));
-                var users = new Table(null, ("Id", ColType.Str), ("Password", ColType.Str), ("IsGroup", ColType.Bit),
-                    ("OldHashedPassword", ColType.Str), ("PasswordLastChanged", ColType.DateTime), ("ChangePasswordRequired", ColType.Bit));
-                users.Rows.Add(new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { ["Id"] = "ServiceAccount", ["IsGroup"] = false });
+                if (from("5.7")) db.Tables["Settings"] = new Table("Id", ("Id", ColType.Int), ("EnvironmentId", ColType.Int), ("Type", ColType.Int), ("Value", ColType.Str));
+                if (from("6.0")) add(db.Tables["Settings"], ("ValueEncrypted", ColType.Bit));
+                var users = new Table(null, ("Id", ColType.Str), ("Password", ColType.Str), ("IsGroup", ColType.Bit), ("IsADUser", ColType.Bit));
+                if (!from("5.9")) add(users, ("ClientSettings", ColType.Str), ("LastLogon", ColType.DateTime));
+                if (from("5.6")) add(users, ("AccessType", ColType.Int), ("LastLogin", ColType.DateTime));
+                if (from("5.7")) add(users, ("InterfaceLanguage", ColType.Str), ("DataLanguage", ColType.Str));
+                if (from("5.9")) add(users, ("OldHashedPassword", ColType.Str), ("PasswordLastChanged", ColType.DateTime), ("ChangePasswordRequired", ColType.Bit));
+                if (from("5.6")) users.Rows.Add(new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase) { ["Id"] = "ServiceAccount", ["IsGroup"] = false });
                 db.Tables["Users"] = users;
                 db.Tables["Types"] = new Table("ID", ("ID", ColType.Int), ("Name", ColType.Str), ("ParentID", ColType.Int));
+                if (from("5.8")) add(db.Tables["Types"], ("BaseTypeID", ColType.Int));
                 db.Tables["EnvironmentDefinitions"] = new Table("ID", ("ID", ColType.Int), ("EnvironmentId", ColType.Guid));
                 db.Tables["RemoteConnectionInfos"] = new Table("Id", ("Id", ColType.Int), ("RemoteConnectionId", ColType.Guid), ("EnvironmentId", ColType.BigInt), ("ConnectionInfo", ColType.Str));
-                db.Tables["UserClientSettingsExtended"] = new Table(null, ("UserID", ColType.Str), ("GeneralClientSettings", ColType.Str));
+                if (from("5.9")) db.Tables["UserClientSettingsExtended"] = new Table(null, ("UserID", ColType.Str), ("GeneralClientSettings", ColType.Str));
             }
             databases[name] = db;
             return db;
@@ -96,6 +105,7 @@ namespace SqlServerStandIn
         const RegexOptions Ci = RegexOptions.IgnoreCase | RegexOptions.Singleline;
         const string DbName = @"(?:\[(?<n>(?:[^\]]|\]\])+)\]|(?<n>\w+))";
         const string Rest = @"(?<a>.+?)(?: ELSE (?<b>.+))?$";
+        static readonly Regex selectFrom = new Regex(@"^SELECT (?:TOP ?\((?<top>\d+)\) )?(?<cols>.+?) FROM (?<t>\w+)(?: (?!WHERE\b|OUTER\b|INNER\b)\w+)?(?: INNER JOIN (?<j>\w+) .+? ON .+?)?(?: OUTER APPLY (?<ac>\w+)\.nodes\('(?<ap>[^']+)'\) as (?<ax>\w+)\((?<ay>\w+)\))?(?: WHERE (?<w>.+))?$", Ci);
 
         static readonly List<(Regex re, Action<Ctx, Match> run)> rules = new List<(Regex, Action<Ctx, Match>)>
         {
@@ -136,8 +146,15 @@ namespace SqlServerStandIn
                     result.Rows.Add(cols.Select(x => Table.Eq(x, "name") ? db.Name : Table.Eq(x, "collation_name") ? db.Collation : (object)db.QueryStoreOn).ToArray());
                 c.R.Rows(result);
             }),
-            (new Regex(@"^IF EXISTS ?\(select \* from sysobjects where id = object_id\(N?'(?<o>[^']+)'\)(?: AND OBJECTPROPERTY\(id, N'IsUserTable'\) = 1)? ?\) " + Rest, Ci), ifExists),
-            (new Regex(@"^IF OBJECT_ID\(N?'(?<o>[^']+)'(?:, ?N?'U')?\) IS NOT NULL " + Rest, Ci), ifExists),
+            (new Regex(@"^IF EXISTS ?\(select \* from sysobjects where id = object_id\(N?'(?<o>[^']+)'\)(?: AND OBJECTPROPERTY\(id, N'IsUserTable'\) = 1)? ?\) " + Rest, Ci), ifTable),
+            (new Regex(@"^IF OBJECT_ID\(N?'(?<o>[^']+)'(?:, ?N?'U')?\) IS (?:NOT |(?<neg>))NULL " + Rest, Ci), ifTable),
+            (new Regex(@"^IF COL_LENGTH\(N?'(?<o>[^']+)', ?N?'(?<col>\w+)'\) IS (?:NOT |(?<neg>))NULL " + Rest, Ci), ifTable),
+            (new Regex(@"^IF (?<neg>NOT )?EXISTS ?\((?<q>(?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!)))\) " + Rest, Ci), (c, m) =>
+            {
+                Match q = selectFrom.Match(m.Groups["q"].Value.Trim());
+                if (!q.Success || !c.Db.Tables.TryGetValue(q.Groups["t"].Value, out Table t)) ack(c, m.Value);
+                else branch(c, m, c.St.query(c, t, q).Rows.Count > 0);
+            }),
             (new Regex(@"^SELECT (?:TOP ?\(1\) )?1 FROM sys\.columns WHERE (?<w>.+)$", Ci), (c, m) =>
             {
                 string column = Regex.Match(m.Groups["w"].Value, @"\bname = N?'(\w+)'", Ci).Groups[1].Value;
@@ -156,7 +173,7 @@ namespace SqlServerStandIn
             (new Regex(@"^INSERT (?:INTO )?(?<t>\w+) \((?<c>[^)]+)\) (?:VALUES \((?<v>.+?)\)|SELECT .+? FROM (?<src>\w+) .+?)(?<id> SELECT Scope_Identity\(\))?$", Ci), (c, m) =>
             {
                 Table t = c.Table(m.Groups["t"].Value);
-                if (t == null) { c.R.Empty(); return; }
+                if (t == null) { ack(c, m.Value); return; }
                 if (m.Groups["src"].Success && c.Table(m.Groups["src"].Value, true)?.Rows.Count > 0) throw notSupported(m.Value);
                 if (m.Groups["src"].Success) { c.R.Count(0, 0xC3); return; }  // selects from an empty table
                 string[] cols = split(m.Groups["c"].Value), values = split(m.Groups["v"].Value);
@@ -171,10 +188,10 @@ namespace SqlServerStandIn
                 result.Rows.Add(new object[] { t.Identity == null ? null : row[t.Identity] });
                 c.R.Rows(result);
             }),
-            (new Regex(@"^UPDATE (?<t>\w+) SET (?<set>.+?)(?: FROM (?<t2>\w+) \w+ INNER JOIN (?<j>\w+) .+?)?(?: WHERE (?<w>.+))?$", Ci), (c, m) =>
+            (new Regex(@"^UPDATE (?<t>\w+) SET (?<set>.+?)(?: FROM (?<t2>\w+) \w+(?: INNER JOIN (?<j>\w+) .+?)?)?(?: WHERE (?<w>.+))?$", Ci), (c, m) =>
             {
                 Table t = c.Table(m.Groups["t2"].Success ? m.Groups["t2"].Value : m.Groups["t"].Value);
-                if (t == null) { c.R.Empty(); return; }
+                if (t == null) { ack(c, m.Value); return; }
                 if (m.Groups["j"].Success) { if (c.Table(m.Groups["j"].Value, true)?.Rows.Count > 0) throw notSupported(m.Value); c.R.Count(0, 0xC5); return; }
                 var sets = split(m.Groups["set"].Value).Select(s => Regex.Match(s, @"^(?:\w+\.)?(\w+) = (.+)$", Ci)).ToList();
                 if (sets.Any(s => !s.Success)) throw notSupported(m.Value);
@@ -188,36 +205,53 @@ namespace SqlServerStandIn
                 }
                 c.R.Count(n, 0xC5);
             }),
-            (new Regex(@"^SELECT (?:TOP ?\((?<top>\d+)\) )?(?<cols>.+?) FROM (?<t>\w+)(?: (?!WHERE\b|OUTER\b|INNER\b)\w+)?(?: INNER JOIN (?<j>\w+) .+? ON .+?)?(?: OUTER APPLY (?<ac>\w+)\.nodes\('(?<ap>[^']+)'\) as (?<ax>\w+)\((?<ay>\w+)\))?(?: WHERE (?<w>.+))?$", Ci), (c, m) =>
+            (selectFrom, (c, m) =>
             {
                 Table t = c.Table(m.Groups["t"].Value, true);
-                if (t == null) { c.R.Empty(); return; }  // system views are not kept: no result
-                var rows = new List<RowCtx>();
-                if (!m.Groups["j"].Success || c.Table(m.Groups["j"].Value, true)?.Rows.Count > 0)
-                    foreach (var row in t.Rows)
-                    {
-                        if (m.Groups["j"].Success) throw notSupported(m.Value);
-                        var nodes = m.Groups["ac"].Success ? xml(row, m.Groups["ac"].Value)?.XPathSelectElements(m.Groups["ap"].Value).ToList() : null;
-                        foreach (XElement node in nodes == null || nodes.Count == 0 ? new XElement[] { null } : nodes.ToArray())
-                            if (c.St.where(c, t, row, node, m.Groups["w"])) rows.Add(new RowCtx(row, node));
-                    }
-                if (m.Groups["top"].Success) rows = rows.Take(int.Parse(m.Groups["top"].Value)).ToList();
-                c.R.Rows(c.St.select(c, t, rows, m.Groups["cols"].Value));
+                if (t == null) ack(c, m.Value);  // system views are not kept: no result
+                else c.R.Rows(c.St.query(c, t, m));
             }),
-            (new Regex(@"^ALTER TABLE (?<t>\w+) DROP COLUMN (?<c>\w+)$", Ci), (c, m) =>
+            (new Regex(@"^CREATE TABLE (?<t>\w+) \((?<defs>.+)\)$", Ci), (c, m) =>
+            {
+                string name = m.Groups["t"].Value;
+                if (!kept.Contains(name, StringComparer.OrdinalIgnoreCase)) { ack(c, m.Value); return; }
+                if (c.Db.Tables.ContainsKey(name)) throw new SqlError(2714, 16, $"There is already an object named '{name}' in the database.");
+                string[] defs = split(m.Groups["defs"].Value);
+                c.Db.Tables[name] = new Table(defs.Where(d => Regex.IsMatch(d, @"\bIDENTITY\b", Ci)).Select(d => column(d).name).FirstOrDefault(), defs.Select(column).ToArray());
+                c.R.Empty();
+            }),
+            (new Regex(@"^ALTER TABLE (?<t>\w+) ADD (?<defs>.+)$", Ci), (c, m) =>
             {
                 Table t = c.Table(m.Groups["t"].Value);
-                if (t == null) { c.R.Empty(); return; }
-                if (t.Columns.RemoveAll(x => Table.Eq(x.name, m.Groups["c"].Value)) == 0)
-                    throw new SqlError(4924, 16, $"ALTER TABLE DROP COLUMN failed because column '{m.Groups["c"].Value}' does not exist in table '{m.Groups["t"].Value}'.");
-                t.Rows.ForEach(r => r.Remove(m.Groups["c"].Value));
+                if (t == null) { ack(c, m.Value); return; }
+                foreach (string d in split(m.Groups["defs"].Value))
+                {
+                    var col = column(d);
+                    if (t.TypeOf(col.name) != null)
+                        throw new SqlError(2705, 16, $"Column names in each table must be unique. Column name '{col.name}' in table '{m.Groups["t"].Value}' is specified more than once.");
+                    t.Columns.Add(col);
+                    Match dflt = Regex.Match(d, @"\bNOT NULL\b.*\bDEFAULT (\S+)", Ci);  // the rows there take a NOT NULL column's default
+                    if (dflt.Success) t.Rows.ForEach(r => r[col.name] = c.St.store(t, col.name, c.St.eval(c, dflt.Groups[1].Value, null).value));
+                }
+                c.R.Empty();
+            }),
+            (new Regex(@"^ALTER TABLE (?<t>\w+) (?<op>ALTER|DROP) COLUMN (?<c>\w+)(?<def> .+)?$", Ci), (c, m) =>
+            {
+                Table t = c.Table(m.Groups["t"].Value);
+                if (t == null) { ack(c, m.Value); return; }
+                int i = t.Columns.FindIndex(x => Table.Eq(x.name, m.Groups["c"].Value));
+                if (i < 0)
+                    throw new SqlError(4924, 16, $"ALTER TABLE {m.Groups["op"].Value.ToUpperInvariant()} COLUMN failed because column '{m.Groups["c"].Value}' does not exist in table '{m.Groups["t"].Value}'.");
+                if (m.Groups["def"].Success) t.Columns[i] = column(m.Groups["c"].Value + m.Groups["def"].Value);
+                else { t.Columns.RemoveAt(i); t.Rows.ForEach(r => r.Remove(m.Groups["c"].Value)); }
                 c.R.Empty();
             }),
             (new Regex(@"^DROP TABLE (?<t>\w+)$", Ci), (c, m) =>
             {
-                if (!c.Db.Tables.Remove(m.Groups["t"].Value) && kept.Contains(m.Groups["t"].Value, StringComparer.OrdinalIgnoreCase))
+                if (c.Db.Tables.Remove(m.Groups["t"].Value)) c.R.Empty();
+                else if (kept.Contains(m.Groups["t"].Value, StringComparer.OrdinalIgnoreCase))
                     throw new SqlError(3701, 11, $"Cannot drop the table '{m.Groups["t"].Value}', because it does not exist or you do not have permission.");
-                c.R.Empty();
+                else ack(c, m.Value);
             }),
         };
 
@@ -242,14 +276,44 @@ namespace SqlServerStandIn
                 Match m = re.Match(n);
                 if (m.Success) { act(c, m); return; }
             }
+            ack(c, n);
+        }
+
+        /// <summary>A statement not run here: an empty DONE, and the statement printed, so that a script nothing
+        /// applies can be seen.</summary>
+        static void ack(Ctx c, string sql)
+        {
+            Console.Error.WriteLine($"[{c.S.Database}] acknowledged only: {sql}");
             c.R.Empty();
         }
 
-        static void ifExists(Ctx c, Match m)
+        /// <summary>IF on a kept table, or on its column (COL_LENGTH): true when it is there.</summary>
+        static void ifTable(Ctx c, Match m) => branch(c, m, c.Db.Tables.TryGetValue(objectName(m.Groups["o"].Value), out Table t)
+            && (!m.Groups["col"].Success || t.TypeOf(m.Groups["col"].Value) != null));
+
+        /// <summary>Runs the statement after the condition, or the one after ELSE; NOT / IS NULL turn the condition round.</summary>
+        static void branch(Ctx c, Match m, bool condition)
         {
-            if (c.Db.Tables.ContainsKey(objectName(m.Groups["o"].Value))) c.St.run(c, m.Groups["a"].Value);
+            if (condition != m.Groups["neg"].Success) c.St.run(c, m.Groups["a"].Value);
             else if (m.Groups["b"].Success) c.St.run(c, m.Groups["b"].Value);
             else c.R.Empty();
+        }
+
+        /// <summary>A column definition's name and type ("Value nvarchar(max) NULL" gives Value, Str).</summary>
+        static (string name, ColType type) column(string def)
+        {
+            Match m = Regex.Match(def, @"^(\w+) (\w+)");
+            if (!m.Success) throw notSupported(def);
+            switch (m.Groups[2].Value.ToLowerInvariant())
+            {
+                case "int": case "smallint": return (m.Groups[1].Value, ColType.Int);
+                case "bigint": return (m.Groups[1].Value, ColType.BigInt);
+                case "tinyint": return (m.Groups[1].Value, ColType.TinyInt);
+                case "bit": return (m.Groups[1].Value, ColType.Bit);
+                case "datetime": case "datetime2": return (m.Groups[1].Value, ColType.DateTime);
+                case "uniqueidentifier": return (m.Groups[1].Value, ColType.Guid);
+                default: return (m.Groups[1].Value, ColType.Str);
+            }
         }
 
         static string name(Match m) => m.Groups["n"].Value.Replace("]]", "]");
@@ -280,6 +344,22 @@ namespace SqlServerStandIn
             return parts.ToArray();
         }
 
+        /// <summary>The result of a single-table SELECT matched by selectFrom.</summary>
+        Result query(Ctx c, Table t, Match m)
+        {
+            var rows = new List<RowCtx>();
+            if (!m.Groups["j"].Success || c.Table(m.Groups["j"].Value, true)?.Rows.Count > 0)
+                foreach (var row in t.Rows)
+                {
+                    if (m.Groups["j"].Success) throw notSupported(m.Value);
+                    var nodes = m.Groups["ac"].Success ? xml(row, m.Groups["ac"].Value)?.XPathSelectElements(m.Groups["ap"].Value).ToList() : null;
+                    foreach (XElement node in nodes == null || nodes.Count == 0 ? new XElement[] { null } : nodes.ToArray())
+                        if (where(c, t, row, node, m.Groups["w"])) rows.Add(new RowCtx(row, node));
+                }
+            if (m.Groups["top"].Success) rows = rows.Take(int.Parse(m.Groups["top"].Value)).ToList();
+            return select(c, t, rows, m.Groups["cols"].Value);
+        }
+
         Result select(Ctx c, Table t, List<RowCtx> rows, string items)
         {
             var exprs = split(items).Select(i => Regex.Match(i, @"^(?<e>.*?[)'\w@*])(?:\s+(?:AS\s+)?(?<a>[A-Za-z_]\w*))?$", Ci)).ToList();
@@ -297,7 +377,7 @@ namespace SqlServerStandIn
             if (!w.Success) return true;
             foreach (string term in Regex.Split(w.Value, " AND ", Ci))
             {
-                Match m = Regex.Match(term, @"^(?<l>.+?) ?(?:(?<op>=) ?(?<r>.+)|IS (?<not>NOT )?NULL)$", Ci);
+                Match m = Regex.Match(term, @"^(?<l>(?:'[^']*'|[^'])+?) ?(?:(?<op>=) ?(?<r>.+)|IS (?<not>NOT )?NULL)$", Ci);
                 if (!m.Success) throw notSupported(w.Value);
                 object l = eval(c, m.Groups["l"].Value, new RowCtx(row, node), t).value;
                 if (!m.Groups["op"].Success) { if ((l == null) == m.Groups["not"].Success) return false; continue; }

@@ -42,6 +42,22 @@ namespace Lorviro.DBInstaller.Tests
             }
         }
 
+        [Fact]
+        public void Upgrade_From57To60_RunsEveryStepAndTheScriptsAddTheLogCleanUpTask()
+        {
+            using (var server = new StandIn("--seed", "Renraro=5.7"))
+            {
+                var st = state(server, "6.0");
+                Assert.IsType<UpgradeScheduledTasks>(APP.GetNextUpgradeForm(st));
+
+                new DBSetupBase(st).MasterUpgrade(_ => { }, new Version("6.0"));
+
+                var props = (DatabaseProperties)st["DatabaseProperties"];
+                Assert.NotNull(SystemTaskHelper.GetRebuildIndexesTask(props));
+                Assert.Single(new Tasks(props.ConnectionStringSettings).GetTasksByTaskActionType(Renraro.Scheduling.TaskActionType.System_DeleteOldLogEntries));
+            }
+        }
+
         [Theory]
         [InlineData("5.8.4", "You cannot downgrade")]
         [InlineData("5.9", "already version '5.9'")]
