@@ -140,9 +140,9 @@ namespace Lorviro.DBInstaller
             }
 
             sql.Parameters.AddWithValue("@remoteConnectionId", DbType.Guid, remoteConnection.ID);
-            sql.Parameters.AddWithValue("@DeploymentId", DbType.Guid, remoteConnection.DeploymentId);
-            sql.Parameters.AddWithValue("@Name", remoteConnection.Name);
-            sql.Parameters.AddWithValue("@Type", (int)remoteConnection.Type);
+            sql.Parameters.AddWithValue("@deploymentId", DbType.Guid, remoteConnection.DeploymentId);
+            sql.Parameters.AddWithValue("@name", remoteConnection.Name);
+            sql.Parameters.AddWithValue("@type", (int)remoteConnection.Type);
             sql.Parameters.AddWithValue("@CreatedBy", remoteConnection.CreatedBy);
             sql.Parameters.AddWithValue("@ModifiedBy", remoteConnection.ModifiedBy);
 
