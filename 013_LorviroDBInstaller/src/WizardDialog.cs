@@ -24,6 +24,7 @@ namespace Renraro.Win
         public WizardDialog()
         {
             InitializeComponent();
+            MinimumSize = Size;  // the layout's room for the pages; a smaller window size set later is held at this
             WizardLayout = wizardLayout;
         }
 
@@ -124,6 +125,12 @@ namespace Renraro.Win
             history.Clear();
         }
 
+        /// <summary>
+        /// Holds the window at its MinimumSize, as Windows does (Mono's Form doesn't).
+        /// </summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+            => base.SetBoundsCore(x, y, Math.Max(width, MinimumSize.Width), Math.Max(height, MinimumSize.Height), specified);
+
         private void onNext(object sender, EventArgs e) => NextClick();
 
         private void onPrevious(object sender, EventArgs e) => PreviousClick();
@@ -150,14 +157,13 @@ namespace Renraro.Win
             this.wizardLayout.Dock = System.Windows.Forms.DockStyle.Fill;
             this.wizardLayout.Location = new System.Drawing.Point(0, 0);
             this.wizardLayout.Name = "wizardLayout";
-            this.wizardLayout.Size = new System.Drawing.Size(584, 411);
             this.wizardLayout.TabIndex = 0;
             // 
             // WizardDialog
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(584, 411);
+            this.ClientSize = this.wizardLayout.Size;  // the layout's size from its resources: room for the pages
             this.Controls.Add(this.wizardLayout);
             this.Name = "WizardDialog";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
