@@ -89,8 +89,8 @@ namespace SqlServerStandIn
         {
             public Session S; public Dictionary<string, object> P; public Reply R; public ServerState St;
             public Database Db => St.Find(S.Database);
-            /// <summary>A kept table; null for a system view (read as empty) or a table not kept here (writes are
-            /// accepted); error 208 for a table missing from this database.</summary>
+            /// <summary>A kept table; null for a system view or, on a write, a table not kept here (the statement is only
+            /// acknowledged); error 208 for a table missing from this database.</summary>
             public Table Table(string name, bool select = false)
             {
                 if (Db.Tables.TryGetValue(name, out Table t)) return t;
