@@ -97,11 +97,12 @@ namespace DevExpress.XtraTreeList
 
         /// <summary>
         /// Rebuilds the nodes from the list, keeping the node object (and its expanded, checked and
-        /// selected state) of every record still present. Put off while initialising or sorting is held.
+        /// selected state) of every record still present. Put off while initialising; while sorting is held
+        /// the nodes keep the list's order and a focus that is gone moves to the first node only at EndSort.
         /// </summary>
         internal void LoadNodes()
         {
-            if (initCount > 0 || sortCount > 0) return;
+            if (initCount > 0) return;
             var old = nodeByRecord;
             nodeByRecord = new Dictionary<object, TreeListNode>(RefComparer.Instance);
             var all = new List<TreeListNode>();
@@ -138,7 +139,7 @@ namespace DevExpress.XtraTreeList
             Nodes.List.AddRange(sort(roots));
 
             Selection.RemoveAll(n => !nodeByRecord.ContainsValue(n));
-            TreeListNode focus = focusedNode != null && nodeByRecord.ContainsValue(focusedNode) ? focusedNode : Nodes.List.FirstOrDefault();
+            TreeListNode focus = focusedNode != null && nodeByRecord.ContainsValue(focusedNode) ? focusedNode : sortCount > 0 ? null : Nodes.List.FirstOrDefault();
             if (focus != focusedNode) FocusedNode = focus;
             OnLayoutChanged();
         }
@@ -153,7 +154,7 @@ namespace DevExpress.XtraTreeList
             }
             IEnumerable<TreeListNode> result = nodes;
             var sorted = Columns.Where(c => c.SortOrder != SortOrder.None).ToList();
-            if (sorted.Count > 0)
+            if (sorted.Count > 0 && sortCount == 0)
                 result = nodes.OrderBy(n => n, Comparer<TreeListNode>.Create((a, b) =>
                 {
                     foreach (TreeListColumn c in sorted)

@@ -120,6 +120,19 @@ namespace Renraro.Tests.Office
         }
 
         [Fact]
+        public void SearchesInARowEachShowTheirResults()
+        {
+            var panel = start();
+            var list = find<TreeList>(panel, "searchList");
+            foreach (var text in new[] { "drill", "box", "drill" })
+            {
+                var results = search(panel, text);
+                list.Refresh();
+                Assert.Equal(results.Rows.Cast<DataRow>().Select(r => r["Value"]).OrderBy(v => v), list.Nodes.Select(n => n["Value"]));
+            }
+        }
+
+        [Fact]
         public void SelectedPropertiesAreInsertedAsTable()
         {
             var panel = start();
