@@ -153,6 +153,21 @@ namespace Renraro.Tests.Office
         }
 
         [Fact]
+        public void ConnectionSwitchKeepsTheChoices()
+        {
+            var settings = new SearchPanelSettings { WebServiceChoice = "Stand-in" };
+            foreach (var name in new[] { "Other", "Stand-in" }) settings.ConnectionHistory.Add(new WebServiceConnection { Name = name, Url = service.Url });
+            RegHlp.Set("SearchPanelSettings", Serializer.SerializeToXml(settings));
+            var panel = start();
+            find<ComboBox>(panel, "dataLangCtrl").SelectedValue = "DEU";
+            var connections = find<ComboBox>(panel, "webServicesCtrl");
+
+            connections.SelectedItem = connections.Items.Cast<WebServiceConnection>().Single(c => c.Name == "Other");
+
+            Assert.Equal("Product(EN,DEU) ", find<Control>(panel, "defaultsEdit").Text);
+        }
+
+        [Fact]
         public void SettingsAreSavedAndReadBack()
         {
             search(start(), "drill");

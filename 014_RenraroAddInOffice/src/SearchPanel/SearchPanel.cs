@@ -321,6 +321,10 @@ namespace Renraro.AddIn.Office.SearchPanel
                 uiToData();
                 var connect = webServicesCtrl.SelectedItem as WebServiceConnection;
                 webServiceChanged(connect);
+                // The new service's languages and features are bound anew, which leaves the combos
+                // without the saved choices; as in setUp, they are put back where the lists hold them.
+                onLanguageChosen();
+                dataToUI();
             }
 
             if (dataLanguage != dataLanguageData ||
