@@ -153,6 +153,19 @@ namespace Renraro.Tests.Office
         }
 
         [Fact]
+        public void TableBuilderHeadsTheBaseFeatureColumnWithItsCaption()
+        {
+            var panel = start();
+            search(panel, "TB-40");
+            raise(find<TreeList>(panel, "searchList"), "OnDoubleClick", EventArgs.Empty);
+
+            raise(find<Button>(panel, "btnTableBuilder"), "OnClick", EventArgs.Empty);
+
+            var table = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.Find("tableList", true)).Cast<TreeList>().Single();
+            Assert.Equal("Product", table.Columns["Value"].Caption);
+        }
+
+        [Fact]
         public void ConnectionSwitchKeepsTheChoices()
         {
             var settings = new SearchPanelSettings { WebServiceChoice = "Stand-in" };

@@ -680,7 +680,7 @@ namespace Renraro.AddIn.Office.SearchPanel
             this.tableList.PopulateColumns();
             foreach (DevExpress.XtraTreeList.Columns.TreeListColumn col in this.tableList.Columns)
             {
-                Feature colFeature = this.featuresData.Features.Find(f => f.Value == col.FieldName);
+                Feature colFeature = this.featuresData.Find(col.FieldName, SearchPanelSettings.BaseFeatureChoice.Value);
                 col.Caption = colFeature == null ? col.FieldName : colFeature.Display;
                 col.OptionsColumn.AllowSort = false;
                 // The Order column is hidden, but it stays the ascending sort key, so changing a
