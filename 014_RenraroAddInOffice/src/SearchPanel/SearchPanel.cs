@@ -316,15 +316,18 @@ namespace Renraro.AddIn.Office.SearchPanel
             // Enter retry the same address.
             if (connection != wsData || (changeType == ChangeType.Selected && !WebServiceIsValid))
             {
-                // Settings are written before the service event fires, so handlers see the new
-                // choice.
-                uiToData();
+                // The connection and search text are taken before the service event fires, so
+                // handlers see the new choice. The combos of the service's lists may hold no choice
+                // (none bound yet, or bound anew), so as in setUp the saved choices are put back
+                // where the new service's lists hold them, and only then saved.
+                wsData = connection;
+                searchData = search;
                 var connect = webServicesCtrl.SelectedItem as WebServiceConnection;
                 webServiceChanged(connect);
-                // The new service's languages and features are bound anew, which leaves the combos
-                // without the saved choices; as in setUp, they are put back where the lists hold them.
                 onLanguageChosen();
                 dataToUI();
+                uiToData();
+                styleControls();
             }
 
             if (dataLanguage != dataLanguageData ||
