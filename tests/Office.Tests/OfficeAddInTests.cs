@@ -120,6 +120,19 @@ namespace Renraro.Tests.Office
         }
 
         [Fact]
+        public void SearchesInARowEachShowTheirResults()
+        {
+            var panel = start();
+            var list = find<TreeList>(panel, "searchList");
+            foreach (var text in new[] { "drill", "box", "drill" })
+            {
+                var results = search(panel, text);
+                list.Refresh();
+                Assert.Equal(results.Rows.Cast<DataRow>().Select(r => r["Value"]).OrderBy(v => v), list.Nodes.Select(n => n["Value"]));
+            }
+        }
+
+        [Fact]
         public void SelectedPropertiesAreInsertedAsTable()
         {
             var panel = start();
@@ -167,6 +180,34 @@ namespace Renraro.Tests.Office
             helper.InsertValueAtInputFocus("Black");
 
             Assert.Equal(new object[] { word.ActiveDocument.Tables.Cast<Word.Table>().Single(), "Black" }, word.ActiveDocument.Content);
+        }
+
+        [Fact]
+        public void TableBuilderHeadsTheBaseFeatureColumnWithItsCaption()
+        {
+            var panel = start();
+            search(panel, "TB-40");
+            raise(find<TreeList>(panel, "searchList"), "OnDoubleClick", EventArgs.Empty);
+
+            raise(find<Button>(panel, "btnTableBuilder"), "OnClick", EventArgs.Empty);
+
+            var table = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.Find("tableList", true)).Cast<TreeList>().Single();
+            Assert.Equal("Product", table.Columns["Value"].Caption);
+        }
+
+        [Fact]
+        public void ConnectionSwitchKeepsTheChoices()
+        {
+            var settings = new SearchPanelSettings { WebServiceChoice = "Stand-in" };
+            foreach (var name in new[] { "Other", "Stand-in" }) settings.ConnectionHistory.Add(new WebServiceConnection { Name = name, Url = service.Url });
+            RegHlp.Set("SearchPanelSettings", Serializer.SerializeToXml(settings));
+            var panel = start();
+            find<ComboBox>(panel, "dataLangCtrl").SelectedValue = "DEU";
+            var connections = find<ComboBox>(panel, "webServicesCtrl");
+
+            connections.SelectedItem = connections.Items.Cast<WebServiceConnection>().Single(c => c.Name == "Other");
+
+            Assert.Equal("Product(EN,DEU) ", find<Control>(panel, "defaultsEdit").Text);
         }
 
         [Fact]
