@@ -52,11 +52,4 @@ namespace Renraro.Model
         public Guid FileId { get; set; }
         public string SyncToken { get; set; }
     }
-
-    /// <summary>
-    /// An item configuration as it is sent to a content store to create or replace one.
-    /// </summary>
-    public class ItemConfiguration
-    {
-    }
 }
