@@ -109,9 +109,10 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Places the picture at the given bounds; its top-left cell is the cell at that corner.</summary>
         public Shape AddPicture(string Filename, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height)
         {
+            // Callers pass a cell's corner as single precision, so the edges are compared at that precision.
             int column = 1, row = 1;
-            while ((double)new Range(sheet, 1, column + 1).Left <= Left) column++;
-            while ((double)new Range(sheet, row + 1, 1).Top <= Top) row++;
+            while ((float)(double)new Range(sheet, 1, column + 1).Left <= Left) column++;
+            while ((float)(double)new Range(sheet, row + 1, 1).Top <= Top) row++;
             var shape = new Shape { Width = Width, Height = Height, TopLeftCell = new Range(sheet, row, column) };
             shapes.Add(shape);
             return shape;

@@ -103,7 +103,7 @@ namespace Renraro.Tests
         }
 
         [Fact]
-        public void BreadcrumbAwayFromOriginRaisesCrumbClick()
+        public void BreadcrumbGivenItsTrailOnScreenDrawsItAndRaisesCrumbClick()
         {
             using (var form = new Form { Size = new Size(500, 100) })
             {
@@ -111,9 +111,14 @@ namespace Renraro.Tests
                 object clicked = null;
                 crumbs.CrumbClick += (s, e) => clicked = e.ID;
                 form.Controls.Add(crumbs);
-                crumbs.DataSource = tree();
                 form.Show();
                 Application.DoEvents();
+                var painted = false;
+                crumbs.BackgroundPane.Paint += (s, e) => painted = true;
+
+                crumbs.DataSource = tree();
+                Application.DoEvents();
+                Assert.True(painted);
 
                 // The root crumb is drawn first, at the left edge of the crumb area.
                 Cursor.Position = crumbs.PointToScreen(new Point(23, crumbs.Height / 2));

@@ -15,6 +15,7 @@ using Renraro.AddIn.Office.SearchPanel;
 using Renraro.Formatters;
 using WebServiceStandIn;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace Renraro.Tests.Office
@@ -180,6 +181,19 @@ namespace Renraro.Tests.Office
             helper.InsertValueAtInputFocus("Black");
 
             Assert.Equal(new object[] { word.ActiveDocument.Tables.Cast<Word.Table>().Single(), "Black" }, word.ActiveDocument.Content);
+        }
+
+        [Fact]
+        public void PictureInsertedInExcelHasTheActiveCellAsItsTopLeftCell()
+        {
+            var excel = new Excel.Application();
+            var sheet = (Excel.Worksheet)excel.ActiveSheet;
+            excel.ActiveWindow.ActiveCell = (Excel.Range)sheet.Cells[4, 2];
+
+            ((IOfficeTableHelper)new PExcelHelper(excel)).InsertPictureAtInputFocus("picture.png", new System.Drawing.Size(70, 35));
+
+            var cell = sheet.Shapes.Cast<Excel.Shape>().Single().TopLeftCell;
+            Assert.Equal((4, 2), (cell.Row, cell.Column));
         }
 
         [Fact]

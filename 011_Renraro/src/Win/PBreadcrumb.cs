@@ -709,6 +709,7 @@ namespace Renraro.Win
 			this.layoutInternalRepresentation();
 			this.buildCrumbTiles();
 			this.layoutCrumbTiles();
+			this.Refresh();
 		}
 		#endregion
 
