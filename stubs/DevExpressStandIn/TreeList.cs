@@ -136,7 +136,9 @@ namespace DevExpress.XtraTreeList
                 else roots.Add(n);
             }
             Nodes.List.Clear();
-            Nodes.List.AddRange(sort(roots));
+            Nodes.List.AddRange(roots);
+            var by = Columns.Where(c => c.SortOrder != SortOrder.None).ToList();
+            if (by.Count > 0 && sortCount == 0) sort(Nodes.List, by);
 
             Selection.RemoveAll(n => !nodeByRecord.ContainsValue(n));
             TreeListNode focus = focusedNode != null && nodeByRecord.ContainsValue(focusedNode) ? focusedNode : sortCount > 0 ? null : Nodes.List.FirstOrDefault();
@@ -144,27 +146,20 @@ namespace DevExpress.XtraTreeList
             OnLayoutChanged();
         }
 
-        IEnumerable<TreeListNode> sort(List<TreeListNode> nodes)
+        static void sort(List<TreeListNode> nodes, List<TreeListColumn> by)
         {
-            foreach (TreeListNode n in nodes)
+            var ordered = nodes.OrderBy(n => n, Comparer<TreeListNode>.Create((a, b) =>
             {
-                var children = sort(n.Nodes.List).ToList();
-                n.Nodes.List.Clear();
-                n.Nodes.List.AddRange(children);
-            }
-            IEnumerable<TreeListNode> result = nodes;
-            var sorted = Columns.Where(c => c.SortOrder != SortOrder.None).ToList();
-            if (sorted.Count > 0 && sortCount == 0)
-                result = nodes.OrderBy(n => n, Comparer<TreeListNode>.Create((a, b) =>
+                foreach (TreeListColumn c in by)
                 {
-                    foreach (TreeListColumn c in sorted)
-                    {
-                        int r = compare(a[c], b[c]);
-                        if (r != 0) return c.SortOrder == SortOrder.Descending ? -r : r;
-                    }
-                    return 0;
-                })).ToList();
-            return result;
+                    int r = compare(a[c], b[c]);
+                    if (r != 0) return c.SortOrder == SortOrder.Descending ? -r : r;
+                }
+                return 0;
+            })).ToList();
+            nodes.Clear();
+            nodes.AddRange(ordered);
+            foreach (TreeListNode n in nodes) sort(n.Nodes.List, by);
         }
 
         static int compare(object a, object b)
@@ -180,7 +175,6 @@ namespace DevExpress.XtraTreeList
         PropertyDescriptor prop(object columnId)
         {
             if (columnId is TreeListColumn c) return prop(c.FieldName);
-            if (columnId is int i) return i >= 0 && i < Columns.Count ? prop(Columns[i].FieldName) : null;
             return prop(columnId as string);
         }
 

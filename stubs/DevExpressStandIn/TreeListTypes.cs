@@ -135,7 +135,7 @@ namespace DevExpress.XtraTreeList.Nodes
             set { CheckState = value ? CheckState.Checked : CheckState.Unchecked; }
         }
 
-        /// <summary>A column, a field name or a column index.</summary>
+        /// <summary>A column or a field name.</summary>
         public object this[object columnId]
         {
             get { return GetValue(columnId); }

@@ -94,15 +94,20 @@ namespace NativeExcel
                 ns.VerticalAlignment = s.VerticalAlignment;
                 ns.WrapText = s.WrapText;
                 ns.DataFormat = to.Book.CreateDataFormat().GetFormat(s.GetDataFormatString());
-                nf.FontName = f.FontName;
-                nf.FontHeight = f.FontHeight;
-                nf.IsBold = f.IsBold;
-                nf.IsItalic = f.IsItalic;
+                copyFace(f, nf);
                 if (fontRgb != null)
                     to.SetFontColor(nf, Color.FromArgb(fontRgb[0], fontRgb[1], fontRgb[2]));
                 if (fillRgb != null)
                     to.SetFill(ns, Color.FromArgb(fillRgb[0], fillRgb[1], fillRgb[2]));
             });
+        }
+
+        static void copyFace(Npoi.IFont from, Npoi.IFont to)
+        {
+            to.FontName = from.FontName;
+            to.FontHeight = from.FontHeight;
+            to.IsBold = from.IsBold;
+            to.IsItalic = from.IsItalic;
         }
 
         /// <summary>Gives the cell a copy of its style with one change; equal changes share one style.</summary>
@@ -115,10 +120,7 @@ namespace NativeExcel
                 ICellStyle style = Book.CreateCellStyle();
                 style.CloneStyleFrom(old);
                 Npoi.IFont oldFont = old.GetFont(Book), font = Book.CreateFont();
-                font.FontName = oldFont.FontName;
-                font.FontHeight = oldFont.FontHeight;
-                font.IsBold = oldFont.IsBold;
-                font.IsItalic = oldFont.IsItalic;
+                copyFace(oldFont, font);
                 font.Underline = oldFont.Underline;
                 font.Color = oldFont.Color;
                 if (oldFont is XSSFFont xOld && xOld.GetXSSFColor() != null)

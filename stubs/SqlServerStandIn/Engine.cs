@@ -37,6 +37,8 @@ namespace SqlServerStandIn
     {
         public const string DefaultCollation = "SQL_Latin1_General_CP1_CI_AS";
         public string ProductVersion = "16.0.1000.6";
+        /// <summary>The version as TDS sends it: major, minor, build (two bytes, high first).</summary>
+        public byte[] VersionBytes() { var v = new Version(ProductVersion); return new[] { (byte)v.Major, (byte)v.Minor, (byte)(v.Build >> 8), (byte)v.Build }; }
         public bool Verbose;
         readonly Dictionary<string, Database> databases = new Dictionary<string, Database>(StringComparer.OrdinalIgnoreCase);
 
@@ -366,9 +368,9 @@ namespace SqlServerStandIn
             if (exprs.Count == 1 && exprs[0].Groups["e"].Value == "*" && t != null)
                 exprs = t.Columns.Select(col => Regex.Match(col.name, @"^(?<e>.+)$")).ToList();
             var evaluated = (rows ?? new List<RowCtx> { null }).Select(r => exprs.Select(e => eval(c, e.Groups["e"].Value, r, t)).ToArray()).ToList();
-            var first = rows == null || rows.Count > 0 ? evaluated.FirstOrDefault() : exprs.Select(e => eval(c, e.Groups["e"].Value, null, t)).ToArray();
+            var first = evaluated.FirstOrDefault() ?? exprs.Select(e => eval(c, e.Groups["e"].Value, null, t)).ToArray();
             var result = new Result(exprs.Select((e, i) => (e.Groups["a"].Success ? e.Groups["a"].Value : first[i].name, first[i].type)).ToArray());
-            if (rows == null || rows.Count > 0) result.Rows.AddRange(evaluated.Select(vals => vals.Select(v => v.value).ToArray()));
+            result.Rows.AddRange(evaluated.Select(vals => vals.Select(v => v.value).ToArray()));
             return result;
         }
 

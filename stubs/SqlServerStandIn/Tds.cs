@@ -261,10 +261,9 @@ namespace SqlServerStandIn
 
         byte[] prelogin()
         {
-            Version v = new Version(state.ProductVersion);
             var options = new List<(byte token, byte[] data)>
             {
-                (0x00, new[] { (byte)v.Major, (byte)v.Minor, (byte)(v.Build >> 8), (byte)v.Build, (byte)0, (byte)0 }),
+                (0x00, state.VersionBytes().Concat(new byte[2]).ToArray()),
                 (0x01, new byte[] { 0x02 }),  // ENCRYPT_NOT_SUP
                 (0x02, new byte[] { 0x00 }),
                 (0x03, new byte[0]),
@@ -305,11 +304,10 @@ namespace SqlServerStandIn
             r.Message(false, 5701, 0, $"Changed database context to '{Database}'.");
             r.EnvChange(7, Reply.BVarByte(Collation), Reply.BVarByte(new byte[0]));
             r.EnvChange(2, Reply.BVarChar("us_english"), Reply.BVarChar(""));
-            Version v = new Version(state.ProductVersion);
             byte[] name = Reply.BVarChar("SqlServerStandIn");
             r.W.Write((byte)0xAD); r.W.Write((ushort)(1 + 4 + name.Length + 4)); r.W.Write((byte)1);
             r.W.Write(new byte[] { 0x74, 0x00, 0x00, 0x04 });  // TDS 7.4
-            r.W.Write(name); r.W.Write(new[] { (byte)v.Major, (byte)v.Minor, (byte)(v.Build >> 8), (byte)v.Build });
+            r.W.Write(name); r.W.Write(state.VersionBytes());
             if (requested >= 512) packetSize = Math.Min(requested, 32767);
             r.EnvChange(4, Reply.BVarChar(packetSize.ToString()), Reply.BVarChar("4096"));
             r.Done(0, 0);

@@ -33,9 +33,12 @@ namespace WebServiceStandIn
         public string GetTypesUsedBy(int[] itemIDs, string language)
         {
             var used = new HashSet<string>(data.Element("Items").Elements().Where(i => itemIDs.Contains((int)i.Attribute("id")))
-                .SelectMany(i => i.Elements().Select(v => v.Name.LocalName == "Value" ? i.Name.LocalName : v.Name.LocalName)));
+                .SelectMany(i => i.Elements().Select(featureName)));
             return featureList(features.Where(f => used.Contains(f.Name.LocalName)), language);
         }
+
+        /// <summary>The feature a value of an item belongs to: an item's Value is its base feature, named by the item.</summary>
+        private static string featureName(XElement value) => value.Name.LocalName == "Value" ? value.Parent.Name.LocalName : value.Name.LocalName;
 
         private string featureList(IEnumerable<XElement> list, string language) =>
             new XElement("Features", list.Select(f => new XElement(f.Name, f.Attribute("id"),
@@ -108,7 +111,7 @@ namespace WebServiceStandIn
             {
                 var texts = item.Elements().Where(v =>
                 {
-                    string type = (string)feature(v.Name.LocalName == "Value" ? item.Name.LocalName : v.Name.LocalName).Attribute("dataType");
+                    string type = (string)feature(featureName(v)).Attribute("dataType");
                     return type == "String" || type == "Text";
                 }).Select(v => v.Value).ToList();
                 return value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)

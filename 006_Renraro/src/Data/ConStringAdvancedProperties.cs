@@ -5,11 +5,8 @@ namespace Renraro.Data
 	/// </summary>
 	public class ConStringAdvancedProperties
 	{
-		private readonly ConString _conString;
-
 		public ConStringAdvancedProperties(ConString conString)
 		{
-			_conString = conString;
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Windows.Forms;
 using Microsoft.Data.SqlClient;
 using Renraro;
 using Renraro.Win.Wizard;

@@ -1116,10 +1116,11 @@ namespace Renraro.AddIn.Office.SearchPanel
                         continue;
                     }
 
+                    var source = pasteRow(row.Row);
                     for (int c = 0; c < propertyTableList.VisibleColumns.Count; c++)
                     {                        
                         var column = propertyTableList.VisibleColumns[c];
-                        var v = pasteRow(row.Row)[column.FieldName]?.ToString() ?? "";
+                        var v = source[column.FieldName]?.ToString() ?? "";
                         if (Copy.TryGetGuid(v, out var guid))
                         {
                             var img = imageCache.GetImage(guid, leImageSize.EditValue?.ToString() ?? "");

@@ -89,7 +89,7 @@ namespace Renraro.Model.ImporterStandardItems
         /// </summary>
         public IImportStandardItemsSettings CloneAsImportStandardItemsSettings()
         {
-            return new ImportStandardItemsSettings(BaseFeatureName, KeyColumnName, HeaderRow, FirstDataRow, Mappings != null ? new ImportMappings(Mappings) : null,
+            return new ImportStandardItemsSettings(BaseFeatureName, KeyColumnName, HeaderRow, FirstDataRow, new ImportMappings(Mappings),
                 CommandTimeout, NewItemHandling, EmptyCellHandling, MultiValueHandling, UnknownSelectableValueHandling, AmbiguousSelectableValueHandling,
                 ValidationViolationHandling, BinaryCantRetrieveHandling, AlreadyExistingBinariesHandling, EmptyDataTableHandling,
                 ReadExistingSelectableValuesHandling, OperatingMode, DateFormat, NumberFormat);

@@ -1,4 +1,3 @@
-using System.Linq;
 using Renraro.Win.Wizard;
 
 namespace Lorviro.DBInstaller.Dialogs.Upgrade
