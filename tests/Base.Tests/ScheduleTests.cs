@@ -22,8 +22,7 @@ namespace Renraro.Tests
                     + "<TimeZone>W. Europe Standard Time</TimeZone><RecurEvery>1</RecurEvery><DaysOfWeek><Value>Sunday</Value></DaysOfWeek></Schedule>");
                 Assert.Equal(utc(3, 31, 21), weekly.NextDate);
 
-                var allMonths = Enum.GetValues(typeof(MonthOfYear)).Cast<MonthOfYear>().Where(m => (int)m >= 1).ToList();
-                var lastFriday = Schedule.CreateMonthlySchedule(utc(1, 1, 8), weekly.TimeZone, allMonths,
+                var lastFriday = Schedule.CreateMonthlySchedule(utc(1, 1, 8), weekly.TimeZone, ScheduleConstants.OrderedListOfMonthOfYear,
                     new List<WeekdayOccurrence> { WeekdayOccurrence.Last }, new List<DayOfWeek> { DayOfWeek.Friday });
                 Assert.Equal(new[] { utc(3, 29, 8), utc(4, 26, 7) }, lastFriday.NextDates.Take(2));
 
@@ -45,8 +44,7 @@ namespace Renraro.Tests
                 var everyTwoWeeks = Schedule.CreateWeeklySchedule(utc(3, 4, 7), TimeZoneInfo.Utc, 2, new List<DayOfWeek> { DayOfWeek.Monday, DayOfWeek.Friday });
                 Assert.Equal(new[] { utc(3, 18, 7), utc(3, 22, 7), utc(4, 1, 7) }, everyTwoWeeks.NextDates.Take(3));
 
-                var allMonths = Enum.GetValues(typeof(MonthOfYear)).Cast<MonthOfYear>().Where(m => (int)m >= 1).ToList();
-                var secondToLastFriday = Schedule.CreateMonthlySchedule(utc(1, 1, 9), TimeZoneInfo.Utc, allMonths,
+                var secondToLastFriday = Schedule.CreateMonthlySchedule(utc(1, 1, 9), TimeZoneInfo.Utc, ScheduleConstants.OrderedListOfMonthOfYear,
                     new List<WeekdayOccurrence> { WeekdayOccurrence.SecondToLast }, new List<DayOfWeek> { DayOfWeek.Friday });
                 Assert.Equal(new[] { utc(3, 22, 9), utc(4, 19, 9), utc(5, 24, 9) }, secondToLastFriday.NextDates.Take(3));
             }

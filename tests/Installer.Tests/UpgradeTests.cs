@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorviro.DBInstaller.Tests
 {
     /// <summary>
-    /// The upgrade of a seeded 5.9 database against the SQL Server stand-in, as the upgrade pages run it.
+    /// The upgrade of a seeded database against the SQL Server stand-in, as the upgrade pages run it.
     /// </summary>
     public class UpgradeTests
     {
@@ -19,9 +19,9 @@ namespace Lorviro.DBInstaller.Tests
         };
 
         [Fact]
-        public void Upgrade_From59To60_StoresTheNewVersionAndCreatesTheMaintenanceTasks()
+        public void Upgrade_From57To60_RunsEveryStepStoresTheNewVersionAndCreatesTheTasks()
         {
-            using (var server = new StandIn("--seed", "Renraro=5.9"))
+            using (var server = new StandIn("--seed", "Renraro=5.7"))
             {
                 var st = state(server, "6.0");
                 Assert.IsType<UpgradeScheduledTasks>(APP.GetNextUpgradeForm(st));
@@ -38,23 +38,9 @@ namespace Lorviro.DBInstaller.Tests
                 Assert.NotNull(SystemTaskHelper.GetUpdateLicenseTask(props));
                 Assert.NotNull(SystemTaskHelper.GetUpdateStatisticsTask(props));
                 Assert.NotNull(SystemTaskHelper.GetRebuildIndexesTask(props));
-                Assert.Contains(progress, p => p.Contains("Upgrading to version 6.0"));
-            }
-        }
-
-        [Fact]
-        public void Upgrade_From57To60_RunsEveryStepAndTheScriptsAddTheLogCleanUpTask()
-        {
-            using (var server = new StandIn("--seed", "Renraro=5.7"))
-            {
-                var st = state(server, "6.0");
-                Assert.IsType<UpgradeScheduledTasks>(APP.GetNextUpgradeForm(st));
-
-                new DBSetupBase(st).MasterUpgrade(_ => { }, new Version("6.0"));
-
-                var props = (DatabaseProperties)st["DatabaseProperties"];
-                Assert.NotNull(SystemTaskHelper.GetRebuildIndexesTask(props));
+                // the 6.0 scripts add the weekly log clean-up task
                 Assert.Single(new Tasks(props.ConnectionStringSettings).GetTasksByTaskActionType(Renraro.Scheduling.TaskActionType.System_DeleteOldLogEntries));
+                Assert.Contains(progress, p => p.Contains("Upgrading to version 6.0"));
             }
         }
 

@@ -47,10 +47,11 @@ namespace Renraro.Tests.Office
             service.Dispose();
         }
 
-        private static void saveConnection(string url)
+        /// <summary>Stores the connections, named others first and then "Stand-in", all at the url; "Stand-in" is the choice.</summary>
+        private static void saveConnection(string url, params string[] others)
         {
             var settings = new SearchPanelSettings { WebServiceChoice = "Stand-in" };
-            settings.ConnectionHistory.Add(new WebServiceConnection { Name = "Stand-in", Url = url });
+            foreach (var name in others.Concat(new[] { "Stand-in" })) settings.ConnectionHistory.Add(new WebServiceConnection { Name = name, Url = url });
             RegHlp.Set("SearchPanelSettings", Serializer.SerializeToXml(settings));
         }
 
@@ -90,6 +91,18 @@ namespace Renraro.Tests.Office
             box.Text = text;
             raise(box, "OnKeyUp", new KeyEventArgs(Keys.Return));
             return (DataTable)((BindingSource)find<TreeList>(panel, "searchList").DataSource).DataSource;
+        }
+
+        /// <summary>Finds TB-40, selects the property rows of the given features in that order, and double-clicks: the table inserted.</summary>
+        private Word.Table insertProperties(SearchPanel panel, params string[] ids)
+        {
+            search(panel, "TB-40");
+            var properties = find<TreeList>(panel, "propertyTableList");
+            pumpUntil(() => properties.Nodes.Count > 0);
+            properties.Selection.Clear();
+            foreach (var id in ids) properties.Nodes.Where(n => (string)n["ID"] == id).ToList().ForEach(properties.Selection.Add);
+            raise(properties, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+            return word.ActiveDocument.Tables.Cast<Word.Table>().Single();
         }
 
         [Fact]
@@ -136,16 +149,8 @@ namespace Renraro.Tests.Office
         [Fact]
         public void SelectedPropertiesAreInsertedAsTable()
         {
-            var panel = start();
-            search(panel, "TB-40");
-            var properties = find<TreeList>(panel, "propertyTableList");
-            pumpUntil(() => properties.Nodes.Count > 0);
-            var rows = properties.Nodes.Where(n => new[] { "Product", "Picture" }.Contains((string)n["ID"])).ToList();
-            rows.ForEach(properties.Selection.Add);
+            var table = insertProperties(start(), "Product", "Picture");
 
-            raise(properties, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
-
-            var table = word.ActiveDocument.Tables.Cast<Word.Table>().Single();
             Assert.Equal(2, table.Rows.Count);
             Assert.Equal("Product", table.Rows[1].Cells[1].Range.Text);
             Assert.Equal("Tool box TB-40", table.Rows[1].Cells[2].Range.Text);
@@ -158,16 +163,9 @@ namespace Renraro.Tests.Office
         {
             var panel = start();
             find<ComboBox>(panel, "dataLangCtrl").SelectedValue = "DEU";
-            search(panel, "TB-40");
-            var properties = find<TreeList>(panel, "propertyTableList");
-            pumpUntil(() => properties.Nodes.Count > 0);
-            properties.Selection.Clear();
-            properties.Nodes.Where(n => (string)n["ID"] == "Description").ToList().ForEach(properties.Selection.Add);
-            properties.Nodes.Where(n => (string)n["ID"] == "Colour").ToList().ForEach(properties.Selection.Add);
 
-            raise(properties, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+            var table = insertProperties(panel, "Description", "Colour");
 
-            var table = word.ActiveDocument.Tables.Cast<Word.Table>().Single();
             Assert.Equal("Werkzeugkasten aus Stahl, 40 cm", table.Rows[1].Cells[2].Range.Text);
             Assert.Equal("Farbe", table.Rows[2].Cells[1].Range.Text);
         }
@@ -212,9 +210,7 @@ namespace Renraro.Tests.Office
         [Fact]
         public void ConnectionSwitchKeepsTheChoices()
         {
-            var settings = new SearchPanelSettings { WebServiceChoice = "Stand-in" };
-            foreach (var name in new[] { "Other", "Stand-in" }) settings.ConnectionHistory.Add(new WebServiceConnection { Name = name, Url = service.Url });
-            RegHlp.Set("SearchPanelSettings", Serializer.SerializeToXml(settings));
+            saveConnection(service.Url, "Other");
             var panel = start();
             find<ComboBox>(panel, "dataLangCtrl").SelectedValue = "DEU";
             var connections = find<ComboBox>(panel, "webServicesCtrl");
