@@ -110,7 +110,7 @@ namespace Renraro.Logging
 
         private void writeLogEntry()
         {
-            string messageTemplate = _logMessage;
+            string messageTemplate = _logMessage?.Replace("{", "{{").Replace("}", "}}");
 
             if (!string.IsNullOrEmpty(messageTemplate))
             {
@@ -124,7 +124,7 @@ namespace Renraro.Logging
 
             _splitTimes.ForEach(kv =>
             {
-                messageTemplate += string.Format(", {0}:{1:0}", kv.Key, kv.Value);
+                messageTemplate += string.Format(", {0}:{1:0}", kv.Key.Replace("{", "{{").Replace("}", "}}"), kv.Value);
             });
 
             _logger?.Log(_logLevel, messageTemplate, _stopwatch.ElapsedMilliseconds);
