@@ -76,7 +76,7 @@ namespace Renraro.Authentication
             var accounts = await _app.GetAccountsAsync();
             var account = accounts.LastOrDefault();
 
-            if (account == null)
+            if (account == null || switchAccount)
             {
                 // With no cached account, NoPrompt lets MSAL reuse an existing browser session,
                 // while switchAccount forces the account picker.
