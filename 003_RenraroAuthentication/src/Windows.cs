@@ -79,14 +79,15 @@ namespace Renraro.Authentication
 
         public string AccessToken
         {
-            // Valid only after Login or LoginSilent has succeeded, because before that
-            // authenticationResult is still null.
-            get { return authenticationResult.AccessToken; }
+            // Returns the token of the last successful Login or LoginSilent, or else the token
+            // given to setAccessToken.
+            get { return authenticationResult != null ? authenticationResult.AccessToken : accessToken; }
         }
 
         public void setAccessToken(string value)
         {
             accessToken = value;
+            authenticationResult = null;
         }
 
         public async Task CreateLanguageGroupAsync(string groupName, bool editor = true)
@@ -207,13 +208,12 @@ namespace Renraro.Authentication
         {
             try
             {
-                // When the bind or credentials fail, the method returns without creating anything
-                // and without reporting an error.
+                // When the bind or credentials fail, this is reported as missing admin rights.
                 directoryEntry.RefreshCache();
             }
             catch
             {
-                return;
+                throw new AccountIsMissingAdminRightsException();
             }
 
             DirectoryEntry organisationalUnit;
@@ -406,7 +406,16 @@ namespace Renraro.Authentication
 
         public async Task<List<UserForAuthentication>> GetMembersOfGroupAsync(string groupName)
         {
+            return await getMembersOfGroupAsync(groupName, new HashSet<string>(StringComparer.OrdinalIgnoreCase));
+        }
+
+        private async Task<List<UserForAuthentication>> getMembersOfGroupAsync(string groupName, HashSet<string> groupsOnPath)
+        {
             List<UserForAuthentication> result = new List<UserForAuthentication>();
+            if (!groupsOnPath.Add(groupName))
+            {
+                return result;
+            }
 
             using (PrincipalContext context = new PrincipalContext(ContextType.Domain, domain, adminUser, adminPassword))
             {
@@ -428,11 +437,12 @@ namespace Renraro.Authentication
                         }
                         else
                         {
-                            result.AddRange(await GetMembersOfGroupAsync(member.Name));
+                            result.AddRange(await getMembersOfGroupAsync(member.Name, groupsOnPath));
                         }
                     }
                 }
             }
+            groupsOnPath.Remove(groupName);
             return result;
         }
 
