@@ -2335,7 +2335,7 @@ namespace Renraro.Localization
         public const string SUPPORTED_LANGUAGE_IT = "it";
         /// <summary>
         /// This string is also the resource file name. Culture names are compared against this list
-        /// exactly, including case and separator.
+        /// exactly, including case, with a hyphen in a culture name read as an underscore.
         /// </summary>
         public const string SUPPORTED_LANGUAGE_ZH_HANS = "zh_Hans";
 
@@ -2395,9 +2395,9 @@ namespace Renraro.Localization
             // for eg.. after loading danish dictionary, we are overriding it with english
             lock (lockObj_TransDataReadWrite)
             {
-                // The UI culture of the calling thread is recorded in a shared static field. Later
-                // lookups made with a null language read that field, so they use the culture of
-                // whichever thread ran this method most recently.
+                // The UI culture of the calling thread is recorded in a shared static field. It is
+                // used only when this method is called directly with a null language; processText
+                // always passes a resolved language.
                 threadCulture = System.Threading.Thread.CurrentThread.CurrentUICulture; // should be UICulture and not Culture, throw language is used for translation, not the culture
                 // A null language means "use the recorded UI culture". The cache key is then the
                 // full culture name, for example "da-DK", not the resolved file language.
@@ -2411,7 +2411,7 @@ namespace Renraro.Localization
 
                 // This maps a culture name onto a bundled file language. For example, "da-DK" is
                 // not in SUPPORTED_LANGUAGES, so its parent "da" is used.
-                var transData = getSupportedLanguage(languageTemp, threadCulture);
+                var transData = getSupportedLanguage(languageTemp, getCultureOrInvariant(languageTemp));
 
                 // A missing file for the resolved language falls back to the English file inside
                 // LoadLanguageJson.
@@ -2437,6 +2437,18 @@ namespace Renraro.Localization
             }
         }
 
+        private static CultureInfo getCultureOrInvariant(string name)
+        {
+            try
+            {
+                return CultureInfo.GetCultureInfo(name);
+            }
+            catch (ArgumentException)
+            {
+                return CultureInfo.InvariantCulture;
+            }
+        }
+
         /// <summary>
         /// Walks up the culture parent chain until it reaches a supported language name. The
         /// invariant culture is its own parent, and that is where the walk ends with
@@ -2445,7 +2457,7 @@ namespace Renraro.Localization
         private static string getSupportedLanguage(string languageTemp, CultureInfo threadCulture)
         {
             //if the translation is not supported in user's language we get the parent language
-            if (!SUPPORTED_LANGUAGES.Contains(languageTemp))
+            if (!SUPPORTED_LANGUAGES.Contains(languageTemp.Replace('-', '_')))
             {
                 //get a parent culture for the user's culture.
                 if (threadCulture.Parent != null && threadCulture.Parent != threadCulture)
@@ -2460,8 +2472,8 @@ namespace Renraro.Localization
                     return DEFAULT_LANGUAGE;
                 }
             }
-            // A supported name is returned unchanged, for example "de".
-            return languageTemp;
+            // A supported name is returned in its list form, for example "de".
+            return languageTemp.Replace('-', '_');
         }
 
         //Translate using the current culture from the translation data
@@ -2542,7 +2554,7 @@ namespace Renraro.Localization
                 {
                     // The English text from TEXTS is copied in as the second fallback, after the
                     // localized text.
-                    transData.DefaultTemplate = TEXTS[transData.ID] ?? "";
+                    transData.DefaultTemplate = TEXTS.ContainsKey(transData.ID) ? TEXTS[transData.ID] ?? "" : "";
                     // An empty localized value is stored as "". processText treats "" as "not
                     // translated" and falls back to English.
                     transData.LocalizedTemplate = value ?? "";
@@ -2591,11 +2603,13 @@ namespace Renraro.Localization
                 }
             }
 
+            language = language ?? Thread.CurrentThread.CurrentUICulture.Name;
+
             // Makes sure the language data is cached before the lookup below reads it. It also
-            // records the thread culture used when language is null.
+            // records the thread culture.
             InitializeTranslationsFromJson(language);
 
-            //if language is null, then translationData will be taken with ThreadCulture, else with the specified language
+            // language is never null here; it was resolved from the calling thread above.
             translationData transData = getTranslationDataForTransId(language, id);
 
             //It is possible that this template changes from pSuite version to version, so always store it
