@@ -38,9 +38,10 @@ namespace Renraro.ContentStore.Sync
                     string fileNameWithExtension = constructFileNameWithExtension(
                         binaryId.Value, fileName, fileExtension);
 
-                    // Add throws if the query returns two rows for the same binary, for example
-                    // from several Specs rows.
-                    _fileNameDictionary.Add(binaryId.Value, fileNameWithExtension);
+                    // The query can return two rows for the same binary, for example
+                    // from several Specs rows; the first row is kept.
+                    if (!_fileNameDictionary.ContainsKey(binaryId.Value))
+                        _fileNameDictionary.Add(binaryId.Value, fileNameWithExtension);
                 }
             }
         }
