@@ -130,7 +130,7 @@ namespace Renraro.Admin
 			// webServiceGroupBox
 			// 
 			resources.ApplyResources(this.webServiceGroupBox, "webServiceGroupBox");
-			this.webServiceGroupBox.Controls.Add(this.webServiceRadio);
+			this.tabPage1.Controls.Add(this.webServiceRadio);
 			this.webServiceGroupBox.Controls.Add(this.webServiceUrlFF);
 			this.webServiceGroupBox.Controls.Add(this.label1);
 			this.webServiceGroupBox.Name = "webServiceGroupBox";
@@ -139,6 +139,9 @@ namespace Renraro.Admin
 			// webServiceRadio
 			// 
 			resources.ApplyResources(this.webServiceRadio, "webServiceRadio");
+			this.webServiceRadio.Left += this.webServiceGroupBox.Left;
+			this.webServiceRadio.Top += this.webServiceGroupBox.Top;
+			this.webServiceRadio.BringToFront();
 			this.webServiceRadio.Name = "webServiceRadio";
 			this.webServiceRadio.UseVisualStyleBackColor = true;
 			// 
