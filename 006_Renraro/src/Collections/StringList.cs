@@ -320,6 +320,10 @@ namespace Renraro.Collections
                     this.from(list, columnName, separator, StringList.QUOTE);
                 }
             }
+            else
+            {
+                this.from(list, columnName, separator, StringList.QUOTE);
+            }
 
             return this;
         }
