@@ -23,10 +23,13 @@ namespace Renraro.Data {
             // Adds a temporary expression column to the caller's table and removes it again. Every
             // row holds the same aggregate, so row 0 is read.
             DataColumn max = table.Columns.Add("Renraro_AggregateMax", typeof(Int32));
-            max.Expression = "Max(" + columnName + ")";
-            int maxValue = (Int32)table.Rows[0][max];
-            table.Columns.Remove(max);
-            return maxValue;
+            try {
+                max.Expression = "Max([" + columnName.Replace("\\", "\\\\").Replace("]", "\\]") + "])";
+                object maxValue = table.Rows[0][max];
+                return maxValue == DBNull.Value ? Int32.MinValue : (Int32)maxValue;
+            } finally {
+                table.Columns.Remove(max);
+            }
         }
     }
 }
