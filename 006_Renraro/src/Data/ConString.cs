@@ -116,7 +116,7 @@ namespace Renraro.Data {
             set {
                 // The cache is "" whenever it is stale, so assigning a string equal to the last
                 // built one does nothing.
-                if (_cnString == value) return;
+                if (_cnString != "" && _cnString == value) return;
                 Load(value);
             }
         }
@@ -330,18 +330,19 @@ namespace Renraro.Data {
             }
             DatabaseConnectionParameters temp = ParseConnectionString(connectionString);
 
-            // Every field is taken from the parsed result, whichever keys the string held.
-            provider = temp.Provider;
-            server = temp.Server;
-            database = temp.Database;
-            userName = temp.UserName;
-            password = temp.Password;
-            integratedWindowsSecurity = temp.IntegratedWindowsSecurity;
-            persistSecurityInfo = temp.PersistSecurityInfo;
-            packetSize = temp.PacketSize;
-            connectTimeout = temp.ConnectTimeout;
-            encrypt = temp.Encrypt;
-            trustServerCertificate = temp.TrustServerCertificate;
+            // Without merge every field is taken from the parsed result; with merge only the keys
+            // the string held are taken.
+            if (!merge || hasKey(connectionString, "provider")) provider = temp.Provider;
+            if (!merge || hasKey(connectionString, "data source", "server", "address", "addr", "network address")) server = temp.Server;
+            if (!merge || hasKey(connectionString, "initial catalog", "database")) database = temp.Database;
+            if (!merge || hasKey(connectionString, "user id", "uid")) userName = temp.UserName;
+            if (!merge || hasKey(connectionString, "pwd", "password")) password = temp.Password;
+            if (!merge || hasKey(connectionString, "integrated security", "trusted_connection")) integratedWindowsSecurity = temp.IntegratedWindowsSecurity;
+            if (!merge || hasKey(connectionString, "persist security info")) persistSecurityInfo = temp.PersistSecurityInfo;
+            if (!merge || hasKey(connectionString, "packet size")) packetSize = temp.PacketSize;
+            if (!merge || hasKey(connectionString, "connect timeout", "connection timeout")) connectTimeout = temp.ConnectTimeout;
+            if (!merge || hasKey(connectionString, "encrypt")) encrypt = temp.Encrypt;
+            if (!merge || hasKey(connectionString, "trustservercertificate")) trustServerCertificate = temp.TrustServerCertificate;
 			onConnectionStringChanged();
 			onConnectionStringChanged();
 		}
@@ -350,6 +351,14 @@ namespace Renraro.Data {
 			setToDefaultValues();
 			onConnectionStringChanged();
 		}
+
+        private static bool hasKey(String connectionString, params String[] keys) {
+            foreach (string cLine in connectionString.Split(new char[] { ';' })) {
+                int i = cLine.IndexOf("=");
+                if (i != -1 && keys.Contains(cLine.Substring(0, i).Trim().ToLowerInvariant())) return true;
+            }
+            return false;
+        }
 		
 
         public event EventHandler ConnectionStringChanged;
