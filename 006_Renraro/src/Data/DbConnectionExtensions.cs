@@ -8,22 +8,23 @@ namespace Renraro.Data {
     // Useful for closing, reopening connections or getting new connections with the same connection string.
     public static class DbConnectionExtensions {
         /// <summary>
-        /// Dictionary isn't safe for concurrent access, so every read and write takes this lock.
+        /// Every read and write of the table takes this lock.
         /// </summary>
         private static object locker = new object();
-        private static Dictionary<int, string> conStrings = new Dictionary<int, string>();
+        private static ConditionalWeakTable<IDbConnection, string> conStrings = new ConditionalWeakTable<IDbConnection, string>();
 
         public static void SetConnectionStringRemember(this IDbConnection con, string connectionString) {
             lock (locker) {
-                // Keyed by hash code; setting again overwrites the earlier string.
-                conStrings[con.GetHashCode()] = connectionString;
+                // Keyed by connection instance; setting again overwrites the earlier string.
+                conStrings.Remove(con);
+                conStrings.Add(con, connectionString);
             }
         }
 
         internal static string GetConnectionStringRemember(this IDbConnection con) {
             lock (locker) {
                 // Unrecorded connections yield an empty string, never null.
-                return conStrings.TryGetValue(con.GetHashCode(), out var conStr) ? conStr : "";
+                return conStrings.TryGetValue(con, out var conStr) ? conStr : "";
             }
         }
     }
