@@ -81,8 +81,9 @@ namespace Renraro.Data
 			foreach (KeyValuePair<string, string> keyValue in keyValues)
 			{
 				string key = keyValue.Key;
-				// Surrounding quotes are dropped, and keys with empty values are skipped entirely,
-				// so "Key=;" never reaches the output.
+				// Surrounding quotes are ignored only to test for an empty value; the value is written
+				// out as configured, quotes included, so a quoted ';' or '=' stays inside it. Keys with
+				// empty values are skipped entirely, so "Key=;" never reaches the output.
 				string value = keyValue.Value?.Trim('"');
 
 				if (string.IsNullOrEmpty(value))
@@ -107,7 +108,7 @@ namespace Renraro.Data
 
 				if (!string.IsNullOrEmpty(value))
 				{
-					connectionString += $"{key}={value};";
+					connectionString += $"{key}={keyValue.Value};";
 				}
 				else
 				{
