@@ -111,7 +111,8 @@ namespace Renraro.Data {
         }
 
         /// <summary>
-        ///     converts variuys datetime strings (of standard forms) to datetimes. uses exporting provider to do so.
+        ///     converts variuys datetime strings (of standard forms) to datetimes, parsing with the invariant culture
+        ///     (the culture the exporting provider writes with), whatever the current culture.
         /// </summary>
         /// <param name="dateTimeXmlString"></param>
         /// <returns></returns>
@@ -181,7 +182,7 @@ namespace Renraro.Data {
             DateTime resultLocal;
             bool ret = DateTime.TryParseExact(dateTimeXmlString,
                                               formatToTry,
-                                              SqlFormatProvider.FormatProviderXml,
+                                              CultureInfo.InvariantCulture,
                                               DateTimeStyles.None,
                                               out resultLocal);
 
