@@ -390,6 +390,9 @@ namespace Renraro.Data
 		/// <returns>The number of records impacted.</returns>
 		public int ExecuteWithParameters(string sql, IDbTransaction transaction, params object[] parameters)
 		{
+			if (useDatabase != "")
+				sql = prefixUseDatabaseToSql(sql);
+
 			SqlCommand cmd = new SqlCommand(sql);
 			cmd.CommandTimeout = CommandTimeout;
 
