@@ -114,6 +114,8 @@ namespace Renraro.Data
             
             if (connectionWasClosed)
                 CON.Close();
+            // Stops Dispose from rolling back a completed transaction again.
+            committed = true;
         }
 
         private IDbConnection CON;
