@@ -79,7 +79,7 @@ namespace Renraro.DateTimeUtil
             string valueAsString = "";
             switch (datetimeDisplayKind)
             {
-                case DatetimeDisplayKind.DatetimeOnly:
+                case DatetimeDisplayKind.Datetime:
                     valueAsString = date.ToString(includeMs ? "yyyy-MM-dd HH:mm:ss.fff" : "yyyy-MM-dd HH:mm:ss");
                     break;
                 case DatetimeDisplayKind.DateOnly:
