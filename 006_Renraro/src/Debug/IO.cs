@@ -42,7 +42,7 @@ namespace Renraro.Debug
 				object obj = data.GetData(format);
 				// Example: "N1 - Text (System.String).txt". A format with characters not allowed
 				// in file names throws here, outside the try, and stops the remaining formats.
-				string fileName = toDirectory + "\\N" + N++ + " - " + format + " (" + obj.GetType().ToString() + ").txt";
+				string fileName = toDirectory + "\\N" + N++ + " - " + format + " (" + (obj == null ? "null" : obj.GetType().ToString()) + ").txt";
 				var fstream = File.Create(fileName);
 				try
 				{
