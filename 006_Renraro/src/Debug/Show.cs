@@ -169,7 +169,7 @@ namespace Renraro.Debug {
 					// An existing name reuses its window. The font choice only applies when the
 					// window is first created.
 					Text text = textForms[windowName] as Text;
-					if (text == null) {
+					if (text == null || text.IsDisposed) {
 						text = new Text();
 						text.FormCaption = windowName;
 						text.SetFontStyle(fixedWidthFont);
