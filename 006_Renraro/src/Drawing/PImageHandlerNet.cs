@@ -136,6 +136,7 @@ namespace Renraro.Drawing
             // Any previous watermark is released before the new one is loaded. Failures are
             // reported through error and false, never as an exception.
             this.watermarkImage?.Dispose();
+            this.watermarkImage = null;
             try
             {
                 this.watermarkImage = duplicate(image);
@@ -153,6 +154,7 @@ namespace Renraro.Drawing
         {
             error = null;
             this.watermarkImage?.Dispose();
+            this.watermarkImage = null;
             try
             {
                 this.watermarkImage = PImageIO.FromFile(filePath,null);
@@ -170,6 +172,7 @@ namespace Renraro.Drawing
         {
             error = null;
             this.watermarkImage?.Dispose();
+            this.watermarkImage = null;
             try
             {
                 this.watermarkImage = PImageIO.FromStream(format, stream, null);
@@ -187,6 +190,7 @@ namespace Renraro.Drawing
         {
             error = null;
             this.watermarkImage?.Dispose();
+            this.watermarkImage = null;
             try
             {
                 this.watermarkImage = PImageIO.FromBytes(format, bytes, null);
@@ -425,6 +429,7 @@ namespace Renraro.Drawing
 
             Bitmap newImage = new Bitmap(this.image);
             newImage.SetResolution(newDpi, newDpi);
+            this.image?.Dispose();
             this.image = newImage;
 
             _logger.Information($"Image resolution updated to '{newDpi}' DPI.");
