@@ -191,6 +191,7 @@ namespace Renraro.Drawing
             catch (Exception ex)
 			{
 				imageIO = createPImageIO_WhenFirstAttemptFailed(ex, format, isLoading: true);
+				stream.Position = 0;
 				return imageIO.LoadImageFromStream(format, stream, out outputOptions, inputOptions);
 			}
 		}
@@ -243,9 +244,9 @@ namespace Renraro.Drawing
 
             string ext;
             if (filePathOrExtension.IndexOf('.') != -1)
-                ext = Path.GetExtension(filePathOrExtension).TrimStart('.').ToUpper();
+                ext = Path.GetExtension(filePathOrExtension).TrimStart('.').ToUpperInvariant();
             else
-                ext = filePathOrExtension.ToUpper();
+                ext = filePathOrExtension.ToUpperInvariant();
 
             switch (ext)
             {
