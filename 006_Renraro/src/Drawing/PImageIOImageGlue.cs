@@ -260,8 +260,11 @@ namespace Renraro.Drawing
             try
             {
                 var drawOpts = new WebSupergoo.ImageGlue7.DrawOptions(true);
-                img.Frame = 1;
-                canvas.DrawImage(img, drawOpts);
+                for (long frame = 1; frame <= img.FrameCount; frame++)
+                {
+                    img.Frame = frame;
+                    canvas.DrawImage(img, drawOpts);
+                }
             }
             catch (Exception err)
             {
