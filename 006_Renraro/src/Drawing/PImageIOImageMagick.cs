@@ -48,7 +48,7 @@ namespace Renraro.Drawing
             // caller's options object.
             var io = PImageIOOptions.Initialize(options);
             using (var imHandler = new PImageHandlerIM(stream, format, io, (ILogger)null))
-                return imHandler.ToImage(null, options);
+                return imHandler.ToImage(null, io);
         }
 
         public async Task SaveImageToStreamAsync(System.Drawing.Image image, Stream stream, PImageFormat format, PImageIOOptions options = null, CancellationToken cancellationToken = default)
