@@ -58,7 +58,9 @@ internal class PImageIOSvg : IPImageIO
                 throw new NotSupportedException("Could not load stream as an SVG.");
             }
 
-            using (var memStream = new MemoryStream())
+            // Not disposed: GDI+ reads from the stream behind the returned Image for the Image's
+            // whole lifetime, and the Image keeps its PNG RawFormat.
+            var memStream = new MemoryStream();
             {
                 // The scale uses the picture's cull rectangle and fits it into the 3072 by 3072
                 // raster bound set in _defaultRasterSize.
