@@ -70,6 +70,9 @@ namespace Renraro.Drawing
 				bitmap.SelectActiveFrame(FrameDimension.Page, i);
 				bitmap.SaveAdd(bitmap, encoderParams);
 			}
+
+			encoderParams.Param[0] = new EncoderParameter(Encoder.SaveFlag, (long) EncoderValue.Flush);
+			bitmap.SaveAdd(encoderParams);
 		}
 
 		public static void Save(Bitmap[] bms, string filePath)
@@ -236,11 +239,11 @@ namespace Renraro.Drawing
 				mask = 128;
 				for (int col = 0; col < width; col++)
 				{
-					// Sums bytes 1 to 3 of each 4-byte pixel, giving a range of 0 to 765. For
+					// Sums bytes 0 to 2 (blue, green, red) of each 4-byte pixel, giving a range of 0 to 765. For
 					// example, 200+200+150 = 550, which is above 500, so the pixel becomes white.
-					total = sourceBuffer[sourceIndex + 1] +
-						sourceBuffer[sourceIndex + 2] +
-						sourceBuffer[sourceIndex + 3];
+					total = sourceBuffer[sourceIndex] +
+						sourceBuffer[sourceIndex + 1] +
+						sourceBuffer[sourceIndex + 2];
 					if (total > BLACK_THRESHOLD)
 					{
 						resultByte += (byte) mask;
