@@ -81,6 +81,11 @@ namespace Renraro.Extensions.Xml
         {
             foreach (DataRow dataRow in dataTable.Rows)
             {
+                if (dataRow.RowState == DataRowState.Deleted)
+                {
+                    continue;
+                }
+
                 foreach (DataColumn dataColumn in dataTable.Columns)
                 {
                     if (dataColumn.DataType == typeof(string))
