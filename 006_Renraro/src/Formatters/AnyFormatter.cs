@@ -281,8 +281,17 @@ namespace Renraro.Formatters
                 if ((entry.Type == null) || entry.Type.IsValueType || entry.Type == typeof(string))
                     return entry;
 
-                else if (entry.Type.IsInstanceOfType(typeof(Array)))
+                else if (entry.Type.IsArray)
                 {
+                    Type elementType = entry.Type.GetElementType();
+                    ArrayList items = new();
+                    Entry e;
+                    while ((e = readAny()) != null)
+                        // Leaf elements are read back as text, so they are converted to the element type.
+                        items.Add(e.Value is string && elementType != typeof(string) ? Converter.Convert(e.Value, elementType) : e.Value);
+                    ReadObjectEnd();
+                    entry.Value = items.ToArray(elementType);
+                    return entry;
                 }
                 else
                 {
