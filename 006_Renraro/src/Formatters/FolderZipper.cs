@@ -153,6 +153,7 @@ namespace Renraro.Formatters
                     writer.Write(File.ReadAllBytes(file));
             }
 
+            memoryStream.Position = 0;
             return memoryStream;
         }
         
