@@ -93,6 +93,7 @@ public static class StreamZipper
         using (Stream stream= entry.Open())
             stream.CopyTo(unzippedStream);
 
+        unzippedStream.Position = 0;
         return unzippedStream;
     }
 
