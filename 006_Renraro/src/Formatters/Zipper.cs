@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -142,7 +143,7 @@ namespace Renraro.Formatters
 		public static string Zip(string str)
 		{
 			byte[] bytes= ZipToStream(str).ToArray();
-			return Encoding.UTF8.GetString(bytes);
+			return Convert.ToBase64String(bytes);
 		}
 
 		#endregion zipping
@@ -206,7 +207,7 @@ namespace Renraro.Formatters
 		/// <returns>Input Stream</returns>
 		public static Stream Unzip(string str, Stream output)
 		{
-			byte[] bytes= Encoding.UTF8.GetBytes(str);
+			byte[] bytes= Convert.FromBase64String(str);
 			return Unzip(bytes, output);
 		}
 
@@ -253,7 +254,7 @@ namespace Renraro.Formatters
 		/// <returns>String</returns>
 		public static string Unzip(string str)
 		{
-			byte[] bytes= UnzipToStream(str).ToArray();
+			byte[] bytes= UnzipToStream(Convert.FromBase64String(str)).ToArray();
 			return Encoding.UTF8.GetString(bytes);
 		}
 
@@ -273,7 +274,10 @@ namespace Renraro.Formatters
 			switch(Type) 
 			{
 				case ZipType.BZip2: return new BZip2InputStream(input);
-				case ZipType.Zip: return new ZipInputStream(input);
+				case ZipType.Zip:
+					ZipInputStream zipIn= new ZipInputStream(input);
+					zipIn.GetNextEntry();
+					return zipIn;
 				default: return new GZipInputStream(input);
 			}
 		}
@@ -283,7 +287,10 @@ namespace Renraro.Formatters
 			switch(Type) 
 			{
 				case ZipType.BZip2: return new BZip2OutputStream(output);
-				case ZipType.Zip: return new ZipOutputStream(output);
+				case ZipType.Zip:
+					ZipOutputStream zipOut= new ZipOutputStream(output);
+					zipOut.PutNextEntry(new ZipEntry("data"));
+					return zipOut;
 				default: return new GZipOutputStream(output);
 			}
 		}
