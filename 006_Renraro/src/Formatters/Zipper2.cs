@@ -46,9 +46,9 @@ namespace Renraro.Formatters
 
         public int Read(Stream inputStream, int offset, int count)
         {
-            byte[] data = new byte[count];
+            byte[] data = new byte[offset + count];
             int result = inputStream.Read(data, offset, count);
-            zipper.Write(data, 0, result);
+            zipper.Write(data, offset, result);
             return result;
         }
 
@@ -92,6 +92,7 @@ namespace Renraro.Formatters
             if (isZipperOpen)
             {
                 zipper.Close();
+                isZipperOpen = false;
                 zipped.Position = 0;
             }
         }
@@ -145,13 +146,15 @@ namespace Renraro.Formatters
             switch (Type)
             {
                 case ZipType.BZip2:
-                    return new BZip2OutputStream(output);
+                    return new BZip2OutputStream(output) { IsStreamOwner = false };
 
                 case ZipType.Zip:
-                    return new ZipOutputStream(output);
+                    ZipOutputStream zipStream = new ZipOutputStream(output) { IsStreamOwner = false };
+                    zipStream.PutNextEntry(new ZipEntry("data"));
+                    return zipStream;
 
                 default:
-                    return new GZipOutputStream(output);
+                    return new GZipOutputStream(output) { IsStreamOwner = false };
             }
         }
 
