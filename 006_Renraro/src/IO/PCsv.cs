@@ -152,7 +152,7 @@ namespace Renraro.IO
         if (strList[i] != csvOptions.Delimiter || isInQuotedString)
         {
           // Check for "" which is an escaped quotation in the string
-          if (strList[i] == csvOptions.Qualifier && strList.Length > i + 1 && strList[i + 1] == csvOptions.Qualifier)
+          if (isInQuotedString && strList[i] == csvOptions.Qualifier && strList.Length > i + 1 && strList[i + 1] == csvOptions.Qualifier)
           {
             // A doubled qualifier adds one literal qualifier and, being non-numeric, marks the
             // field as a string.
@@ -196,7 +196,7 @@ namespace Renraro.IO
       }
 
       // Finish off left-overs after loop is done
-      if (part.Length > 0)
+      if (part.Length > 0 || bAsString)
       {
         PFixedWidthOptions.ColumnType colType;
         if (!csvOptions.ColumnsType.TryGetValue(idx, out colType))
