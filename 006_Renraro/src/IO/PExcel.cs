@@ -236,9 +236,10 @@ namespace Renraro.IO
 
         public static void Export(string toFilePath, DataTable table, PExcelOptions excelOptions = null)
         {
-            using var stream = File.Create(toFilePath);
+            using var stream = new MemoryStream();
 
             ExportByFileFormat(table, toFilePath, stream, excelOptions);
+            File.WriteAllBytes(toFilePath, stream.ToArray());
         }
 
         public static void ExportByFileFormat(DataTable table, string toFilePath, Stream stream, PExcelOptions excelOptions = null)
