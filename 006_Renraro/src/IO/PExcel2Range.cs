@@ -89,6 +89,8 @@ namespace Renraro.IO
                 // added, because a DataColumn's DataType cannot change once it holds data.
                 addColumns(columnRange, table);
                 typeColumnsFromDataRows(rowRange, table);
+                if (i > 0)
+                    alignColumnTypes(dataTable, table);
                 addDataRows(rowRange, table);
 
                 if (i > 0)
@@ -100,6 +102,35 @@ namespace Renraro.IO
             }
 
             return dataTable;
+        }
+
+        private static void alignColumnTypes(DataTable target, DataTable source)
+        {
+            foreach (DataColumn col in source.Columns)
+            {
+                DataColumn existing = target.Columns[col.ColumnName];
+                if (existing == null || existing.DataType == col.DataType)
+                    continue;
+                bool numeric = (existing.DataType == typeof(long) || existing.DataType == typeof(double))
+                    && (col.DataType == typeof(long) || col.DataType == typeof(double));
+                Type type = numeric ? typeof(double) : typeof(string);
+                col.DataType = type;
+                if (existing.DataType != type)
+                    changeColumnType(target, existing, type);
+            }
+        }
+
+        private static void changeColumnType(DataTable table, DataColumn col, Type type)
+        {
+            string name = col.ColumnName;
+            int ordinal = col.Ordinal;
+            var newCol = new DataColumn(Guid.NewGuid().ToString("N"), type);
+            table.Columns.Add(newCol);
+            foreach (DataRow row in table.Rows)
+                row[newCol] = row.IsNull(col) ? (object)DBNull.Value : Convert.ChangeType(row[col], type);
+            table.Columns.Remove(col);
+            newCol.ColumnName = name;
+            newCol.SetOrdinal(ordinal);
         }
 
         /// <summary>
