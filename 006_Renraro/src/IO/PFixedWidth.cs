@@ -207,10 +207,10 @@ namespace Renraro.IO
 
                     string outputValue;
                     bool failIfValueExeedsLength = false;
-                    // Only double, int, float, long and DateTime are formatted with the options
-                    // and must fit their width. Other values use ToString and are cut to the
-                    // width.
-                    if ((value is double) || (value is int) || (value is float) || (value is long) || (value is DateTime))
+                    // Only double, int, float, long, decimal, short, byte and DateTime are formatted
+                    // with the options and must fit their width. Other values use ToString and are
+                    // cut to the width.
+                    if ((value is double) || (value is int) || (value is float) || (value is long) || (value is decimal) || (value is short) || (value is byte) || (value is DateTime))
                     {
                         outputValue = string.Format(pFormatProvider, "{0}", value);
                         failIfValueExeedsLength = true;

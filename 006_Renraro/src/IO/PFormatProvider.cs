@@ -34,7 +34,7 @@ public class PFormatProvider : IFormatProvider, ICustomFormatter
         if (arg is DateTime)
             return String.Format("{0:" + dateFormat + "}", arg);
         
-        if (arg is double || arg is float || arg is int || arg is long) 
+        if (arg is double || arg is float || arg is int || arg is long || arg is decimal || arg is short || arg is byte) 
             return String.Format(numberFormatter, "{0}", arg);
         
         return String.Format(usEN, "{0}", arg);
