@@ -188,7 +188,7 @@ namespace Renraro.Jobs
         /// </summary>
         public bool DoesProduceResult()
         {
-            var produceResult = ActionList.Any(ja => ja.DoesProduceResult());
+            var produceResult = ActionList != null && ActionList.Any(ja => ja.DoesProduceResult());
 
             return produceResult;
         }
@@ -198,7 +198,7 @@ namespace Renraro.Jobs
         /// </summary>
         public bool DoesNeedUpload()
         {
-            var needsUpload = ActionList.Any(ja => ja.DoesNeedUpload());
+            var needsUpload = ActionList != null && ActionList.Any(ja => ja.DoesNeedUpload());
             return needsUpload;
         }
 
