@@ -139,26 +139,24 @@ namespace Renraro.Jobs
         {
             string beseFeatureIdAsString;
             XDocumentUtil.GetStringFromChildElement(jobActionXElement, "BeseFeatureId", NullHandling.DoNotAllowNull, out beseFeatureIdAsString);
-            // The TryParse result is not checked, so an unparsable id leaves beseFeatureId at 0
-            // and no error is raised.
-            Int32.TryParse(beseFeatureIdAsString, out beseFeatureId);
+            // An unparsable id raises a FormatException instead of leaving beseFeatureId at 0.
+            if (!Int32.TryParse(beseFeatureIdAsString, out beseFeatureId)) { throw new FormatException("BeseFeatureId cannot be parsed: " + beseFeatureIdAsString); }
 
             string wantedNewItemStatusAsString;
             XDocumentUtil.GetStringFromChildElement(jobActionXElement, "WantedNewItemStatus", NullHandling.DoNotAllowNull, out wantedNewItemStatusAsString);
             // Enum.TryParse accepts both the member name that AsXElement writes and a numeric
-            // string. On failure the out value is the enum's default (0) member.
-            Enum.TryParse<SupplierItemStatus>(wantedNewItemStatusAsString, out wantedNewItemStatus);
+            // string. On failure a FormatException is raised.
+            if (!Enum.TryParse<SupplierItemStatus>(wantedNewItemStatusAsString, out wantedNewItemStatus)) { throw new FormatException("WantedNewItemStatus cannot be parsed: " + wantedNewItemStatusAsString); }
 
             string mandatoryValuesHandlingAsString;
             XDocumentUtil.GetStringFromChildElement(jobActionXElement, "MandatoryValuesHandling", NullHandling.DoNotAllowNull, out mandatoryValuesHandlingAsString);
-            // Same rule as the status: unparsable text yields the default MandatoryValuesHandling
-            // value.
-            Enum.TryParse<MandatoryValuesHandling>(mandatoryValuesHandlingAsString, out mandatoryValuesHandling);
+            // Same rule as the status: unparsable text raises a FormatException.
+            if (!Enum.TryParse<MandatoryValuesHandling>(mandatoryValuesHandlingAsString, out mandatoryValuesHandling)) { throw new FormatException("MandatoryValuesHandling cannot be parsed: " + mandatoryValuesHandlingAsString); }
 
             string lockedItemHandlingAsString;
             XDocumentUtil.GetStringFromChildElement(jobActionXElement, "LockedItemHandling", NullHandling.DoNotAllowNull, out lockedItemHandlingAsString);
-            // Same rule: unparsable text yields the default LockedItemHandling value.
-            Enum.TryParse<LockedItemHandling>(lockedItemHandlingAsString, out lockedItemHandling);
+            // Same rule: unparsable text raises a FormatException.
+            if (!Enum.TryParse<LockedItemHandling>(lockedItemHandlingAsString, out lockedItemHandling)) { throw new FormatException("LockedItemHandling cannot be parsed: " + lockedItemHandlingAsString); }
 
             XDocumentUtil.GetStringFromChildElement(jobActionXElement, "Culture", NullHandling.DoNotAllowNull, out culture);
         }
