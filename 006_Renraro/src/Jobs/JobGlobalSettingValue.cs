@@ -154,7 +154,9 @@ namespace Renraro.Jobs
             get
             {
                 object value = GetValue(JobGlobalSettingEnum.Main_DelayBeforeNextIteration);
-                return (int)value;
+                return value == null
+                    ? (int)Constants.GetJobGlobalSettingDefaultValue(JobGlobalSettingEnum.Main_DelayBeforeNextIteration)
+                    : (int)value;
             }
 
             set
@@ -182,7 +184,9 @@ namespace Renraro.Jobs
             get
             {
                 object value = GetValue(JobGlobalSettingEnum.Log_TimeBetweenFlushLogToDatabase);
-                return (int)value;
+                return value == null
+                    ? (int)Constants.GetJobGlobalSettingDefaultValue(JobGlobalSettingEnum.Log_TimeBetweenFlushLogToDatabase)
+                    : (int)value;
             }
 
             set
