@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -137,7 +138,7 @@ public static class XDocumentUtil
     static float getFloatFromXElement(XElement element, string childElementName, string stringResult)
     {
         float result;
-        var parsed = float.TryParse(stringResult, out result);
+        var parsed = float.TryParse(stringResult, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result);
 
         if (!parsed)
             throw new Exception("Error reading '" + childElementName + "' as an float. Element value was '" + (stringResult != null ? element.Element(childElementName).Value : "(null)") + "'");
