@@ -101,21 +101,25 @@ namespace Renraro.Localization
 		}
 
 		/// <summary>
-		/// An unsupported name is not shortened directly. The search walks the parent chain of the
-		/// given culture instead. For example, "de-AT" on a de-AT thread goes to parent "de", which
-		/// is supported. The invariant culture has an empty Name, so the walk stops there and
-		/// returns English.
+		/// When the requested name is the thread culture's own name, the search walks that culture's
+		/// parent chain ("de-AT" on a de-AT thread goes to "de"). Otherwise the last subtag of the
+		/// requested name is removed ("de-AT" on an en-US thread also gives "de"). A name with no
+		/// subtag left, or the invariant culture, gives English.
 		/// </summary>
 		private static string getSupportedLanguage(string languageTemp, CultureInfo threadCulture)
 		{
 			if (!SUPPORTED_LANGUAGES.Contains(languageTemp))
 			{
-				if (threadCulture.Parent != null && !string.IsNullOrEmpty(threadCulture.Name))
+				if (threadCulture.Parent != null && !string.IsNullOrEmpty(threadCulture.Name)
+					&& string.Equals(threadCulture.Name, languageTemp, StringComparison.OrdinalIgnoreCase))
 				{
-					// The recursion follows threadCulture's parents rather than parsing
-					// languageTemp. For an explicit language, the fallback therefore depends on
-					// the thread culture.
+					// The recursion follows threadCulture's parents when it matches languageTemp.
 					return getSupportedLanguage(threadCulture.Parent.Name, threadCulture.Parent);
+				}
+				else if (languageTemp.LastIndexOf('-') > 0)
+				{
+					// Otherwise the last subtag of the requested language is removed.
+					return getSupportedLanguage(languageTemp.Substring(0, languageTemp.LastIndexOf('-')), CultureInfo.InvariantCulture);
 				}
 				else
 				{
