@@ -109,7 +109,7 @@ namespace Renraro.MailTemplateHandling
         }
 
         /// <summary>
-        /// Each matching resource name yields one template, loaded with fallback disabled. Language
+        /// Each language and kind found in the matching resource names yields one template, loaded with fallback disabled. Language
         /// and kind are the first two name segments after the prefix.
         /// </summary>
         public static List<MailTemplate> GetAllEmbeddedTemplates()
@@ -119,7 +119,7 @@ namespace Renraro.MailTemplateHandling
             // Substring removes both the prefix and that dot, so "DE.AccountActivate.Body.cshtml"
             // is left.
             var subjectResources = assebmlyResourceNames.Where(r => r.StartsWith("Renraro.MailTemplate.Resources.DefaultMailTemplates.")).Select(r => r.Substring(resourcePath.Length + 1));
-            var splitted = subjectResources.Select(rn => new { Language = rn.Split('.')[0], MailTemplateKind = rn.Split('.')[1], });
+            var splitted = subjectResources.Select(rn => new { Language = rn.Split('.')[0], MailTemplateKind = rn.Split('.')[1], }).Distinct();
 
             // ToList runs every lookup here, so a single incomplete template makes the whole call
             // throw.
