@@ -36,8 +36,9 @@ public abstract class BaseImageCollection
             try
             {
                 using (var imageStream = assembly.GetManifestResourceStream(streamName))
+                using (var streamBitmap = new Bitmap(imageStream))
                 {
-                    Bitmap bmp = new Bitmap(imageStream);
+                    Bitmap bmp = new Bitmap(streamBitmap);
                     imageDictionary.Add(imageName, bmp);
                 }
             }
