@@ -32,7 +32,11 @@ namespace Renraro.Media
                 {
                     using (Stream stream = assembly.GetManifestResourceStream(resourceName))
                     {
-                        Image image = new Bitmap(stream);
+                        Image image;
+                        using (Bitmap source = new Bitmap(stream))
+                        {
+                            image = new Bitmap(source);
+                        }
                         this.imageDictionary.Add(imageName, image);
                     }
                 }
