@@ -92,7 +92,12 @@ namespace Renraro
         }
         public static string GetValidFilePath( string filePath )
         {
-            return String.Join( "", filePath.Split( InvalidFilePathChars ) );
+            string drive = "";
+            if ( filePath.Length >= 2 && Char.IsLetter( filePath[ 0 ] ) && filePath[ 1 ] == ':' ) {
+                drive = filePath.Substring( 0, 2 );
+                filePath = filePath.Substring( 2 );
+            }
+            return drive + String.Join( "", filePath.Split( InvalidFilePathChars ) );
         }
 
         public static bool IsValidFileName( string fileName )
@@ -111,7 +116,7 @@ namespace Renraro
         public static void CreateDirectoryIfNotExists( string filePath )
         {
             string dirPath = Path.GetDirectoryName( filePath );
-            if ( !Directory.Exists( dirPath ) )
+            if ( !string.IsNullOrEmpty( dirPath ) && !Directory.Exists( dirPath ) )
                 Directory.CreateDirectory( dirPath );
         }
     }
