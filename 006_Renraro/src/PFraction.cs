@@ -240,7 +240,7 @@ namespace Renraro
                 // 64-bit values. Example: 1 1/2 plus -3/4 gives 12 - 6 = 6, so 6/8, which reduces
                 // to 3/4.
                 value -= ( (long)b.numerator * (long)a.denominator ) + (long)b.whole * (long)denominator;
-                char sign = value > 0 ? '+' : '-';
+                char sign = value > 0 ? a.sign : b.sign;
 
                 return new PFraction( 0, (uint)Math.Abs( value ), denominator, sign );
             }
@@ -272,6 +272,10 @@ namespace Renraro
         /// </summary>
         public static bool operator ==( PFraction a, PFraction b )
         {
+            if ( ReferenceEquals( a, b ) )
+                return true;
+            if ( a is null || b is null )
+                return false;
             if ( a.sign != b.sign )
                 return false;
             if ( a.whole != b.whole )
@@ -343,7 +347,7 @@ namespace Renraro
                 whole += whole2;
                 numerator -= whole2 * denominator;
             }
-            if ( numerator > 1 ) {
+            if ( numerator != 1 ) {
                 uint gcd = CalculateGreatestCommonDivisor( numerator, denominator );
                 if ( gcd > 1 ) {
                     numerator /= gcd;
