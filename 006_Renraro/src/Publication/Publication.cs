@@ -279,9 +279,9 @@ namespace Renraro.Publication
             if (x is DateTime)
             {
                 // Example: x at 12:00:00.000 and y at 12:00:00.008 differ by 8 ms and count as
-                // equal. The test is on y minus x being under 10 ms.
+                // equal. The test is on the absolute difference of y and x being under 10 ms.
                 var timeSpan = ((DateTime)y) - ((DateTime)x);
-                return timeSpan < TimeSpan.FromMilliseconds(10);
+                return timeSpan.Duration() < TimeSpan.FromMilliseconds(10);
             }
 
             if (x is XDocument)
@@ -324,7 +324,7 @@ namespace Renraro.Publication
 
             if (ResultXor || !thisIEnumerable.SequenceEqual(otherIEnuerable))
             {
-                throw new PublicationComparisonException("Objects compared are not the same. " + thisIEnumerable.GetType().Name +
+                throw new PublicationComparisonException("Objects compared are not the same. " + (thisIEnumerable ?? otherIEnuerable).GetType().Name +
                                                   " differs: \r\n\r\n x: " +
                                                   OutputHelper.OutputList(thisIEnumerable) + " \r\n\r\n x: " + OutputHelper.OutputList(otherIEnuerable));
             }
