@@ -46,7 +46,7 @@ namespace Renraro.Queries.Xml {
                         case "selected":
 							// Only "yes", "1" or "true", in any case, select the value. Any other
 							// text sets false.
-							Selected = yes.Contains(pvalue.ToLower());
+							Selected = yes.Contains(pvalue?.ToLower());
 							break;
                         case "value":
 							Value = pvalue;
