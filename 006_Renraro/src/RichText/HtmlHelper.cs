@@ -54,10 +54,10 @@ namespace Renraro.RichText {
     /// <returns></returns>
     public static string TextToHtml(string text) {
       // Only "\r\n" splits, so a bare "\n" stays inside one paragraph. The text is inserted as it
-      // is. For example, "a\r\nb" gives "<p>a</p>\n<p>b</p>" and "" gives "<p></p>". Null input
+      // is, html-encoded. For example, "a\r\nb" gives "<p>a</p>\n<p>b</p>" and "" gives "<p></p>". Null input
       // throws.
       var lines = text.Split(new string[] { "\r\n" }, StringSplitOptions.None);
-      var ps = lines.Select(x => "<p>" + x + "</p>").ToList();
+      var ps = lines.Select(x => "<p>" + WebUtility.HtmlEncode(x) + "</p>").ToList();
       var html = string.Join("\n", ps);
       return html;
     }
