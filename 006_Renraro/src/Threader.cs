@@ -17,20 +17,25 @@ namespace Renraro
         }
 
         /// <summary>
-        /// The name and the arguments are stored on the instance and read by the new thread when it
-        /// runs.
+        /// The name and the arguments are stored on the instance; the new thread uses the values
+        /// passed to this call.
         /// </summary>
         public Thread Spin( string methodName, params object[] methodArgs )
         {
             this.methodName = methodName;
             this.methodArgs = methodArgs;
 
-            Thread thread = new Thread( anyMethod );
+            Thread thread = new Thread( () => anyMethod( methodName, methodArgs ) );
             thread.Start();
             return thread;
         }
 
         private void anyMethod()
+        {
+            anyMethod( methodName, methodArgs );
+        }
+
+        private void anyMethod( string methodName, object[] methodArgs )
         {
             // Finds the method by name among public and non-public instance methods declared on
             // the runtime type itself, not inherited ones. Exceptions thrown by it arrive wrapped
