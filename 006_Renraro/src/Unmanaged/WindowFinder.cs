@@ -57,7 +57,7 @@ namespace Renraro.Unmanaged
             // This runs after the class test and overrides it, so with both patterns set the same
             // child must match both.
             if (windowTitleSearchPattern != "")
-                if (Regex.Match(winText, windowTitleSearchPattern).Success)
+                if (Regex.Match(winText, windowTitleSearchPattern).Success && (classNameSearchPattern == "" || foundHWnd == hWnd))
                     foundHWnd = hWnd;
                 else
                     foundHWnd = IntPtr.Zero;
