@@ -150,7 +150,7 @@ namespace Renraro.Utils
             {
                 // The hash-backed copy gives constant-time membership checks for each item of this
                 // list.
-                var helperDistinctList = new DistinctList<T>(collection);
+                var helperDistinctList = new DistinctList<T>(collection, hashSet.Comparer);
                 // ToList materializes the items first, because removing them while enumerating the
                 // backing list would throw.
                 var unmatched = this.Where(item => !helperDistinctList.Contains(item)).ToList();
@@ -176,7 +176,12 @@ namespace Renraro.Utils
         public T this[int index]
         {
             get { return list[index]; }
-            set { list[index] = value; }
+            set
+            {
+                hashSet.Remove(list[index]);
+                list[index] = value;
+                hashSet.Add(value);
+            }
         }
 
         /// <summary>
