@@ -171,8 +171,8 @@ namespace Renraro.Utils
                 return summary;
             }
 
-            // A null entry in loaderEx would throw here on e.GetType().
-            List<string> exMsgs = loaderEx.Select(e => $"{e.GetType()}: {e.Message}").ToList();
+            // Null entries in loaderEx are skipped.
+            List<string> exMsgs = loaderEx.Where(e => e != null).Select(e => $"{e.GetType()}: {e.Message}").ToList();
             summary = string.Join(joinString ?? "", exMsgs);
             return summary;
         }
