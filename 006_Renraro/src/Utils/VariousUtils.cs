@@ -1171,9 +1171,10 @@ namespace Renraro.Utils
                             }
                         }
 
-                        // Only unmatched rows remain here. If every dt1 row found a partner but
-                        // dt2 still has extra rows, areDifferent stays false and no diff tables
-                        // are set.
+                        // Only unmatched rows remain here. Extra dt2 rows left after every dt1
+                        // row found a partner also count as a difference.
+                        if (dt2.Rows.Count > 0)
+                            areDifferent = true;
                         if (areDifferent)
                         {
                             dt1Diff = dt1;
