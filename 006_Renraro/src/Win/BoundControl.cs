@@ -48,7 +48,7 @@ namespace Renraro.Win
                 bSrc = value;
                 // Takes over the source's BindingContext, so this control and the source share
                 // one.
-                if (BindingContext != bSrc.BindingContext)
+                if (bSrc != null && BindingContext != bSrc.BindingContext)
 					BindingContext = bSrc.BindingContext;
 
                 // Order matters: old bindings are cleared through UpdateControls(true) before the
