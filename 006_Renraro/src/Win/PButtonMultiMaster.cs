@@ -49,7 +49,13 @@ namespace Renraro.Win
 			get { return Buttons.Buttons; }
 			set {
 				if (Buttons.Buttons == value) return;
+				if (Buttons.Buttons != null) {
+					foreach (PButtonMulti pb in Buttons.Buttons) {
+						this.Controls.Remove(pb);
+					}
+				}
 				Buttons.Buttons = value;
+				Invalidate();
 			}
 		}
 		protected override void OnSizeChanged(EventArgs e)
