@@ -21,7 +21,9 @@ namespace Renraro.ImporterStandardItems {
 			List<ICFeature> cFeatures = featureListKind == FeatureListKind.AllFeatures ? cache.Features.ToList() : cache.Configs.GetAllFeaturesMatchingConfigChoices(new List<int> { baseCFeature.ID }, new List<ConfigChoice> { ConfigChoice.SingleValue });
 			// The base feature is put in first so it always heads the result, even when it fails
 			// the support checks; the comparer keeps it from being added twice.
-			var resultSet = new DistinctList<ICFeature>( new FeatureBaseEqualityComparer() ) { baseCFeature };
+			var resultSet = new DistinctList<ICFeature>( new FeatureBaseEqualityComparer() );
+			if ( baseCFeature != null )
+				resultSet.Add( baseCFeature );
 			resultSet.AddRange( cFeatures.Where( cf => isFeatureSupportedByStandardItemsImporter( cf, featureKind ) ) );
 			return resultSet;
 		}
