@@ -20,8 +20,8 @@ namespace Renraro.ImporterStandardItems
         private readonly int _itemId;
         private readonly int _parentId;
         /// <summary>
-        /// Set only by AddChild, so a node made through a create delegate and added straight to
-        /// _children keeps a null parent until something calls AddChild on it.
+        /// Set by AddChild, and when a node is created under this node or moved to it, so every
+        /// node below the fake root can reach its parent.
         /// </summary>
         private ItemHierarchyTreeNode _parent { get; set; }
 
@@ -153,6 +153,7 @@ namespace Renraro.ImporterStandardItems
                     // node whose value matches first, or the read on the next line will not find
                     // it.
                     _children.Add(node._importValue, node);
+                    node._parent = this;
                 }
                 else
                 {
@@ -232,6 +233,11 @@ namespace Renraro.ImporterStandardItems
 
                     //Clone it and set new parent
                     var clone = nodeToBeMoved.CloneExceptParentId(nodeToBeMovedTo.ItemId);
+                    clone._parent = nodeToBeMovedTo;
+                    foreach (var movedChild in clone._children.Values)
+                    {
+                        movedChild._parent = clone;
+                    }
 
                     //Add it to Tree at the new location
                     nodeToBeMovedTo._children.Add(clone._importValue, clone);
@@ -388,6 +394,7 @@ namespace Renraro.ImporterStandardItems
                 int parentId = _itemId;
                 var node = createRowAndReturnNode.Invoke(parentId, importValue, _comparer);
                 _children.Add(node._importValue, node);
+                node._parent = this;
 
                 childItemId = node._itemId;
             }
