@@ -333,7 +333,7 @@ public class StandardColumnMappingContainer : IEnumerable<ColumnMapping>, ICommo
 		}
 
 		// Find first feature column that can be used as key
-		var columnNameKey = _columnNameList.Select(cn => _columnNameDictionary[cn])
+		var columnNameKey = _columnNameList.Where(cn => !string.IsNullOrEmpty(cn)).Select(cn => _columnNameDictionary[cn])
 			.FirstOrDefault(cm => cm.ColumnType == DataTableColumnType.Feature && KeySupportedUtil.CanFeatureBeUsedAsKeyFeature(_baseCFeature, _featureCache.GetCFeatureByNameOrId(cm.FeatureNameLanguageExt.Name)));
 
 		// This stays null when no feature column can serve as key for the base feature.
@@ -343,8 +343,12 @@ public class StandardColumnMappingContainer : IEnumerable<ColumnMapping>, ICommo
 	private void addToInternalDataStructures(ColumnMapping columnMapping, FeatureNameLanguageExt? featureNameLanguageExt)
 	{
 		_columnNameList.Add(columnMapping.ColumnName);
-		// Add throws if two columns share a name under the case-insensitive comparer.
-		_columnNameDictionary.Add(columnMapping.ColumnName, columnMapping);
+		// Add throws if two columns share a name under the case-insensitive comparer. Comment
+		// columns without a header are kept only in the list.
+		if (!string.IsNullOrEmpty(columnMapping.ColumnName))
+		{
+			_columnNameDictionary.Add(columnMapping.ColumnName, columnMapping);
+		}
 		if (featureNameLanguageExt != null)
 		{
 			// This dictionary uses FeatureNameLanguageExtEqualityComparer, so the duplicate rules
