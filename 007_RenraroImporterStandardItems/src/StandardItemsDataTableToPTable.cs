@@ -157,6 +157,7 @@ namespace Renraro.ImporterStandardItems
                             if (isDataTableEmptyAndDoSucceed(importDataTable))
                             {
                                 result = getEmptyImporterStandardItemsResult();
+                                return;
                             }
                             throwIfCancellationRequested();
 
@@ -1989,7 +1990,7 @@ namespace Renraro.ImporterStandardItems
                         // If there's a spec-feature or a selectable feature validate - otherwise trust user
                         // One could argue that binary-features can be spec-features and thus should be explicitly validated. We chose otherwise.
                         bool isExplicitImportValues = lookupKind != LookupKind.Binary;
-                        if (isExplicitImportValues || doesExplicitValidate(importValuesToCompareAndAssign, feature, BaseKind.NonBase, isKeyFeature, addToLogCurrentPhase, cell, key))
+                        if (!isExplicitImportValues || doesExplicitValidate(importValuesToCompareAndAssign, feature, BaseKind.NonBase, isKeyFeature, addToLogCurrentPhase, cell, key))
                         {
                             BinaryOperationContainer binaryOperationContainer;
                             isModificationSkipped = assignImportedValueToNonBase(pRow, featureNameLanguageExt,  valueModifiedChecker, 
