@@ -54,7 +54,7 @@ namespace Renraro.PTableImporterExporterCommon {
                 dt = dt.Date;
                 // The date uses the culture's short pattern so it reads back with the same
                 // culture.
-                return dt.ToString(culture.DateTimeFormat.ShortDatePattern);
+                return dt.ToString(culture.DateTimeFormat.ShortDatePattern, culture.DateTimeFormat);
             }
             else if (o is string) {
                 // escape value if it contains MultiValueSeparator
