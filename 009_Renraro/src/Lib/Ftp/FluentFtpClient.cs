@@ -186,6 +186,7 @@ namespace Renraro.Lib.Ftp
 					await ConnectOnceAsync(cancellationToken);
 				}
 
+				stream.ResetPosition();
 				await _ftpClient.DownloadStream(stream, remoteFileName, token: cancellationToken);
 				stream.ResetPosition();
 			});
@@ -324,7 +325,7 @@ namespace Renraro.Lib.Ftp
 
 			config.CustomStream = typeof(GnuTlsStream);
 			config.SslProtocols = SslProtocols.Default | SslProtocols.Tls11 | SslProtocols.Tls12;
-			config.DataConnectionType = ftpConnection.FtpTransferMode == Utils.FtpTransferMode.Active ? FtpDataConnectionType.AutoPassive : FtpDataConnectionType.PASV;
+			config.DataConnectionType = ftpConnection.FtpTransferMode == Utils.FtpTransferMode.Active ? FtpDataConnectionType.AutoActive : FtpDataConnectionType.PASV;
 			if (ftpConnection.DisableServerValidation)
 			{
 				config.ValidateAnyCertificate = true;
