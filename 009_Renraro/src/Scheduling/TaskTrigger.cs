@@ -250,7 +250,7 @@ namespace Renraro.Scheduling
             return list;
         }
 
-        public DateTime? NextDate => Schedule.NextDate;
+        public DateTime? NextDate => Schedule?.NextDate;
 
         public bool IsDebugModeNeeded()
         {
