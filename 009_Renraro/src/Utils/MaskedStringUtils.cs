@@ -60,7 +60,7 @@ namespace Renraro.Utils
           maskingLength = 8;
           break;
         case MaskingType.FullyLength8DoubleQuoted:
-          maskingLength = 10;
+          maskingLength = 8;
           break;
         case MaskingType.Masked6And4Length30:
           maskingLength = 30;
