@@ -518,9 +518,9 @@ namespace Renraro.Assets.Imaging
             // Candidates are tested in the order below and the first match wins, so a header that
             // satisfies two checks is reported as the earlier format. Reordering these lines
             // changes results.
-            bool isWebp() { byte[] w = { 0x52, 0x49, 0x46, 0x46 }; byte[] b = { 0x57, 0x45, 0x42, 0x50 }; return getSample(bytes, 0, w.Length).SequenceEqual(w) || getSample(bytes, 8, b.Length).SequenceEqual(b); };
+            bool isWebp() { byte[] w = { 0x52, 0x49, 0x46, 0x46 }; byte[] b = { 0x57, 0x45, 0x42, 0x50 }; return getSample(bytes, 0, w.Length).SequenceEqual(w) && getSample(bytes, 8, b.Length).SequenceEqual(b); };
             bool isJpg() { byte[] jpgBytes = { 0xFF, 0xD8, 0xFF }; return getSample(bytes, 0, jpgBytes.Length).SequenceEqual(jpgBytes); };
-            bool isAvif() { byte[] i = { 0x00, 0x00, 0x00 }; byte[] a = { 0x66, 0x74, 0x79, 0x70, 0x61, 0x76, 0x69, 0x66 }; return getSample(bytes, 0, i.Length).SequenceEqual(i) || getSample(bytes, 4, a.Length).SequenceEqual(a); };
+            bool isAvif() { byte[] i = { 0x00, 0x00, 0x00 }; byte[] a = { 0x66, 0x74, 0x79, 0x70, 0x61, 0x76, 0x69, 0x66 }; return getSample(bytes, 0, i.Length).SequenceEqual(i) && getSample(bytes, 4, a.Length).SequenceEqual(a); };
             bool isBmp() { byte[] bmpBytes = { 0x42, 0x4D }; return getSample(bytes, 0, bmpBytes.Length).SequenceEqual(bmpBytes); };
             bool isPdf() { byte[] pdfBytes = { 0x25, 0x50, 0x44, 0x46, 0x2D }; return getSample(bytes, 0, pdfBytes.Length).SequenceEqual(pdfBytes); };
             bool isEps() { byte[] epsBytes = { 0x25, 0x21, 0x50, 0x53, 0x2D, 0x41, 0x64, 0x6F, 0x62, 0x65, 0x2D, 0x33, 0x2E }; byte[] epsBytes2 = { 0xC5, 0xD0, 0xD3, 0xC6 }; return getSample(bytes, 0, epsBytes.Length).SequenceEqual(epsBytes) || getSample(bytes, 0, epsBytes2.Length).SequenceEqual(epsBytes2); };
