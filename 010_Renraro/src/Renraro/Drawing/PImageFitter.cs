@@ -150,8 +150,8 @@ namespace Renraro.Drawing
             {
                 Width = targetWidth / factor,
                 Height = targetHeight / factor,
-                X = Math.Max(0, sourceROI.X - (targetWidth - (sourceROI.Width * factor)) / (2 * factor)),
-                Y = Math.Max(0, sourceROI.Y - (targetHeight - (sourceROI.Height * factor)) / (2 * factor))
+                X = Math.Max(0, Math.Min(source.Width - targetWidth / factor, sourceROI.X - (targetWidth - (sourceROI.Width * factor)) / (2 * factor))),
+                Y = Math.Max(0, Math.Min(source.Height - targetHeight / factor, sourceROI.Y - (targetHeight - (sourceROI.Height * factor)) / (2 * factor)))
             };
         }
 
