@@ -198,7 +198,22 @@ namespace Renraro.Drawing
             watermarkImage?.Dispose();
             try
             {
-                watermarkImage = getFromStream(stream, format);
+                // Loading through a non-ImageMagick loader writes colour data into the fields
+                // below, so the main image's values are kept and put back afterwards.
+                ColorSpace savedColorSpace                  = originalColorSpace;
+                ImageMagick.ColorProfile savedColorProfile  = originalColorProfile;
+                bool savedColorInfoWasUpdated               = originalColorInfoWasUpdated;
+                try
+                {
+                    originalColorProfile = null;
+                    watermarkImage = getFromStream(stream, format);
+                }
+                finally
+                {
+                    originalColorSpace          = savedColorSpace;
+                    originalColorProfile        = savedColorProfile;
+                    originalColorInfoWasUpdated = savedColorInfoWasUpdated;
+                }
                 _logger.LogDebug($"Watermark image loaded from stream in '{format}' format.");
                 return true;
             }
