@@ -97,12 +97,13 @@ namespace Renraro.Drawing
         {
             error = null;
             
-            // The previous watermark is released before loading. If the load then fails, the field
-            // still points at the disposed bitmap and is not reset to null.
+            // The previous watermark is released before loading. The field is reset to null, so a
+            // failed load leaves no watermark.
             watermarkImage?.Dispose();
 
             try
             {
+                watermarkImage = null;
                 watermarkImage = duplicate(image);
 
                 _logger.LogInformation($"Watermark image loaded from Image.");
@@ -123,6 +124,7 @@ namespace Renraro.Drawing
 
             try
             {
+                watermarkImage = null;
                 watermarkImage = PImageIO.FromFile(filePath);
 
                 _logger.LogInformation($"Watermark image loaded from file: '{filePath}'.");
@@ -143,6 +145,7 @@ namespace Renraro.Drawing
 
             try
             {
+                watermarkImage = null;
                 watermarkImage = PImageIO.FromStream(format, stream);
 
                 _logger.LogInformation($"Watermark image loaded from stream in '{format}' format.");
@@ -163,6 +166,7 @@ namespace Renraro.Drawing
 
             try
             {
+                watermarkImage = null;
                 watermarkImage = PImageIO.FromBytes(format, bytes);
 
                 _logger.LogInformation($"Watermark image loaded from byte[] in '{format}' format.");
@@ -412,7 +416,7 @@ namespace Renraro.Drawing
             // The private constructor is used so no initialisation logging runs. Both images are
             // deep-copied, so the clone and the original can be disposed independently.
             return
-                new PImageHandlerNet(null)
+                new PImageHandlerNet((ILogger)null)
                 {
                     image = duplicate(image),
                     watermarkImage = watermarkImage == null ? null : duplicate(watermarkImage)
