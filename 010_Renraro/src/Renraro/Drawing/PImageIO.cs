@@ -312,11 +312,11 @@ namespace Renraro.Drawing
 		public static PImageFormat GetRenraroImageFormatFromStandardImageFormat(ImageFormat fromFormat)
 		{
 			if (fromFormat is null) return PImageFormat.Unsupported;
-			if (fromFormat == ImageFormat.Bmp) return PImageFormat.BMP;
-			if (fromFormat == ImageFormat.Jpeg) return PImageFormat.JPG;
-			if (fromFormat == ImageFormat.Gif) return PImageFormat.GIF;
-			if (fromFormat == ImageFormat.Png) return PImageFormat.PNG;
-			if (fromFormat == ImageFormat.Tiff) return PImageFormat.TIFF;
+			if (fromFormat.Guid == ImageFormat.Bmp.Guid) return PImageFormat.BMP;
+			if (fromFormat.Guid == ImageFormat.Jpeg.Guid) return PImageFormat.JPG;
+			if (fromFormat.Guid == ImageFormat.Gif.Guid) return PImageFormat.GIF;
+			if (fromFormat.Guid == ImageFormat.Png.Guid) return PImageFormat.PNG;
+			if (fromFormat.Guid == ImageFormat.Tiff.Guid) return PImageFormat.TIFF;
 			return PImageFormat.Unsupported;
 		}
 
