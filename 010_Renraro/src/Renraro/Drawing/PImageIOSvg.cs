@@ -73,7 +73,7 @@ namespace Renraro.Drawing
                     throw new NotSupportedException("Could not load stream as an SVG.");
                 }
                 
-                using (var memStream = new MemoryStream())
+                var memStream = new MemoryStream();
                 {
                     // determine how much we are allowed to scale so that desired size is achieved, but we do not upscale a small source picture
                     // I.e. if our default raster size is 3072x3072 and our source SVG is 2048x2048, then we do not scale it up to be rasterized to 3072x3072
@@ -93,8 +93,8 @@ namespace Renraro.Drawing
                     memStream.Seek(0, SeekOrigin.Begin);
 
                     _logger.LogDebug("Returning image from memory stream.");
-                    // The memory stream is disposed when this method returns, while GDI+ may keep
-                    // reading from the stream behind an Image.
+                    // The memory stream is left open, because GDI+ may keep reading from the
+                    // stream behind an Image for the Image's lifetime.
                     return Image.FromStream(memStream);
                 }
             }
