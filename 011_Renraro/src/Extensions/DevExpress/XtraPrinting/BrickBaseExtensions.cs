@@ -63,11 +63,15 @@ namespace Renraro.Extensions.DevExpress.XtraPrinting
                     }
                 }
             }
-            // On a page, only bricks nested inside composite children are searched.
+            // On a page, direct text children and bricks nested inside composite children are searched.
             if (brick is PSPage pBrick)
             {
                 foreach (Brick childBrick in pBrick.InnerBricks)
                 {
+                    if (childBrick is TextBrick directText  &&  String.Compare(directText.Value?.ToString() ?? "", tagText, true) == 0)
+                    {
+                        return directText;
+                    }
                     if (childBrick is CompositeBrick composite)
                     {
                         foreach (Brick innerBrick in composite)
