@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace Renraro.Win {
@@ -7,6 +8,9 @@ namespace Renraro.Win {
   public class ExtendedTextBox : TextBox, IExtendedControl {
     private bool mousedOver;
     CustomScrollOption customScrollOption;
+
+    [DllImport("user32.dll")]
+    private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
 
     public CustomScrollOption CustomScrollOption {
       get {
@@ -48,7 +52,7 @@ namespace Renraro.Win {
     }
 
     /// <summary>
-    /// Unlike the tree list, the wheel message gets the parent's handle and still goes through this
+    /// The wheel message is sent to the parent's handle instead of going through this
     /// text box's base WndProc.
     /// </summary>
     protected override void WndProc(ref Message m) {
@@ -57,7 +61,8 @@ namespace Renraro.Win {
           case Win32.WM_MOUSEWHEEL:
           case Win32.WM_MOUSEHWHEEL:
             if (ShouldParseScrollToParent()) {
-              m.HWnd = this.Parent.Handle;
+              m.Result = SendMessage(this.Parent.Handle, m.Msg, m.WParam, m.LParam);
+              return;
             }
             break;
         }
