@@ -56,12 +56,12 @@ namespace Renraro.Win {
     [System.Reflection.Obfuscation(Exclude=true, Feature="warn-on-reflection")]
     public object ListEditor {
       set {
-        PropertyInfo pi = value.GetType().GetProperty("DataSource2", typeof(object));
+        PropertyInfo pi = value.GetType().GetProperty("DataSource", typeof(object));
 				if (pi == null) {
 					throw new Exception(string.Format("Type '{0}' cannot bind to an object with no DataSource property!", GetType().FullName));
 				}
         DataSource = pi.GetValue(value, null);
-        XtraMessageBox.Show("DataSource: " + DataSource);
+        System.Diagnostics.Debug.WriteLine("DataSource: " + DataSource);
         pi = value.GetType().GetProperty("BindingContext", typeof(BindingContext));
 
         if (pi != null) {
