@@ -122,7 +122,8 @@ namespace Renraro.Win
 		{
 			// The cast requires records of type DataRowView, as a DataTable or DataView source
 			// supplies.
-			LastHitItem = ((DataRowView)tree.GetDataRecordByNode(tree.FocusedNode)).Row;
+			DataRowView rowView = (DataRowView)tree.GetDataRecordByNode(tree.FocusedNode);
+			LastHitItem = rowView == null ? null : rowView.Row;
 		}
 	}
 }
