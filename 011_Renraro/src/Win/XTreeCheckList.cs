@@ -249,7 +249,8 @@ this.ResumeLayout(false);
 
 		protected internal bool isChecked(TreeListNode node)
 		{
-			return OnCheckFind(node, this.checks) != -1;
+			int i = OnCheckFind(node, this.checks);
+			return i != -1 && (ChecksValueFieldName == "" || (CheckValue) checks[i][ChecksValueFieldName] != 0);
 		}
 
 		/// <summary>
