@@ -372,7 +372,7 @@ namespace Renraro.Win
     /// </summary>
     private void XTreeList_CustomDrawNodeCell(object sender, CustomDrawNodeCellEventArgs e)
     {
-      int cellWidth = 4 + (int)e.Graphics.MeasureString(e.Node[e.Column].ToString(), e.Appearance.Font).Width;
+      int cellWidth = 4 + (int)e.Graphics.MeasureString(Convert.ToString(e.Node[e.Column]), e.Appearance.Font).Width;
       if ((e.Column.Width < cellWidth) && (cellWidth <= this.columnsAutoWidthMax)) e.Column.Width = cellWidth; 
     }
 
