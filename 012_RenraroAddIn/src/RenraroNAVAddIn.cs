@@ -37,11 +37,12 @@ namespace Renraro.AddIn
                     Trace.WriteLine("Failed to create com object Lorviro.Com.GenericNavAddIn");
                     return new Label() { Text = "Failed to create com object Lorviro.Com.GenericNavAddIn" };
                 }
-                addInCom = addInObject as IGenericNAVAddInCOM;
-                if (addInCom == null)
+                IGenericNAVAddInCOM com = addInObject as IGenericNAVAddInCOM;
+                if (com == null)
                 {
                     return new Label() { Text = "Unable get IGenericNAVAddInCom interface from Lorviro.Com.GenericNavAddIn" };
                 }
+                addInCom = com;
 
                 UCOMIConnectionPointContainer cpc = addInObject as UCOMIConnectionPointContainer;
                 if (cpc == null)
