@@ -105,24 +105,29 @@ namespace Lorviro.DBInstaller
                     }
                 }
 
-                using (var dbu = new DbUtils(dbProps.RenraroDatabaseConnectionString))
+                try
                 {
-                    dbu.OpenConnection();
-                    dbu.ExecuteNonQuery("ALTER DATABASE CURRENT SET ALLOW_SNAPSHOT_ISOLATION ON");
-                    dbu.ExecuteNonQuery("ALTER DATABASE CURRENT SET READ_COMMITTED_SNAPSHOT ON");
-                    dbu.CloseConnection();
-                }
-
-                // If the ALTERs above throw, this step is skipped and the database can stay in
-                // single-user mode.
-                if (!dbProps.IsOnAzure)
-                {
-                    // Give the users back access to database
                     using (var dbu = new DbUtils(dbProps.RenraroDatabaseConnectionString))
                     {
                         dbu.OpenConnection();
-                        dbu.ExecuteNonQuery("ALTER DATABASE CURRENT SET MULTI_USER");
+                        dbu.ExecuteNonQuery("ALTER DATABASE CURRENT SET ALLOW_SNAPSHOT_ISOLATION ON");
+                        dbu.ExecuteNonQuery("ALTER DATABASE CURRENT SET READ_COMMITTED_SNAPSHOT ON");
                         dbu.CloseConnection();
+                    }
+                }
+                finally
+                {
+                    // This step runs even if the ALTERs above throw, so the database does not stay
+                    // in single-user mode.
+                    if (!dbProps.IsOnAzure)
+                    {
+                        // Give the users back access to database
+                        using (var dbu = new DbUtils(dbProps.RenraroDatabaseConnectionString))
+                        {
+                            dbu.OpenConnection();
+                            dbu.ExecuteNonQuery("ALTER DATABASE CURRENT SET MULTI_USER");
+                            dbu.CloseConnection();
+                        }
                     }
                 }
             }
