@@ -28,7 +28,7 @@ namespace Lorviro.DBInstaller.Data {
                 sql = new SqlBuilder(@"SELECT S.[Value] FROM [dbo].[Settings] S INNER JOIN [dbo].[EnvironmentDefinitions] E ON E.[ID] = S.[EnvironmentId] WHERE S.[Type] = @type AND E.[EnvironmentId] = @EnvironmentId");
                 sql.Parameters.AddWithValue("EnvironmentId", environmentId.Value);
             } else {
-                sql = new SqlBuilder(@"SELECT S.[Value] FROM [dbo].[Settings] S WHERE S.[Type] = @type");
+                sql = new SqlBuilder(@"SELECT S.[Value] FROM [dbo].[Settings] S WHERE S.[Type] = @type AND S.[EnvironmentId] IS NULL");
             }
             sql.Parameters.AddWithValue("type", (int)type);
             var table = new DataTable("Settings");
@@ -54,7 +54,7 @@ namespace Lorviro.DBInstaller.Data {
                     sql = new SqlBuilder(@"UPDATE S SET S.[Value] = @value FROM [dbo].[Settings] S INNER JOIN [dbo].[EnvironmentDefinitions] E ON E.[ID] = S.[EnvironmentId] WHERE S.[Type] = @type AND E.[EnvironmentId] = @EnvironmentId");
                     sql.Parameters.AddWithValue("EnvironmentId", environmentId.Value);
                 } else {
-                    sql = new SqlBuilder(@"UPDATE [dbo].[Settings] SET [Value] = @value WHERE [Type] = @type");
+                    sql = new SqlBuilder(@"UPDATE [dbo].[Settings] SET [Value] = @value WHERE [Type] = @type AND [EnvironmentId] IS NULL");
                 }
             } else {
                 //insert
