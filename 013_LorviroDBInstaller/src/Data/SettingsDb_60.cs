@@ -21,7 +21,7 @@ namespace Lorviro.DBInstaller.Data {
                 sql = new SqlBuilder(@"SELECT S.[Value], S.[ValueEncrypted] FROM [dbo].[Settings] S INNER JOIN [dbo].[EnvironmentDefinitions] E ON E.[ID] = S.[EnvironmentId] WHERE S.[Type] = @type AND E.[EnvironmentId] = @EnvironmentId");
                 sql.Parameters.AddWithValue("EnvironmentId", environmentId.Value);
             } else {
-                sql = new SqlBuilder(@"SELECT S.[Value], S.[ValueEncrypted] FROM [dbo].[Settings] S WHERE S.[Type] = @type");
+                sql = new SqlBuilder(@"SELECT S.[Value], S.[ValueEncrypted] FROM [dbo].[Settings] S WHERE S.[Type] = @type AND S.[EnvironmentId] IS NULL");
             }
             sql.Parameters.AddWithValue("type", (int)type);
             var table = new DataTable("Settings");
@@ -47,7 +47,7 @@ namespace Lorviro.DBInstaller.Data {
                 } else {
                     // An update leaves ValueEncrypted untouched. That is why the value is
                     // encrypted according to the row's existing flag.
-                    sql = new SqlBuilder(@"UPDATE [dbo].[Settings] SET [Value] = @value WHERE [Type] = @type");
+                    sql = new SqlBuilder(@"UPDATE [dbo].[Settings] SET [Value] = @value WHERE [Type] = @type AND [EnvironmentId] IS NULL");
                 }
             } else {
                 if(environmentId != null) {                    
