@@ -60,10 +60,10 @@ internal class Settings59
 					break;
 
 				case SettingType.ADIntegration:
-					// This hands the whole element, tags included, to the nested parser, which
-					// looks for AzureAD and MultiFactorAuthentication inside it. Writing stores
-					// that markup as text content instead (see GetAsXDocument).
-					ADIntegration = element != null ? new ADIntegrationSettings59(element.ToString()) : null;
+					// The nested parser looks for AzureAD and MultiFactorAuthentication inside the
+					// markup it is given. Writing stores that markup as text content (see
+					// GetAsXDocument), so that text is parsed; nested or empty elements are passed whole.
+					ADIntegration = element != null ? new ADIntegrationSettings59(element.HasElements || string.IsNullOrEmpty(element.Value) ? element.ToString() : element.Value) : null;
 					break;
 			}
 		}
