@@ -116,6 +116,7 @@ namespace Lorviro.DBInstaller {
 						// server as empty batches.
 						if(script.Trim() == "")
 							continue;
+						_cancellationToken.ThrowIfCancellationRequested();
 						CMD.CommandText = script;
 						CMD.ExecuteNonQuery();
 					}
@@ -173,7 +174,8 @@ namespace Lorviro.DBInstaller {
 			// The placeholder is replaced only once every part has been appended, so each appender
 			// writes the placeholder and never the name. It lands in both bracketed identifiers
 			// and N'...' literals. For example, "Lorviro" yields [Lorviro] and N'Lorviro_Data'.
-			sql.StringBuilder.Replace("<~DATABASENAME~>", databaseName);
+			sql.StringBuilder.Replace("[<~DATABASENAME~>]", "[" + databaseName.Replace("]", "]]") + "]");
+			sql.StringBuilder.Replace("<~DATABASENAME~>", databaseName.Replace("'", "''"));
 			return sql;
 		}
 
