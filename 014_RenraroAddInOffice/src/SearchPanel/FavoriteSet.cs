@@ -67,7 +67,10 @@ namespace Renraro.AddIn.Office.SearchPanel {
             }
         }
         public void RejectChanges() {
-            ActivateSet(Current.Name);
+            if (Sets.IndexOf(Current) < 0) {
+                Current = new Set() { Name = Current.Name };
+            } else
+                ActivateSet(Current.Name);
         }
         /// <summary>
         /// Makes a copy of the stored set current. An unknown name turns the current features into
