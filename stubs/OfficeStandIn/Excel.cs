@@ -126,10 +126,20 @@ namespace Microsoft.Office.Interop.Excel
         public Range TopLeftCell { get; internal set; }
         public float Width { get; set; }
         public float Height { get; set; }
+        /// <summary>On for a new picture, as in Excel: scaling one side then scales the other too.</summary>
+        public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoTrue;
 
         /// <summary>Scales from the top-left corner, relative to the current size.</summary>
-        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale) => Width *= Factor;
+        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale)
+        {
+            Width *= Factor;
+            if (LockAspectRatio != MsoTriState.msoFalse) Height *= Factor;
+        }
 
-        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale) => Height *= Factor;
+        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom Scale)
+        {
+            Height *= Factor;
+            if (LockAspectRatio != MsoTriState.msoFalse) Width *= Factor;
+        }
     }
 }

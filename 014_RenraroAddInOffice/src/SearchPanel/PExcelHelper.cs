@@ -126,6 +126,7 @@ namespace Renraro.AddIn.Office.SearchPanel
             // row and column only ever grow.
             cell.ColumnWidth = Math.Max(calcColumnWidth(cell, fitImageSize.Width), Convert.ToSingle(cell.ColumnWidth));
             cell.RowHeight = Math.Max(fitImageSize.Height, Convert.ToSingle(cell.RowHeight));
+            if (imageShape != null) imageShape.LockAspectRatio = MsoTriState.msoFalse;
             imageShape?.ScaleWidth(scaleByX, MsoTriState.msoFalse, msoScaleFrom);
             imageShape?.ScaleHeight(scaleByY, MsoTriState.msoFalse, msoScaleFrom);
         }
