@@ -7,7 +7,7 @@ using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.PowerPoint
 {
-    public enum PpSelectionType { ppSelectionNone = 0, ppSelectionShapes = 2 }
+    public enum PpSelectionType { ppSelectionNone = 0, ppSelectionShapes = 2, ppSelectionText = 3 }
 
     public enum PpParagraphAlignment { ppAlignRight = 3 }
 

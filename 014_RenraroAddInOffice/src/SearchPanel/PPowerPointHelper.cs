@@ -34,9 +34,10 @@ namespace Renraro.AddIn.Office.SearchPanel {
         }
         void IOfficeTableHelper.InsertPictureAtInputFocus(string filename, Size imageSize) {
             var inputRectangle = defaultInputRectangle();
-            // With a selection, the picture is fitted into the selected shapes' bounds; otherwise
-            // into the default 50x50 box at (350,50).
-            if (Application.ActiveWindow.Selection.Type != PpSelectionType.ppSelectionNone) {
+            // With shapes or text selected, the picture is fitted into the selected shapes' bounds;
+            // otherwise into the default 50x50 box at (350,50).
+            var selectionType = Application.ActiveWindow.Selection.Type;
+            if (selectionType == PpSelectionType.ppSelectionShapes || selectionType == PpSelectionType.ppSelectionText) {
                 var rng = Application.ActiveWindow.Selection.ShapeRange;
                 inputRectangle = new RectangleF(rng.Left, rng.Top, rng.Width, rng.Height);
             }
