@@ -663,7 +663,13 @@ namespace Renraro.AddIn.Office.SearchPanel
                         modified = true;
                     }
                 }
-                dtSelected?.Rows.Add(drSearch.ItemArray);
+                if (dtSelected != null)
+                {
+                    var newRow = dtSelected.NewRow();
+                    foreach (DataColumn column in drSearch.Table.Columns)
+                        newRow[column.ColumnName] = drSearch[column];
+                    dtSelected.Rows.Add(newRow);
+                }
             }
 
             // New columns appear only after the tree list repopulates its columns.
