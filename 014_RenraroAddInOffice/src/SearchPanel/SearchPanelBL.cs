@@ -70,6 +70,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
         private Boolean isProcessingLanguageChosen = false;
         private Boolean isProcessingFeaturesRequired = false;
         private Boolean isProcessingSearchItems = false;
+        private Boolean isWaitingForApi = false;
         private readonly List<string> allowedFeatureDatatypes = new List<string> { "String", "Text", "Image", "File" };
 
 
@@ -105,7 +106,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
         void search_WebServiceChosen(object sender, WebServiceConnectionArgs e) {
             // Re-entry guard: AllowOtherProcessing below can deliver this event again while the
             // connect is still pending.
-            if (isProcessingWebServiceChosen) return;
+            if (isProcessingWebServiceChosen || isWaitingForApi) return;
             isProcessingWebServiceChosen = true;
 
             try {
@@ -117,9 +118,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
 
                 // Busy-wait that keeps processing other work until the async call completes.
                 // Result and FailMessage are read only after Finished turns true.
-                while (apiAsync.Finished == false) {
-                    apiAsync.AllowOtherProcessing();
-                }
+                waitForApi();
 
                 search.LicenseHolder = "";
                 imageCache = new ImageCache(e.Connection.Url.ToLower().Replace("getdata.asmx", "image.aspx"));
@@ -138,9 +137,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
                 //Get the languages.
                 if (search.WebServiceIsValid == true) {
                     apiAsync.GetLanguagesASync();
-                    while (apiAsync.Finished == false) {
-                        apiAsync.AllowOtherProcessing();
-                    }
+                    waitForApi();
 
                     if (apiAsync.FailMessage != "") {
                         apiAsync.PresentError(@"Failed to retrieve the languages used by Renraro.", false);
@@ -176,7 +173,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
         }
 
         void search_LanguageChosen(object sender, ChoiceArgs e) {
-            if (isProcessingLanguageChosen) return;
+            if (isProcessingLanguageChosen || isWaitingForApi) return;
             isProcessingLanguageChosen = true;
             try {
 
@@ -184,9 +181,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
 
                     //Get new Featurecollection
                     apiAsync.GetSelectableFeaturesASync(e.Choice);
-                    while (apiAsync.Finished == false) {
-                        apiAsync.AllowOtherProcessing();
-                    }
+                    waitForApi();
 
                     if (apiAsync.FailMessage != "") {
                         apiAsync.PresentError(@"Failed to retrieve feature information from Renraro.", false);
@@ -208,7 +203,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
         }
 
         void search_FeaturesRequired(object sender, FeatureRequiredArgs e) {
-            if (isProcessingFeaturesRequired) return;
+            if (isProcessingFeaturesRequired || isWaitingForApi) return;
             isProcessingFeaturesRequired = true;
             try {
 
@@ -218,9 +213,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
                     // goes back to the raiser through e.FeaturesResults.
                     apiAsync.GetTypesUsedByASync(e.ItemIDs.ToArray(), e.Language);
 
-                    while (apiAsync.Finished == false) {
-                        apiAsync.AllowOtherProcessing();
-                    }
+                    waitForApi();
 
                     if (apiAsync.FailMessage != "") {
                         apiAsync.PresentError(@"Failed to retrieve type information from Renraro.", false);
@@ -271,6 +264,18 @@ namespace Renraro.AddIn.Office.SearchPanel {
 
         private void fillFeatureListFromXml(FeatureList featureList, String xml) {
             fillFeatureListFromXml(featureList, xml, include => true);
+        }
+
+        private void waitForApi() {
+            isWaitingForApi = true;
+            try {
+                while (apiAsync.Finished == false) {
+                    apiAsync.AllowOtherProcessing();
+                }
+            }
+            finally {
+                isWaitingForApi = false;
+            }
         }
 
         private int sortFeature(Feature x, Feature y) {
@@ -326,7 +331,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
 
 
         void search_SearchItems(object sender, SearchArgs e) {
-            if (isProcessingSearchItems) return;
+            if (isProcessingSearchItems || isWaitingForApi) return;
             isProcessingSearchItems = true;
 
             
@@ -359,9 +364,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
 
                 apiAsync.SearchASync(query);
 
-                while (apiAsync.Finished == false) {
-                    apiAsync.AllowOtherProcessing();
-                }
+                waitForApi();
 
                 if (apiAsync.FailMessage != "") {
                     apiAsync.PresentError(@"Failed to retrieve search results from Renraro.", false);
