@@ -445,7 +445,7 @@ namespace Renraro.AddIn.Office.SearchPanel
             // values of the two nodes are swapped within BeginSort/EndSort so the grid re-sorts
             // once.
             int currentIndex = this.tableList.GetVisibleIndexByNode(tableList.FocusedNode);
-            if (currentIndex != 0)
+            if (currentIndex > 0)
             {
                 var replacingNode = this.tableList.GetNodeByVisibleIndex(currentIndex - 1);
                 this.tableList.BeginSort();
@@ -467,7 +467,7 @@ namespace Renraro.AddIn.Office.SearchPanel
         private void onMoveDown(Command cmd)
         {
             int currentIndex = this.tableList.GetVisibleIndexByNode(tableList.FocusedNode);
-            if (currentIndex != this.tableList.VisibleNodesCount - 1)
+            if (currentIndex >= 0 && currentIndex != this.tableList.VisibleNodesCount - 1)
             {
                 var replacingNode = this.tableList.GetNodeByVisibleIndex(currentIndex + 1);
                 this.tableList.BeginSort();
@@ -488,7 +488,8 @@ namespace Renraro.AddIn.Office.SearchPanel
 
         private void onSortAsc(Command cmd)
         {
-            this.sort(tableList.FocusedColumn.FieldName, true);
+            if (tableList.FocusedColumn != null)
+                this.sort(tableList.FocusedColumn.FieldName, true);
         }
 
         private void updateSortAscCommand(Command cmd)
@@ -498,7 +499,8 @@ namespace Renraro.AddIn.Office.SearchPanel
 
         private void onSortDesc(Command cmd)
         {
-            this.sort(tableList.FocusedColumn.FieldName, false);
+            if (tableList.FocusedColumn != null)
+                this.sort(tableList.FocusedColumn.FieldName, false);
         }
 
         private void updateSortDescCommand(Command cmd)
@@ -512,7 +514,8 @@ namespace Renraro.AddIn.Office.SearchPanel
             DataRowView row = (DataRowView)tableList.GetDataRecordByNode(tableList.FocusedNode);
             // Deleting removes the row from the grid's table only. pasteTable keeps its copy, but
             // lookups are by ID and only for the nodes still shown.
-            dt?.Rows.Remove(row.Row);
+            if (row != null)
+                dt?.Rows.Remove(row.Row);
         }
 
         private void updateDeleteCommand(Command cmd)
@@ -764,15 +767,19 @@ namespace Renraro.AddIn.Office.SearchPanel
                     if (langAttr != null && langAttr.Value != language) continue;
 
                     object value = fv.Value;
-                    // A Number value that fails to parse is stored as the raw string.
-                    // addTableColumn gives Number features a double column, so the DataRow may
-                    // reject such a string.
+                    // A Number value that fails to parse is left empty.
+                    // addTableColumn gives Number features a double column, so the DataRow would
+                    // reject the raw string.
                     if (featureData.DataType == "Number")
                     {
                         double d;
                         if (SearchPanel.TryParseNumber(fv.Value, out d))
                         {
                             value = d;
+                        }
+                        else
+                        {
+                            value = DBNull.Value;
                         }
                     }
                     row[fv.Name.LocalName] = value;
