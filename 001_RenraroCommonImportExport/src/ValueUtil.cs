@@ -56,7 +56,7 @@ namespace Renraro.CommonImportExport
                 {
                     var date = (DateTime)o;
                     date = date.Date;
-                    return date.ToString(culture.DateTimeFormat.ShortDatePattern); //Dates sent to Tables need to be in the user timeformat. Don't return Timestamps to Tables.
+                    return date.ToString(culture.DateTimeFormat.ShortDatePattern, culture.DateTimeFormat); //Dates sent to Tables need to be in the user timeformat. Don't return Timestamps to Tables.
                 }
                 if (o is string)
                 {
