@@ -173,8 +173,8 @@ namespace Renraro.Drawing
             var newWidth = (int)Math.Round(targetWidth / factor);
             var newHeight = (int)Math.Round(newWidth / optAspectRatio);
 
-            var newX = (int)Math.Round(Math.Max(0, sourceROI.X - (targetWidth - (sourceROI.Width * factor)) / (2 * factor)));
-            var newY = (int)Math.Round(Math.Max(0, sourceROI.Y - (targetHeight - (sourceROI.Height * factor)) / (2 * factor)));
+            var newX = (int)Math.Round(Math.Max(0, Math.Min(source.Width - newWidth, sourceROI.X - (targetWidth - (sourceROI.Width * factor)) / (2 * factor))));
+            var newY = (int)Math.Round(Math.Max(0, Math.Min(source.Height - newHeight, sourceROI.Y - (targetHeight - (sourceROI.Height * factor)) / (2 * factor))));
 
             sourceRegion = new RectangleF(newX, newY, newWidth, newHeight);
         }

@@ -153,6 +153,7 @@ namespace Renraro.Drawing
         {
             error = null;
             watermarkImage?.Dispose();
+            watermarkImage = null;
             try
             {
                 MagickFactory magickFactory = new MagickFactory();
@@ -196,6 +197,7 @@ namespace Renraro.Drawing
         {
             error = null;
             watermarkImage?.Dispose();
+            watermarkImage = null;
             try
             {
                 // Loading through a non-ImageMagick loader writes colour data into the fields
@@ -374,7 +376,7 @@ namespace Renraro.Drawing
             {
                 // The current Magick format is reused only when the requested System.Drawing
                 // format maps to it.
-                useImageMagickOriginalFormat = (imgFormat == getImageFormat());
+                useImageMagickOriginalFormat = imgFormat.Equals(getImageFormat());
             }
 
             PImageFormat pimgFormat = PImageIO.GetRenraroImageFormatFromStandardImageFormat(imgFormat);
