@@ -125,9 +125,9 @@ namespace Renraro.Drawing
 
             this.scaleFactor = scaleFactor;
             // X is ROI.X minus half the difference between region and ROI width, centring the ROI.
-            // Example: ROI x=100 w=200, target 300, scale 1 gives X = 100 - 50 = 50. Only the low
-            // edge is clamped at 0.
-            this.sourceRegion = new RectangleF() { Width = targetWidth / scaleFactor, Height = targetHeight / scaleFactor, X = Math.Max(0, sourceROI.X - (targetWidth - sourceROI.Width * scaleFactor) / (2 * scaleFactor)), Y = Math.Max(0, sourceROI.Y - (targetHeight - sourceROI.Height * scaleFactor) / (2 * scaleFactor)) };
+            // Example: ROI x=100 w=200, target 300, scale 1 gives X = 100 - 50 = 50. Both edges are
+            // clamped, so the region stays inside the source.
+            this.sourceRegion = new RectangleF() { Width = targetWidth / scaleFactor, Height = targetHeight / scaleFactor, X = Math.Max(0, Math.Min(source.Width - targetWidth / scaleFactor, sourceROI.X - (targetWidth - sourceROI.Width * scaleFactor) / (2 * scaleFactor))), Y = Math.Max(0, Math.Min(source.Height - targetHeight / scaleFactor, sourceROI.Y - (targetHeight - sourceROI.Height * scaleFactor) / (2 * scaleFactor))) };
         }
 
         public void CropToFitInt(int targetWidth, int targetHeight)
@@ -146,8 +146,8 @@ namespace Renraro.Drawing
             // and height round(429 / 1.5) = 286.
             int regionWidth = (int)Math.Round(targetWidth / scaleFactor);
             int regionHeight = (int)Math.Round(regionWidth / aspectRatio);
-            int poiX = (int)Math.Round(Math.Max(0, sourceROI.X - (targetWidth - sourceROI.Width * scaleFactor) / (2 * scaleFactor)));
-            int poiY = (int)Math.Round(Math.Max(0, sourceROI.Y - (targetHeight - sourceROI.Height * scaleFactor) / (2 * scaleFactor)));
+            int poiX = (int)Math.Round(Math.Max(0, Math.Min(source.Width - regionWidth, sourceROI.X - (targetWidth - sourceROI.Width * scaleFactor) / (2 * scaleFactor))));
+            int poiY = (int)Math.Round(Math.Max(0, Math.Min(source.Height - regionHeight, sourceROI.Y - (targetHeight - sourceROI.Height * scaleFactor) / (2 * scaleFactor))));
 
             sourceRegion = new RectangleF(poiX, poiY, regionWidth, regionHeight);
         }
