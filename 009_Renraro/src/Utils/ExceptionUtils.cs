@@ -193,7 +193,7 @@ namespace Renraro.Utils
       if (exceptions == null || exceptions.Count == 0)
         return result;
 
-      List<string> messages = exceptions.Select((e) => string.Format("{0}: {1}", e.GetType(), e.Message)).ToList();
+      List<string> messages = exceptions.Where((e) => e != null).Select((e) => string.Format("{0}: {1}", e.GetType(), e.Message)).ToList();
       result = string.Join(joinString ?? string.Empty, messages);
 
       return result;
