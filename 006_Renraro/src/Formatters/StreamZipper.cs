@@ -25,6 +25,7 @@ public static class StreamZipper
             }
         }
         
+        outStream.Position = 0;
         return outStream;
     }
     
@@ -48,6 +49,7 @@ public static class StreamZipper
             }
         }
         
+        outStream.Position = 0;
         return outStream;
     }
     

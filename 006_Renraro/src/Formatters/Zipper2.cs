@@ -105,19 +105,18 @@ namespace Renraro.Formatters
 
         public void Write(TextWriter textWriter)
         {
-            char[] buffer = Encoding.UTF8.GetChars(ToBytes());
-            textWriter.Write(buffer);
+            textWriter.Write(Convert.ToBase64String(ToBytes()));
         }
 
         public void Write(XmlWriter xmlWriter)
         {
-            char[] buffer = Encoding.UTF8.GetChars(ToBytes());
-            xmlWriter.WriteRaw(buffer, 0, buffer.Length);
+            byte[] buffer = ToBytes();
+            xmlWriter.WriteBase64(buffer, 0, buffer.Length);
         }
 
         public override string ToString()
         {
-            return Encoding.UTF8.GetString(ToBytes());
+            return Convert.ToBase64String(ToBytes());
         }
 
         public byte[] ToBytes()

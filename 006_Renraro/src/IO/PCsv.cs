@@ -297,7 +297,7 @@ namespace Renraro.IO
             // These types use the configured decimal separator and date format and are never
             // qualified. Everything else goes through ToString and qualifyValue. Null cells leave
             // an empty field.
-            if (value is double || value is int || value is float || value is long || value is DateTime)
+            if (value is double || value is int || value is float || value is long || value is decimal || value is short || value is byte || value is DateTime)
               strValue = string.Format(nfi, "{0}", value);
             else
             {

@@ -362,6 +362,7 @@ namespace Renraro.IO
                 {
                     for (int i = 0; i < table.Rows.Count; i++)
                     {
+                        if (table.Rows[i].RowState == DataRowState.Deleted) continue;
                         string originalValue = table.Rows[i][column.ColumnName]?.ToString() ?? "";
                         if (!string.IsNullOrEmpty(originalValue))
                         {
@@ -445,6 +446,7 @@ namespace Renraro.IO
 
             foreach (DataRow row in table.Rows)
             {
+                if (row.RowState == DataRowState.Deleted) continue;
                 foreach (DataColumn column in table.Columns)
                 {
                     if (row[column] is string)
