@@ -200,9 +200,8 @@ namespace Renraro.Localization
 				// Add translation only if no translation exists in localizedDic for same id. Needed for for separation of words
 				if (!localizedTextsDic.ContainsKey(td.ID))
 				{
-					// Every ID found in the JSON must also have an entry in TEXTS, because the
-					// indexer throws for a missing key.
-					td.DefaultTemplate = TEXTS[td.ID] ?? "";
+					// An ID found in the JSON but missing from TEXTS gets an empty default.
+					td.DefaultTemplate = TEXTS.ContainsKey(td.ID) ? TEXTS[td.ID] ?? "" : "";
 					td.LocalizedTemplate = value ?? "";
 					localizedTextsDic.Add(td.ID, td);
 				}
@@ -251,6 +250,7 @@ namespace Renraro.Localization
 
 			// Loading happens before every lookup. A repeated language returns early from the
 			// cache check.
+			language = language ?? System.Threading.Thread.CurrentThread.CurrentUICulture.Name;
 			InitializeTranslationsFromJson(language);
 			translationData = getTranslationDataForTransId(language, id);
 			// This writes into the cached shared object. The value comes from TEXTS, so repeated
