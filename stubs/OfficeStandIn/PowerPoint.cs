@@ -122,7 +122,13 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public Shape AddTextbox(MsoTextOrientation Orientation, float Left, float Top, float Width, float Height) => add(MsoShapeType.msoTextBox, Left, Top, Width, Height);
 
-        public Shape AddPicture(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height) => add(MsoShapeType.msoPicture, Left, Top, Width, Height);
+        /// <summary>A new picture has its aspect ratio locked, as in PowerPoint.</summary>
+        public Shape AddPicture(string FileName, MsoTriState LinkToFile, MsoTriState SaveWithDocument, float Left, float Top, float Width, float Height)
+        {
+            var picture = add(MsoShapeType.msoPicture, Left, Top, Width, Height);
+            picture.LockAspectRatio = MsoTriState.msoTrue;
+            return picture;
+        }
     }
 
     public class Shape
@@ -141,15 +147,25 @@ namespace Microsoft.Office.Interop.PowerPoint
         public float Top { get; set; }
         public float Width { get; set; }
         public float Height { get; set; }
+        /// <summary>While on, scaling one side scales the other too.</summary>
+        public MsoTriState LockAspectRatio { get; set; } = MsoTriState.msoFalse;
         public Table Table { get; internal set; }
         public TextFrame TextFrame { get; } = new TextFrame();
 
         public void Select(MsoTriState Replace) => application.ActiveWindow.Selection.Select(slide, this);
 
         /// <summary>Scales from the top-left corner relative to the current size (the original size is not kept).</summary>
-        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale) => Width *= Factor;
+        public void ScaleWidth(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale)
+        {
+            Width *= Factor;
+            if (LockAspectRatio != MsoTriState.msoFalse) Height *= Factor;
+        }
 
-        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale) => Height *= Factor;
+        public void ScaleHeight(float Factor, MsoTriState RelativeToOriginalSize, MsoScaleFrom fScale)
+        {
+            Height *= Factor;
+            if (LockAspectRatio != MsoTriState.msoFalse) Width *= Factor;
+        }
     }
 
     public class TextFrame

@@ -50,9 +50,10 @@ namespace Renraro.AddIn.Office.SearchPanel {
         }
 
         void IOfficeTableHelper.InsertValueAtInputFocus(string value) {
-            // With nothing selected a text box is created and selected first, because the insert
-            // below needs a selection with a TextRange.
-            if (Application.ActiveWindow.Selection.Type == PpSelectionType.ppSelectionNone) {
+            // Without shapes or text selected a text box is created and selected first, because the
+            // insert below needs a selection with a TextRange.
+            var selectionType = Application.ActiveWindow.Selection.Type;
+            if (selectionType != PpSelectionType.ppSelectionShapes && selectionType != PpSelectionType.ppSelectionText) {
                 var slide = Application.ActivePresentation.Slides[currenctSlide];
                 var infoBox = slide.Shapes;
                 var rec = defaultInputRectangle();
@@ -96,6 +97,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
                 cellBounds.Left, cellBounds.Top, imageSize.Width, imageSize.Height);
             var scaleWidth = (float)fittedSize.Width / (float)imageSize.Width;
             var scaleHeight = (float)fittedSize.Height / (float)imageSize.Height;
+            shape.LockAspectRatio = MsoTriState.msoFalse;
             shape.ScaleWidth(scaleWidth, MsoTriState.msoFalse, MsoScaleFrom.msoScaleFromTopLeft);
             shape.ScaleHeight(scaleHeight, MsoTriState.msoFalse, MsoScaleFrom.msoScaleFromTopLeft);
         }
