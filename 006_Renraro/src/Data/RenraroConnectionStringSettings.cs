@@ -197,7 +197,7 @@ namespace Renraro.Data
 
 				if (!string.IsNullOrEmpty(value))
 				{
-					connectionParameters.ConnectionString += $"{key}={value};";
+					connectionParameters.ConnectionString += $"{key}={keyValue.Value};";
 				}
 				else
 				{

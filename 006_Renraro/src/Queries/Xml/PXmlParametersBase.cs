@@ -171,8 +171,8 @@ namespace Renraro.Queries.Xml
                     }
                 }
 
-                // Reads values with the XML format provider rather than the current culture.
-                result = (T)Convert.ChangeType(value, typeof(T), SqlFormatProvider.FormatProviderXml);
+                // Reads values with the invariant culture, which the XML format is written in, rather than the current culture.
+                result = (T)Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
                 ok = true;
             }
             catch

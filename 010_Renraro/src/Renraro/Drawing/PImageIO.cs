@@ -211,11 +211,11 @@ namespace Renraro.Drawing
 			// and "JPG" both yield JPG.
 			if (filePathOrExtension.IndexOf('.') != -1)
 			{
-				ext = Path.GetExtension(filePathOrExtension).TrimStart('.').ToUpper();
+				ext = Path.GetExtension(filePathOrExtension).TrimStart('.').ToUpperInvariant();
 			}
 			else
 			{
-				ext = filePathOrExtension.ToUpper();
+				ext = filePathOrExtension.ToUpperInvariant();
 			}
 
 			switch (ext)
