@@ -37,6 +37,27 @@ namespace Renraro.Tests
             }
         }
 
+        class TreeEditor : TableTreeEditor
+        {
+            public void Bind(object dataSource) => setDataSource(dataSource);
+        }
+
+        [Fact]
+        public void TableTreeEditorSurvivesAnEmptyDataSource()
+        {
+            using (var form = new Form())
+            {
+                var editor = new TreeEditor { Dock = DockStyle.Fill };
+                form.Controls.Add(editor);
+                form.Show();
+                editor.Bind(tree());
+                Assert.NotNull(editor.LastHitItem);
+
+                editor.Bind(tree().Clone());   // same columns, no rows: focus leaves all nodes
+                Assert.Null(editor.LastHitItem);
+            }
+        }
+
         [Fact]
         public void TreeListShowsTableAndSelectsItem()
         {

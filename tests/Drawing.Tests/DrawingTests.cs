@@ -61,6 +61,23 @@ namespace Renraro.Tests
         }
 
         [Fact]
+        public void FailedWatermarkReloadLeavesNoWatermark()
+        {
+            using (var photo = new Bitmap(200, 100))
+            using (var mark = new Bitmap(20, 10))
+            {
+                photo.SetResolution(96, 96);   // under Mono a new Bitmap has resolution 0, which the handler's copy rejects
+                mark.SetResolution(96, 96);
+                using (var handler = new PImageHandlerNet(photo))
+                {
+                    Assert.True(handler.LoadWatermark(mark, out _));
+                    Assert.False(handler.LoadWatermark(Path.Combine(Path.GetTempPath(), "no-such-watermark.png"), out _));
+                    Assert.False(handler.AddWatermark());
+                }
+            }
+        }
+
+        [Fact]
         public async Task SavedTiffKeepsTheBitmapsResolution()
         {
             using (var bmp = new Bitmap(40, 20))

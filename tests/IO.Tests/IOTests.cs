@@ -95,13 +95,32 @@ namespace Renraro.Tests
         [Fact]
         public void CsvKeepsQuotedSeparatorInsideTheField()
         {
-            string csv = "Name,Price\r\n\"Smith, John\",2.5\r\nBolt,7\r\n";
+            string csv = "Name,Note,Price,City\r\n\"Smith, John\",\"\",2.5,\"\"\r\nBolt,x,7,Aarhus\r\n";
             DataTable read = PCsv.Select(new MemoryStream(Encoding.UTF8.GetBytes(csv)), "1/,/\"/.", "");
 
-            Assert.Equal(2, read.Columns.Count);
+            Assert.Equal(4, read.Columns.Count);
             Assert.Equal("Smith, John", read.Rows[0]["Name"]);
+            Assert.True(read.Rows[0].IsNull("Note") && read.Rows[0].IsNull("City"));
             Assert.Equal(2.5, read.Rows[0]["Price"]);
             Assert.Equal(7.0, read.Rows[1]["Price"]);
+        }
+
+        [Fact]
+        public void ExcelSelectMergesSheetsWhoseSameColumnHoldsNumbersAndText()
+        {
+            var book = PExcelFactory.CreateWorkbook();
+            var first = book.Worksheets.Add(); first.Name = "S1";
+            first.Cells[1, 1].Value = "Code"; first.Cells[2, 1].Value = 5; first.Cells[3, 1].Value = 7;
+            var second = book.Worksheets.Add(); second.Name = "S2";
+            second.Cells[1, 1].Value = "Code"; second.Cells[2, 1].Value = "A-12";
+            var stream = new MemoryStream();
+            book.SaveAs(stream, NativeExcel.XlFileFormat.xlOpenXMLWorkbook);
+            stream.Position = 0;
+
+            DataTable read = PExcel2.Select(stream, "S1,S2/A:A/0/0");
+
+            Assert.Equal(3, read.Rows.Count);
+            Assert.Equal("A-12", read.Rows[2]["Code"]);
         }
     }
 }

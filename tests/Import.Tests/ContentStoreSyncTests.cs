@@ -24,6 +24,7 @@ namespace Renraro.Tests
             t.Columns.Add("FileName", typeof(string));
             t.Columns.Add("FileExtension", typeof(string));
             t.Rows.Add(a, "manual", "pdf");
+            t.Rows.Add(a, "handbuch", "pdf");   // a second Specs row for the same binary
             t.Rows.Add(b, null, "png");
             t.Rows.Add(c, "readme", "");
             t.Rows.Add(DBNull.Value, "lost", "txt");

@@ -39,5 +39,19 @@ namespace Renraro.Tests
             Assert.Matches(@", read:(\d{2,})", entry);
             Assert.Contains(", queryTotalTime:7, querySqlTime:0", entry);
         }
+
+        [Fact]
+        public void BracesInMessageAndSplitNameAreLoggedAsText()
+        {
+            var logger = new TestLogger<TimedOperationTests>();
+            Renraro.Logging.LoggerFactory.Instance = logger;
+            using (var op = new TimedOperation<TimedOperationTests>("export", "Export {\"id\":5}"))
+                op.Split("step {1}");
+            Renraro.Logging.LoggerFactory.Instance = null;
+
+            string entry = Assert.Single(logger.Entries);
+            Assert.StartsWith("Export {\"id\":5}" + Environment.NewLine + " ElapsedMilliseconds:", entry);
+            Assert.Contains(", step {1}:", entry);
+        }
     }
 }

@@ -182,16 +182,40 @@ namespace Renraro.Tests.Office
         }
 
         [Fact]
-        public void PictureInsertedInExcelHasTheActiveCellAsItsTopLeftCell()
+        public void PictureInsertedInExcelHasTheActiveCellAsItsTopLeftCellAndIsFittedOnce()
         {
             var excel = new Excel.Application();
             var sheet = (Excel.Worksheet)excel.ActiveSheet;
             excel.ActiveWindow.ActiveCell = (Excel.Range)sheet.Cells[4, 2];
 
-            ((IOfficeTableHelper)new PExcelHelper(excel)).InsertPictureAtInputFocus("picture.png", new System.Drawing.Size(70, 35));
+            ((IOfficeTableHelper)new PExcelHelper(excel)).InsertPictureAtInputFocus("picture.png", new System.Drawing.Size(140, 70));
 
-            var cell = sheet.Shapes.Cast<Excel.Shape>().Single().TopLeftCell;
-            Assert.Equal((4, 2), (cell.Row, cell.Column));
+            var shape = sheet.Shapes.Cast<Excel.Shape>().Single();
+            Assert.Equal((4, 2), (shape.TopLeftCell.Row, shape.TopLeftCell.Column));
+            Assert.Equal((70f, 35f), (shape.Width, shape.Height));   // fitted into the 70-point box
+        }
+
+        [Fact]
+        public void TableBuilderShowsAnItemWithAnEmptyNumberValue()
+        {
+            var settings = new SearchPanelSettings { BaseFeatureChoice = new Feature { ID = 100, Value = "Product", Display = "Product", DataType = "String" } };
+            settings.ViewLangChoice.Value = "EN";
+            settings.DataLangChoice.Value = "EN";
+            const string xml = @"<Result>
+  <Features><Product caption=""Product"" dataType=""String"" /><Weight caption=""Weight"" dataType=""Number"" /></Features>
+  <Product id=""1""><Value>Cordless drill CD-18</Value><Weight>1.6</Weight></Product>
+  <Product id=""2""><Value>Cordless drill CD-12</Value><Weight></Weight></Product>
+</Result>";
+            using (var builder = new TableBuilder { SearchPanelSettings = settings })
+            {
+                builder.Search += (s, e) => { e.SearchResultXml = xml; e.Handled = true; };
+
+                builder.SetItemIDs(new System.Collections.Generic.List<int> { 1, 2 });
+
+                var table = (DataTable)((BindingSource)find<TreeList>(builder, "tableList").DataSource).DataSource;
+                Assert.Equal(1.6, table.Rows.Find(1)["Weight"]);
+                Assert.Equal(DBNull.Value, table.Rows.Find(2)["Weight"]);
+            }
         }
 
         [Fact]
