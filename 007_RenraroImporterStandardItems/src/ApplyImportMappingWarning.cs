@@ -63,8 +63,7 @@ namespace Renraro.ImporterStandardItems
             var hash1 = obj.WarningKind.GetHashCode();
             var hash2 = _importMappingComparer.GetHashCode(obj.ImportMapping);
 
-            var combinedhash = Utils.HashUtil.CombineHashCodes(hash1, hash2);
-            return combinedhash;
+            return Utils.HashUtil.CombineHashCodes(hash1, hash2);
         }
     }
 }

@@ -980,8 +980,7 @@ namespace Renraro.ImporterStandardItems
                 ? importDataTable.AsEnumerable().OrderBy(r => getOrderFromRow((DataRow)r))
                 : importDataTable.AsEnumerable();
             
-            List<DataRow> orderedRows = orderedRows2.ToList();
-            return orderedRows;
+            return orderedRows2.ToList();
         }
 
         private ParentKeyOrdererContainer buildParentKeyOrdererContainer(KeyImportValueContainer keyImportValueContainer, KeyInfo keyInfo)

@@ -108,8 +108,7 @@ namespace Renraro.Utils
           ++num3;
         }
         // For an empty input this is simply seed + seed * 1566083941, computed with wraparound.
-        var hashCodeForIenumerable = num1 + num2 * 1566083941;
-        return hashCodeForIenumerable;
+        return num1 + num2 * 1566083941;
       }
     }
 

@@ -31,9 +31,7 @@ namespace Renraro.Utils
       var listToBeOutput = noOfElements != null ? list.Take(noOfElements.Value).ToList() : list;
       // A " and more " suffix is added only when elements were left out. For example, 5 items with
       // noOfElements 3 gives "a, b, c and more ".
-      var output = $"{string.Join(", ", listToBeOutput.Select((d) => OutputObject((object)d)))}{(list.Count() > listToBeOutput.Count() ? " and more " : "")}";
-
-      return output;
+      return $"{string.Join(", ", listToBeOutput.Select((d) => OutputObject((object)d)))}{(list.Count() > listToBeOutput.Count() ? " and more " : "")}";
     }
 
     /// <summary>
