@@ -94,7 +94,7 @@ namespace Renraro.Scheduling
             int? minValue = ScheduleConstants.GetMinValue(taskGlobalSettingType);
             if (minValue != null && value != null)
             {
-                int intValue = (int)minValue.Value;
+                int intValue = minValue.Value;
                 int valueNumber = (int)value;
                 if (valueNumber < intValue)
                 {
