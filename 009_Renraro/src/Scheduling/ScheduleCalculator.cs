@@ -420,20 +420,20 @@ namespace Renraro.Scheduling
         private DateTime gotoNextMonthInList(DateTime dateTime)
         {
             MonthOfYear currentMonth = (MonthOfYear)dateTime.Month;
-            var nextMonthcurrentMonth = getFirstMonthAfter(currentMonth);
+            var nextMonthInList = getFirstMonthAfter(currentMonth);
 
             var year = dateTime.Year;
             // This relies on MonthOfYear values running January to December as 1–12, which the
             // cast from Month assumes. When only the current month is allowed, the result is the
             // same month next year.
-            if (nextMonthcurrentMonth <= currentMonth)
+            if (nextMonthInList <= currentMonth)
             {
                 year++;
             }
 
             // The DateTime constructor throws if the day does not exist in the target month, such
             // as day 31 in April.
-            return new DateTime(year, (int)nextMonthcurrentMonth, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second, dateTime.Kind);
+            return new DateTime(year, (int)nextMonthInList, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second, dateTime.Kind);
         }
 
         private MonthOfYear getFirstMonthAfter(MonthOfYear monthOfYear)
