@@ -34,9 +34,9 @@ namespace Renraro.ImporterStandardItems
         {
 			// Suggested rows are used unless the caller gives both header and first data row;
 			// giving just one of them is ignored.
-			resolveHeaderAndFirstDataRows(worksheet, featureCache, headerRow, firstDataRow, out var headerRow2, out var firstDataRow2);
+			resolveHeaderAndFirstDataRows(worksheet, featureCache, headerRow, firstDataRow, out var resolvedHeaderRow, out var resolvedFirstDataRow);
 
-            var defaultImportMapper = ImportMappingsDefaultUtil.GetDefaultImportMappings(worksheet, baseFeatureName, headerRow2, featureCache);
+            var defaultImportMapper = ImportMappingsDefaultUtil.GetDefaultImportMappings(worksheet, baseFeatureName, resolvedHeaderRow, featureCache);
 			// Every column with a non-empty header becomes a key candidate, in column order, so
 			// the first one becomes the default key; an empty list leaves the default key null.
 			keyColumnNames = getKeyColumnNameCandidates(defaultImportMapper);
@@ -47,7 +47,7 @@ namespace Renraro.ImporterStandardItems
             var defaultUnknownSelectableValueHandling = canImportDataWithoutValidation == Access.None ? UnknownSelectableValueHandling.ShouldBeKnown : UnknownSelectableValueHandling.CreateNew;
             // New items default to Update.
             var defaultNewItemHandling = NewItemHandling.Update;
-			defaultImportSettings = new ImportStandardItemsSettings(baseFeatureName, defaultKeyColumnName, headerRow2, firstDataRow2,
+			defaultImportSettings = new ImportStandardItemsSettings(baseFeatureName, defaultKeyColumnName, resolvedHeaderRow, resolvedFirstDataRow,
 				defaultImportMapper, null, defaultNewItemHandling, null, null, 
 				defaultUnknownSelectableValueHandling, null, defaultValidationViolationHandling, null, null, null, null, null, null,
 				null);

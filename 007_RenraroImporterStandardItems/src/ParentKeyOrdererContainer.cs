@@ -56,10 +56,10 @@ namespace Renraro.ImporterStandardItems
             const int pairsLimitForMessage = 5;
             // Only the first five pairs go into the message, but the exception carries the row
             // numbers of all reduced pairs.
-            string io = String.Join(", ", reducedPairsInCircularReference.Take(pairsLimitForMessage).Select(p => $"{p} (row: {p.Key.Cell.RowNo})"));
+            string pairsText = String.Join(", ", reducedPairsInCircularReference.Take(pairsLimitForMessage).Select(p => $"{p} (row: {p.Key.Cell.RowNo})"));
             string message = reducedPairsInCircularReference.Count > pairsLimitForMessage
-                    ? $"Circular reference found in imported data involving {reducedPairsInCircularReference.Count} Parent/Key-pairs of which here are the first {pairsLimitForMessage}: {io}"
-                    : $"Circular reference found in imported data involving the following Parent/Key-pairs: {io}";
+                    ? $"Circular reference found in imported data involving {reducedPairsInCircularReference.Count} Parent/Key-pairs of which here are the first {pairsLimitForMessage}: {pairsText}"
+                    : $"Circular reference found in imported data involving the following Parent/Key-pairs: {pairsText}";
             throw new PImportCircularReferenceFound(message, reducedPairsInCircularReference.Select(p => p.Key.Cell.RowNo).ToList());
         }
 

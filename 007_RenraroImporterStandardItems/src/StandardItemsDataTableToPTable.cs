@@ -976,11 +976,11 @@ namespace Renraro.ImporterStandardItems
             
             // OrderBy is a stable sort, so rows with the same order value keep their original
             // order. Without a parent designator the table order is used unchanged.
-            var orderedRows2 = keyInfo.ParentInfo.HasParent
+            var orderedRows = keyInfo.ParentInfo.HasParent
                 ? importDataTable.AsEnumerable().OrderBy(r => getOrderFromRow(r))
                 : importDataTable.AsEnumerable();
             
-            return orderedRows2.ToList();
+            return orderedRows.ToList();
         }
 
         private ParentKeyOrdererContainer buildParentKeyOrdererContainer(KeyImportValueContainer keyImportValueContainer, KeyInfo keyInfo)
