@@ -95,20 +95,20 @@ namespace Renraro.Utils
     public static int CombineHashCodes(IEnumerable<int> hashCodes)
     {
       unchecked {
-        int num1 = 352654597;
-        int num2 = num1;
-        int num3 = 0;
-        // Even-indexed codes feed num1 and odd-indexed codes feed num2, so swapping two neighbours
+        int evenHash = 352654597;
+        int oddHash = evenHash;
+        int index = 0;
+        // Even-indexed codes feed evenHash and odd-indexed codes feed oddHash, so swapping two neighbours
         // changes the result.
         foreach (int i in hashCodes) {
-          if (num3 % 2 == 0)
-            num1 = (num1 << 5) + num1 + (num1 >> 27) ^ i;
+          if (index % 2 == 0)
+            evenHash = (evenHash << 5) + evenHash + (evenHash >> 27) ^ i;
           else
-            num2 = (num2 << 5) + num2 + (num2 >> 27) ^ i;
-          ++num3;
+            oddHash = (oddHash << 5) + oddHash + (oddHash >> 27) ^ i;
+          ++index;
         }
         // For an empty input this is simply seed + seed * 1566083941, computed with wraparound.
-        return num1 + num2 * 1566083941;
+        return evenHash + oddHash * 1566083941;
       }
     }
 
