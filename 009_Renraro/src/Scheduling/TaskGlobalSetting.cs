@@ -94,11 +94,11 @@ namespace Renraro.Scheduling
             int? minValue = ScheduleConstants.GetMinValue(taskGlobalSettingType);
             if (minValue != null && value != null)
             {
-                int intValue = minValue.Value;
+                int minimum = minValue.Value;
                 int valueNumber = (int)value;
-                if (valueNumber < intValue)
+                if (valueNumber < minimum)
                 {
-                    value = intValue;
+                    value = minimum;
                 }
             }
             return value;
