@@ -44,7 +44,7 @@ namespace Renraro.Debug
 			if(Grid.TableStyles.Count == 0)
 			{
 				Grid.TableStyles.Add(new DataGridTableStyle());
-				Grid.TableStyles[0].MappingName = (string) (table.TableName + "");
+				Grid.TableStyles[0].MappingName = table.TableName + "";
 			}
 
 			//
@@ -67,7 +67,7 @@ namespace Renraro.Debug
 			int LAST_ROW = table.Rows.Count;
 			Graphics g = Graphics.FromHwnd(Grid.Handle);
 			StringFormat fmt = new StringFormat(StringFormat.GenericTypographic);
-			string aCaption = (string) (table.Columns[colIndex].Caption + "");
+			string aCaption = table.Columns[colIndex].Caption + "";
 			// A layout width of 500 caps each measured text at 500 pixels. The caption sets the
 			// starting width.
 			int maxWidth = (int) g.MeasureString(aCaption, Grid.Font, 500, fmt).Width;
