@@ -47,8 +47,7 @@ namespace Renraro.Extensions.Drawing
         /// </summary>
         public static SizeF Clamp(this SizeF originalSize, SizeF clampSize)
         {
-            var toHeight = clampToHeight(clampToWidth(originalSize, clampSize.Width), clampSize.Height);
-            return toHeight;
+            return clampToHeight(clampToWidth(originalSize, clampSize.Width), clampSize.Height);
         }
 
         private static SizeF clampToHeight(this SizeF originalSize, float newHeight)
@@ -60,8 +59,7 @@ namespace Renraro.Extensions.Drawing
             }
 
             float ratio = newHeight / originalSize.Height;
-            var clampSize = new SizeF(originalSize.Width * ratio, newHeight);
-            return clampSize;
+            return new SizeF(originalSize.Width * ratio, newHeight);
         }
 
         private static SizeF clampToWidth(this SizeF originalSize, float newWidth)
@@ -72,8 +70,7 @@ namespace Renraro.Extensions.Drawing
             }
 
             float ratio = newWidth / originalSize.Width;
-            var clampSize = new SizeF(newWidth, originalSize.Height * ratio);
-            return clampSize;
+            return new SizeF(newWidth, originalSize.Height * ratio);
         }
 
         private static float topVector()
