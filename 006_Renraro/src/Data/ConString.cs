@@ -88,11 +88,11 @@ namespace Renraro.Data {
         /// Values such as "yes" or "1" return the default.
         /// </summary>
         public static bool ParseBoolOrDefault(String value, Boolean defaultValue) {
-            bool tal;
-            if (!Boolean.TryParse(value, out tal)) {
+            bool parsedValue;
+            if (!Boolean.TryParse(value, out parsedValue)) {
                 return defaultValue;
             }
-            return tal;
+            return parsedValue;
         }
 
         private void setToDefaultValues() {
