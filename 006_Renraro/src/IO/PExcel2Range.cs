@@ -169,7 +169,7 @@ namespace Renraro.IO
         private DataColumn[] createColumns(RangeCells cellRange)
         {
             int nCols = cellRange.ColumnsCount;
-            int moderator = 1;
+            int duplicateSuffix = 1;
             DataColumn[] columns = new DataColumn[nCols];
             for (int k = 0; k < nCols; k++)
             {
@@ -181,7 +181,7 @@ namespace Renraro.IO
                 // Repeated names get a suffix from a counter shared by all columns. Headers A, A,
                 // B, B become A, A_1, B, B_2.
                 while (columns.Any(x => x != null && x.ColumnName == columnName))
-                    columnName = string.Format("{0}_{1}", validateName, moderator++);
+                    columnName = string.Format("{0}_{1}", validateName, duplicateSuffix++);
 
                 columns[k] = new DataColumn(columnName);
 
