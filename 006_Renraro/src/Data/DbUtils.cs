@@ -303,7 +303,7 @@ namespace Renraro.Data
 
     public int Fill(SqlBuilder sql, DataTable table, IDbTransaction transaction, int? commandTimeout = null, CancellationToken cancellationToken = default)
     {
-      sql = cloneSqlBuilderAndAddUseDbIfMissing(sql);
+      sql = cloneSqlBuilder(sql);
       using (var dbConTrans = _transController.Create(transaction))
       {
         using (var dbDA = dbConTrans.CreateDataAdapter())
@@ -323,9 +323,9 @@ namespace Renraro.Data
               dbConTrans.Assign(dbDA.SelectCommand);
               // The return value is the number of rows added or refreshed in the table; output
               // parameters are read only after the fill has finished.
-              var commandIdRows = dbDA.Fill(table);
+              var rowCount = dbDA.Fill(table);
               sql.Parameters.ReadCommandParameterValues(dbDA.SelectCommand);
-              return commandIdRows;
+              return rowCount;
             }
           }
           catch (SqlException exp) when (exp.Number == -2)
@@ -379,8 +379,8 @@ namespace Renraro.Data
             dbConTrans.OpenConditionally();
             dbConTrans.Assign(dbDA.SelectCommand);
             // Returns the number of rows added or refreshed across all filled tables.
-            int commandIdRows = dbDA.Fill(dataSet);
-            return commandIdRows;
+            int rowCount = dbDA.Fill(dataSet);
+            return rowCount;
           }
           catch (SqlException exp) when (exp.Number == -2)
           {
@@ -412,7 +412,7 @@ namespace Renraro.Data
 
     public int Fill(SqlBuilder sql, DataSet dataSet, string[] srcTables, IDbTransaction transaction, int? commandTimeout = null)
     {
-      sql = cloneSqlBuilderAndAddUseDbIfMissing(sql);
+      sql = cloneSqlBuilder(sql);
 
       using (var dbConTrans = _transController.Create(transaction))
       {
@@ -439,9 +439,9 @@ namespace Renraro.Data
             }
             dbConTrans.OpenConditionally();
             dbConTrans.Assign(dbDA.SelectCommand);
-            int commandIdRows = dbDA.Fill(dataSet);
+            int rowCount = dbDA.Fill(dataSet);
             sql.Parameters.ReadCommandParameterValues(dbDA.SelectCommand);
-            return commandIdRows;
+            return rowCount;
           }
           catch (SqlException exp) when (exp.Number == -2)
           {
@@ -490,7 +490,7 @@ namespace Renraro.Data
 
     public object ExecuteScalar(SqlBuilder sql, IDbTransaction transaction, int? commandTimeout = null, CancellationToken cancellationToken = default(CancellationToken))
     {
-      sql = cloneSqlBuilderAndAddUseDbIfMissing(sql);
+      sql = cloneSqlBuilder(sql);
       using (var dbConTrans = _transController.Create(transaction))
       {
         using (var sqlCommand = dbConTrans.CreateCommand(sql))
@@ -642,7 +642,7 @@ namespace Renraro.Data
 
     public int ExecuteNonQuery(SqlBuilder sql, IDbTransaction transaction, int? commandTimeout = null)
     {
-      sql = cloneSqlBuilderAndAddUseDbIfMissing(sql);
+      sql = cloneSqlBuilder(sql);
       var sqlBatch = SqlUtils.SplitSql(sql.ToString());
       using (var dbConTrans = _transController.Create(transaction))
       {
@@ -703,7 +703,7 @@ namespace Renraro.Data
 
     public IDataReader ExecuteReader(SqlBuilder sql, CommandBehavior commandBehavior, IDbTransaction transaction, int? commandTimeout = null, CancellationToken cancellationToken = default(CancellationToken))
     {
-      sql = cloneSqlBuilderAndAddUseDbIfMissing(sql);
+      sql = cloneSqlBuilder(sql);
       using (var dbConTrans = _transController.Create(transaction))
       {
         using (var sqlCommand = dbConTrans.CreateCommand(sql))
@@ -922,7 +922,7 @@ namespace Renraro.Data
     /// Null comes back as null. Otherwise the SQL is appended to a new SqlBuilder, and the commands
     /// are built from that copy rather than from the caller's builder.
     /// </summary>
-    private SqlBuilder cloneSqlBuilderAndAddUseDbIfMissing(SqlBuilder sql)
+    private SqlBuilder cloneSqlBuilder(SqlBuilder sql)
     {
       if (sql == null)
       {
