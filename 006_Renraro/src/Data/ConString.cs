@@ -188,7 +188,7 @@ namespace Renraro.Data {
 
 
         [
-        DefaultValue(8192),
+        DefaultValue(DEFAULTPACKETSIZE),
         Category("Advanced Connection Properties")
         ]
         public int PacketSize {
