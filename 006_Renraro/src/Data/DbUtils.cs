@@ -328,7 +328,7 @@ namespace Renraro.Data
               return rowCount;
             }
           }
-          catch (SqlException exp) when (exp.Number == -2)
+          catch (SqlException exp) when (exp.Number == DatabaseTimeoutException.TIMEOUT_SQL_EXCEPTION_NUMBER)
           {
             _logger.Error(exp, "{Message} (Procedure '{Procedure}')", exp.Message, exp.Procedure);
             throw new DatabaseTimeoutException(exp.Message, exp);
@@ -382,7 +382,7 @@ namespace Renraro.Data
             int rowCount = dbDA.Fill(dataSet);
             return rowCount;
           }
-          catch (SqlException exp) when (exp.Number == -2)
+          catch (SqlException exp) when (exp.Number == DatabaseTimeoutException.TIMEOUT_SQL_EXCEPTION_NUMBER)
           {
             _logger.Error(exp, "{Message} (Procedure '{Procedure}')", exp.Message, exp.Procedure);
             throw new DatabaseTimeoutException(exp.Message, exp);
@@ -443,7 +443,7 @@ namespace Renraro.Data
             sql.Parameters.ReadCommandParameterValues(dbDA.SelectCommand);
             return rowCount;
           }
-          catch (SqlException exp) when (exp.Number == -2)
+          catch (SqlException exp) when (exp.Number == DatabaseTimeoutException.TIMEOUT_SQL_EXCEPTION_NUMBER)
           {
             _logger.Error(exp, "{Message} (Procedure '{Procedure}')", exp.Message, exp.Procedure);
             throw new DatabaseTimeoutException(exp.Message, exp);
@@ -509,7 +509,7 @@ namespace Renraro.Data
               return objectResult;
             }
           }
-          catch (SqlException exp) when (exp.Number == -2)
+          catch (SqlException exp) when (exp.Number == DatabaseTimeoutException.TIMEOUT_SQL_EXCEPTION_NUMBER)
           {
             _logger.Error(exp, "{Message} (Procedure '{Procedure}')", exp.Message, exp.Procedure);
             throw new DatabaseTimeoutException(exp.Message, exp);
@@ -557,7 +557,7 @@ namespace Renraro.Data
             }
             return objectResult;
           }
-          catch (SqlException exp) when (exp.Number == -2)
+          catch (SqlException exp) when (exp.Number == DatabaseTimeoutException.TIMEOUT_SQL_EXCEPTION_NUMBER)
           {
             _logger.Error(exp, "{Message} (Procedure '{Procedure}')", exp.Message, exp.Procedure);
             throw new DatabaseTimeoutException(exp.Message, exp);
@@ -616,7 +616,7 @@ namespace Renraro.Data
             dbConTrans.Assign(sqlCommand);
             return sqlCommand.ExecuteNonQuery();
           }
-          catch (SqlException exp) when (exp.Number == -2)
+          catch (SqlException exp) when (exp.Number == DatabaseTimeoutException.TIMEOUT_SQL_EXCEPTION_NUMBER)
           {
             _logger.Error(exp, "{Message} (Procedure '{Procedure}')", exp.Message, exp.Procedure);
             throw new DatabaseTimeoutException(exp.Message, exp);
@@ -669,7 +669,7 @@ namespace Renraro.Data
             }
             return objectResult;
           }
-          catch (SqlException exp) when (exp.Number == -2)
+          catch (SqlException exp) when (exp.Number == DatabaseTimeoutException.TIMEOUT_SQL_EXCEPTION_NUMBER)
           {
             _logger.Error(exp, "{Message} (Procedure '{Procedure}')", exp.Message, exp.Procedure);
             throw new DatabaseTimeoutException(exp.Message, exp);
@@ -731,7 +731,7 @@ namespace Renraro.Data
             _logger.Warning("Operation was cancelled.");
             throw;
           }
-          catch (SqlException exp) when (exp.Number == -2)
+          catch (SqlException exp) when (exp.Number == DatabaseTimeoutException.TIMEOUT_SQL_EXCEPTION_NUMBER)
           {
             _logger.Error(exp, "{Message} (Procedure '{Procedure}')", exp.Message, exp.Procedure);
             throw new DatabaseTimeoutException(exp.Message, exp);
