@@ -358,9 +358,8 @@ namespace DevExpress.XtraEditors
             buttonPanel.Controls.Clear();
             foreach (EditorButton eb in Properties.Buttons)
             {
-                EditorButton editorButton = eb;
                 var b = new Button { Dock = DockStyle.Right, Width = 20, TabStop = false, Text = glyph(eb.Kind), Enabled = eb.Enabled };
-                b.Click += (s, e) => OnButtonPressed(editorButton);
+                b.Click += (s, e) => OnButtonPressed(eb);
                 eb.View = b;
                 buttonPanel.Controls.Add(b);
             }
