@@ -52,7 +52,7 @@ namespace SqlServerStandIn
         public readonly BinaryWriter W;
         public byte DoneToken = 0xFD;
         public bool Failed;
-        int lastDoneStatus = -1;
+        int lastDoneStatusOffset = -1;
         public Reply() { W = new BinaryWriter(Ms); }
 
         public static byte[] BVarChar(string s) => new[] { (byte)s.Length }.Concat(Encoding.Unicode.GetBytes(s)).ToArray();
@@ -62,7 +62,7 @@ namespace SqlServerStandIn
         public void Done(int status, long count, byte token = 0, int curCmd = 0)
         {
             W.Write(token == 0 ? DoneToken : token);
-            lastDoneStatus = (int)Ms.Position;
+            lastDoneStatusOffset = (int)Ms.Position;
             W.Write((ushort)(status | 0x01)); W.Write((ushort)curCmd); W.Write(count);  // 0x01 DONE_MORE, cleared by Finish
         }
         public void Count(long n, int curCmd) => Done(0x10, n, 0, curCmd);
@@ -147,10 +147,10 @@ namespace SqlServerStandIn
                 W.Write((byte)0x79); W.Write(0);
                 Done(Failed ? 0x02 : 0, 0, 0xFE);
             }
-            else if (lastDoneStatus < 0) Empty();
+            else if (lastDoneStatusOffset < 0) Empty();
             W.Flush();
             byte[] all = Ms.ToArray();
-            all[lastDoneStatus] &= 0xFE;
+            all[lastDoneStatusOffset] &= 0xFE;
             return all;
         }
     }
