@@ -25,12 +25,12 @@ namespace Renraro.Jobs
             {
                 var msg = "Key-value dictionaries for property '" + propertyName + "' are not the same. ";
 
-                var y1yAsText = DictionaryUtils.GetKeyValueDictionaryValueAsTextTable(x);
-                var y2AsText = DictionaryUtils.GetKeyValueDictionaryValueAsTextTable(y);
+                var xAsText = DictionaryUtils.GetKeyValueDictionaryValueAsTextTable(x);
+                var yAsText = DictionaryUtils.GetKeyValueDictionaryValueAsTextTable(y);
 
                 throw new CompareException(msg + Environment.NewLine +
-                                             "Dictionary 1:" + Environment.NewLine + y1yAsText + Environment.NewLine + Environment.NewLine +
-                                             "Dictionary 2:" + Environment.NewLine + y2AsText + " )");
+                                             "Dictionary 1:" + Environment.NewLine + xAsText + Environment.NewLine + Environment.NewLine +
+                                             "Dictionary 2:" + Environment.NewLine + yAsText + " )");
             }
 
         }

@@ -298,11 +298,11 @@ namespace Renraro.Publication
                 // ToString of both settings must be parseable XML. Attributes named "input" are
                 // stripped with RemoveAttributesByName before the string comparison, so settings
                 // that differ only there count as equal.
-                var analysisCube1 = XDocument.Parse(x.ToString());
-                var analysisCube2 = XDocument.Parse(y.ToString());
-                XDocumentUtility.RemoveAttributesByName(analysisCube1, "input");
-                XDocumentUtility.RemoveAttributesByName(analysisCube2, "input");
-                return String.Compare(analysisCube1.ToString(), analysisCube2.ToString()) == 0;
+                var publicationXml1 = XDocument.Parse(x.ToString());
+                var publicationXml2 = XDocument.Parse(y.ToString());
+                XDocumentUtility.RemoveAttributesByName(publicationXml1, "input");
+                XDocumentUtility.RemoveAttributesByName(publicationXml2, "input");
+                return String.Compare(publicationXml1.ToString(), publicationXml2.ToString()) == 0;
             }
 
             return x.Equals(y);

@@ -708,13 +708,13 @@ namespace Renraro.Utils
                 string msgTimeIntervalFormatted = getMessageDurationInterval();
                 string timestampFormatted = getCurrentTimestamp();
                 string timerIntervalFormatted = getCustomTimerInterval();
-                string indentationRelay = getIndentationSpacing();
+                string indentationSpacing = getIndentationSpacing();
                 string msgType = getLogTypeString();
 
                 // The order is timestamp, type, indentation, content, custom timer, then message
                 // interval. A space always follows Content, so a line with no interval parts ends
                 // with a trailing space.
-                string logMsg = timestampFormatted + msgType + indentationRelay + 
+                string logMsg = timestampFormatted + msgType + indentationSpacing + 
                                 " " + Content + " " + 
                                 timerIntervalFormatted + msgTimeIntervalFormatted;
 
