@@ -416,7 +416,7 @@ namespace Renraro.Utils
                 private const string NEW_LINE = "\r\n";
 
 
-                public static string ConvertToString(DataTable dt, int maxColumnWidth = 50, bool removeControlChars = true)
+                public static string ConvertToString(DataTable dt, int maxColumnWidth = DEFAULT_MAX_COLUMN_WIDTH, bool removeControlChars = true)
                 {
                     return printTable(dt, maxColumnWidth, removeControlChars);
                 }
