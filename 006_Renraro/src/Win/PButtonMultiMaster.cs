@@ -626,16 +626,16 @@ namespace Renraro.Win
 		/// If any child has no parent, all children are detached and the whole array is added to
 		/// the owner's Controls again, so every child ends up on this control.
 		/// </summary>
-		private void bla()
+		private void ensureAllButtonsParented()
 		{
-			bool allbuttonshbaveparent = true;
+			bool allButtonsHaveParent = true;
 			foreach (PButtonMulti pb in Buttons) {
 				if (pb.Parent == null) {
-					allbuttonshbaveparent = false;
+					allButtonsHaveParent = false;
 					break;
 				}
 			}
-			if (!allbuttonshbaveparent) {
+			if (!allButtonsHaveParent) {
 				foreach (PButtonMulti pb in Buttons) {
 					pb.Parent = null;
 				}
@@ -651,7 +651,7 @@ namespace Renraro.Win
 		public Rectangle Placement
 		{
 			set {
-				bla();
+				ensureAllButtonsParented();
 				this.Left = value.Left;
 				this.Width = value.Width;
 				this.Height = value.Height;
