@@ -46,7 +46,7 @@ namespace Renraro.AddIn.Office.RenraroAPI
         }
     }
 
-    // Completion arguments of the service's asynchronous calls (the delegates in RenraroAPIWebservice.WebserviceiBiox8.cs).
+    // Completion arguments of the service's asynchronous calls (the delegates in CompletedEventHandlers.cs).
     [GeneratedCode("System.Web.Services", "4.8.3761.0")]
     public class StringCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs
     {
