@@ -21,8 +21,7 @@ namespace Renraro.Drawing
         {
             // A dot is prepended, so callers pass the extension without one, e.g. "txt".
             int index = SmallIcons.GetIndex("." + extension);
-            Image image = index > -1 ? SmallIcons.ImageList.Images[index] : null;
-            return image;
+            return index > -1 ? SmallIcons.ImageList.Images[index] : null;
         }
 
         public static XIconList SmallIcons

@@ -108,8 +108,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
             } else {
                 foreach (Feature f in Features) values.Add(f.Value);
             }
-            string result = string.Join(",", values.ToArray());
-            return result;
+            return string.Join(",", values.ToArray());
         }
 
         public override string ToString() {

@@ -56,8 +56,7 @@ namespace Renraro.Drawing
         {
             // The int overload widens its arguments and delegates here, so the two overloads
             // cannot diverge.
-            var sF = CalcScaleFactor((SizeF)currentSize, (SizeF)fitWithinSize, fitMethod, (float)scrollMargin);
-            return sF;
+            return CalcScaleFactor((SizeF)currentSize, (SizeF)fitWithinSize, fitMethod, (float)scrollMargin);
         }
 
         public static float CalcScaleFactor(

@@ -250,8 +250,7 @@ namespace Renraro.Assets.Imaging
             {
                 imgHandlerClone.Resize(previewSize, PImageSizing.KeepAspectRatio, false);
 
-                var imageBytes = await imgHandlerClone.ToBytesAsync(format, outputOptions, cancellationToken);
-                return imageBytes;
+                return await imgHandlerClone.ToBytesAsync(format, outputOptions, cancellationToken);
             }
         }
 
@@ -500,8 +499,7 @@ namespace Renraro.Assets.Imaging
                     // the same format it was read as. A null stream returns null.
                     pih.Resize(fitSize, fit, Color.White, false, null, null);
 
-                    byte[] bytes = await pih.ToBytesAsync(format, null, cancellationToken);
-                    return bytes;
+                    return await pih.ToBytesAsync(format, null, cancellationToken);
                 }
             }
             return null;
