@@ -1200,10 +1200,10 @@ namespace Renraro.AddIn.Office.SearchPanel
         private void loadData()
         {
             string data = RegHlp.Get("SearchPanelSettings");
-            var bak = SearchPanelSettings.DeserializeFromXml(data);
-            if (bak != null)
+            var storedSettings = SearchPanelSettings.DeserializeFromXml(data);
+            if (storedSettings != null)
             {
-                searchPanelSettings = bak;
+                searchPanelSettings = storedSettings;
             }
 
             if (string.IsNullOrEmpty(searchPanelSettings.ViewLangChoice.Value))
@@ -1326,13 +1326,13 @@ namespace Renraro.AddIn.Office.SearchPanel
         /// </summary>
         private void btnManageWebServiceUrls_Click(object sender, EventArgs e)
         {
-            using (var mwsu = new WebReferenceConnectionForm())
+            using (var connectionForm = new WebReferenceConnectionForm())
             {
-                mwsu.ConnectionDetails = connection;
-                var res = mwsu.ShowDialog();
+                connectionForm.ConnectionDetails = connection;
+                var res = connectionForm.ShowDialog();
                 if (res == DialogResult.OK)
                 {
-                    var conn = mwsu.ConnectionDetails;
+                    var conn = connectionForm.ConnectionDetails;
                     if (connection != null) // if it actually have something
                     {
                         if (conn.Equals(connection))
