@@ -124,9 +124,7 @@ namespace Renraro.AddIn.Office.SearchPanel
         {
             get
             {
-                var connection = searchPanelSettings.ConnectionHistory.History.FirstOrDefault(c => c.Name == searchPanelSettings.WebServiceChoice);
-
-                return connection;
+                return searchPanelSettings.ConnectionHistory.History.FirstOrDefault(c => c.Name == searchPanelSettings.WebServiceChoice);
             }
             set { searchPanelSettings.WebServiceChoice = value == null ? null : value.Name; }
         }
