@@ -788,9 +788,9 @@ namespace Renraro.AddIn.Office.SearchPanel
                         .Select(docElement => docElement);
                     var dataTable = new DataTable();
                     dataTable.Columns.Add("Value");
-                    var formatColumn = dataTable.Columns.Add("ID", typeof(int));
+                    var idColumn = dataTable.Columns.Add("ID", typeof(int));
                     // ID is the primary key, so the comparison list can find and skip duplicates.
-                    dataTable.PrimaryKey = new System.Data.DataColumn[] { formatColumn };
+                    dataTable.PrimaryKey = new System.Data.DataColumn[] { idColumn };
 
                     foreach (XElement docElement in docElements)
                     {
@@ -837,8 +837,8 @@ namespace Renraro.AddIn.Office.SearchPanel
 
         private void applyOrders(TreeList treeList)
         {
-            var order = treeList.Columns["Value"];
-            if (order != null) order.SortOrder = SortOrder.Ascending;
+            var valueColumn = treeList.Columns["Value"];
+            if (valueColumn != null) valueColumn.SortOrder = SortOrder.Ascending;
         }
 
         private void searchButtonCtrl_Click(object sender, EventArgs e)
