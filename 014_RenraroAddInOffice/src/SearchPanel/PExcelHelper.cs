@@ -101,11 +101,11 @@ namespace Renraro.AddIn.Office.SearchPanel
             if (cell == null) return;
             PExcelOb shapes = new PExcelOb(this.activeSheet.Shapes);
             PExcelOb cellOb = new PExcelOb(cell);
-            // Despite the variable names, the value passed on as the bound is (cell width, row
-            // height), with each side at least 70 points, so an image never shrinks below that.
-            double cellWidth = Math.Max((double)cellOb["RowHeight"], 70d);
-            double cellHeight = Math.Max((double)cellOb["Width"], 70d);
-            Size fitImageSize = PImageCalc.CalcFitSize(imageSize, new Size((int)cellHeight, (int)cellWidth));
+            // The value passed on as the bound is (cell width, row height), with each side at
+            // least 70 points, so an image never shrinks below that.
+            double cellHeight = Math.Max((double)cellOb["RowHeight"], 70d);
+            double cellWidth = Math.Max((double)cellOb["Width"], 70d);
+            Size fitImageSize = PImageCalc.CalcFitSize(imageSize, new Size((int)cellWidth, (int)cellHeight));
 
             // The picture is added at its natural size and scaled afterwards. Because both scale
             // calls pass msoFalse, the factors apply to this original size.
@@ -134,9 +134,9 @@ namespace Renraro.AddIn.Office.SearchPanel
         {
             // This is a characters-per-point ratio. For ColumnWidth 10 and Width 55 points it is
             // about 0.18, so 110 points needs 20 characters.
-            float cellWidthPerChar = Convert.ToSingle(cell.ColumnWidth);
-            float pointsPerChar = cellWidthPerChar / Convert.ToSingle(cell.Width) ;
-            return requiredCellWidth * pointsPerChar;
+            float columnWidthInChars = Convert.ToSingle(cell.ColumnWidth);
+            float charsPerPoint = columnWidthInChars / Convert.ToSingle(cell.Width) ;
+            return requiredCellWidth * charsPerPoint;
         }
     }
 }
