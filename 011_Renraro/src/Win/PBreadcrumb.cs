@@ -410,7 +410,7 @@ namespace Renraro.Win
 		}
 		private Rectangle ToRect(RectangleF src)
 		{
-			return new Rectangle((int)Convert.ToInt16(src.X), (int)Convert.ToInt16(src.Y), (int)Convert.ToInt16(src.Width), (int)Convert.ToInt16(src.Height));
+			return new Rectangle(Convert.ToInt16(src.X), Convert.ToInt16(src.Y), Convert.ToInt16(src.Width), Convert.ToInt16(src.Height));
 		}
 		#endregion
 
