@@ -687,7 +687,7 @@ namespace Renraro.Win
           }
         }
       }
-      private class OperationSaveContacted : TreeListOperation
+      private class OperationSaveContracted : TreeListOperation
       {
         private readonly ArrayList al = new ArrayList();
         public override void Execute(TreeListNode node)
@@ -769,7 +769,7 @@ namespace Renraro.Win
       }
       private ArrayList GetContracted()
       {
-        OperationSaveContacted op = new OperationSaveContacted();
+        OperationSaveContracted op = new OperationSaveContracted();
         this.TreeList.NodesIterator.DoOperation(op);
         return op.Nodes;
       }
