@@ -192,7 +192,7 @@ namespace Renraro.Authentication
                 var users = new List<UserForAuthentication>();
                 var graphClient = initializeGraphServiceClient();
 
-                var users1 = await graphClient.Users.GetAsync(requestConfiguration =>
+                var firstPage = await graphClient.Users.GetAsync(requestConfiguration =>
                 {
                     // Graph only accepts $count together with ConsistencyLevel eventual, and
                     // results may lag recent directory changes.
@@ -201,8 +201,8 @@ namespace Renraro.Authentication
                     requestConfiguration.QueryParameters.Select = new string[] { "id", "userPrincipalName", "mail", "otherMails" };
                     requestConfiguration.QueryParameters.Filter = "accountEnabled eq true";
                 });
-                var users2 = PageIterator<User, UserCollectionResponse>
-                    .CreatePageIterator(graphClient, users1,
+                var pageIterator = PageIterator<User, UserCollectionResponse>
+                    .CreatePageIterator(graphClient, firstPage,
                         (user) =>
                         {
                             // Users without a primary mail fall back to their first alternate
@@ -216,7 +216,7 @@ namespace Renraro.Authentication
                             // Returning true keeps the page iterator fetching all remaining pages.
                             return true;
                         });
-                await users2.IterateAsync();
+                await pageIterator.IterateAsync();
                 return users;
             }
             catch (AuthenticationFailedException e)
@@ -383,7 +383,7 @@ namespace Renraro.Authentication
                     // filtered by prefix once more below.
                     requestConfiguration.QueryParameters.Search = "\"displayName:" + prefix + "\"";
                 });
-                var groups2 = PageIterator<Group, GroupCollectionResponse>
+                var pageIterator = PageIterator<Group, GroupCollectionResponse>
                     .CreatePageIterator(
                         graphClient,
                         queryResult,
@@ -392,7 +392,7 @@ namespace Renraro.Authentication
                             groups.Add(new GroupForAuthentication(groupObject.DisplayName, groupObject.Id));
                             return true;
                         });
-                await groups2.IterateAsync();
+                await pageIterator.IterateAsync();
                 return groups.Where(g => g.Name.StartsWith(prefix, StringComparison.InvariantCultureIgnoreCase)).ToList();
             }
             catch (AuthenticationFailedException e)
@@ -457,12 +457,12 @@ namespace Renraro.Authentication
             {
                 var users = new List<UserForAuthentication>();
                 var graphClient = initializeGraphServiceClient();
-                var users1 = await graphClient.Groups[$"{groupId}"].TransitiveMembers.GraphUser.GetAsync(requestConfiguration =>
+                var firstPage = await graphClient.Groups[$"{groupId}"].TransitiveMembers.GraphUser.GetAsync(requestConfiguration =>
                 {
                     requestConfiguration.QueryParameters.Select = new string[] { "id", "userPrincipalName", "mail", "otherMails", "userType" };
                 });
-                var users2 = PageIterator<User, UserCollectionResponse>
-                    .CreatePageIterator(graphClient, users1,
+                var pageIterator = PageIterator<User, UserCollectionResponse>
+                    .CreatePageIterator(graphClient, firstPage,
                         (user) =>
                         {
                             var email = user.Mail;
@@ -473,7 +473,7 @@ namespace Renraro.Authentication
                             users.Add(new UserForAuthentication(user.Id, user.UserPrincipalName, email));
                             return true;
                         });
-                await users2.IterateAsync();
+                await pageIterator.IterateAsync();
                 return users;
             }
             catch (AuthenticationFailedException e)

@@ -153,10 +153,10 @@ namespace Renraro.Authentication
         {
             try
             {
-                var issuer = $"https://login.microsoftonline.com/{_azureADTenant}/v2.0/.well-known/openid-configuration";
+                var metadataAddress = $"https://login.microsoftonline.com/{_azureADTenant}/v2.0/.well-known/openid-configuration";
                 // A new manager is created on each call, so the signing keys are fetched from the
                 // metadata endpoint every time.
-                var configurationManager = new ConfigurationManager<OpenIdConnectConfiguration>(issuer, new OpenIdConnectConfigurationRetriever());
+                var configurationManager = new ConfigurationManager<OpenIdConnectConfiguration>(metadataAddress, new OpenIdConnectConfigurationRetriever());
 
                 // If the audience setting is missing, the list holds a null entry and only the
                 // client-id form can match.
