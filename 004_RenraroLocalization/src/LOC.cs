@@ -2401,21 +2401,21 @@ namespace Renraro.Localization
                 threadCulture = System.Threading.Thread.CurrentThread.CurrentUICulture; // should be UICulture and not Culture, throw language is used for translation, not the culture
                 // A null language means "use the recorded UI culture". The cache key is then the
                 // full culture name, for example "da-DK", not the resolved file language.
-                var languageTemp = language ?? threadCulture.Name;
+                var languageKey = language ?? threadCulture.Name;
 
                 //don't initiate if translation data already exists for a language
-                if (localizedLanguageDic.ContainsKey(languageTemp))
+                if (localizedLanguageDic.ContainsKey(languageKey))
                 {
                     return;
                 }
 
                 // This maps a culture name onto a bundled file language. For example, "da-DK" is
                 // not in SUPPORTED_LANGUAGES, so its parent "da" is used.
-                var transData = getSupportedLanguage(languageTemp, getCultureOrInvariant(languageTemp));
+                var translationLanguage = getSupportedLanguage(languageKey, getCultureOrInvariant(languageKey));
 
                 // A missing file for the resolved language falls back to the English file inside
                 // LoadLanguageJson.
-                JObject jsonObject = LoadLanguageJson(transData);
+                JObject jsonObject = LoadLanguageJson(translationLanguage);
 
                 if (jsonObject == null)
                 {
@@ -2433,7 +2433,7 @@ namespace Renraro.Localization
 
                 // The result is stored under the requested key, not the resolved one. So "da-DK"
                 // and "da" each get their own copy of the Danish data.
-                localizedLanguageDic.Add(languageTemp, localizedTextsDic);
+                localizedLanguageDic.Add(languageKey, localizedTextsDic);
             }
         }
 
@@ -2454,26 +2454,26 @@ namespace Renraro.Localization
         /// invariant culture is its own parent, and that is where the walk ends with
         /// DEFAULT_LANGUAGE.
         /// </summary>
-        private static string getSupportedLanguage(string languageTemp, CultureInfo threadCulture)
+        private static string getSupportedLanguage(string language, CultureInfo culture)
         {
             //if the translation is not supported in user's language we get the parent language
-            if (!SUPPORTED_LANGUAGES.Contains(languageTemp.Replace('-', '_')))
+            if (!SUPPORTED_LANGUAGES.Contains(language.Replace('-', '_')))
             {
                 //get a parent culture for the user's culture.
-                if (threadCulture.Parent != null && threadCulture.Parent != threadCulture)
+                if (culture.Parent != null && culture.Parent != culture)
                 {
                     // The recursion switches to the parent culture's name. The original
-                    // languageTemp is only tested once, at the first level.
-                    return getSupportedLanguage(threadCulture.Parent.Name, threadCulture.Parent);
+                    // language is only tested once, at the first level.
+                    return getSupportedLanguage(culture.Parent.Name, culture.Parent);
                 }
                 else
                 {
-                    //defaulting to 'en' if there are any issue with threadCulture.Parent
+                    //defaulting to 'en' if there are any issue with culture.Parent
                     return DEFAULT_LANGUAGE;
                 }
             }
             // A supported name is returned in its list form, for example "de".
-            return languageTemp.Replace('-', '_');
+            return language.Replace('-', '_');
         }
 
         //Translate using the current culture from the translation data
@@ -2667,13 +2667,13 @@ namespace Renraro.Localization
             {
                 // A null language reads the culture recorded by the last initialization, which
                 // matches the key that call cached.
-                string languageTemp = language ?? threadCulture.Name;
+                string languageKey = language ?? threadCulture.Name;
 
-                localizedLanguageDic.TryGetValue(languageTemp, out Dictionary<ID, translationData> transData);
+                localizedLanguageDic.TryGetValue(languageKey, out Dictionary<ID, translationData> localizedTextsDic);
 
-                if (transData != null && transData.ContainsKey(id))
+                if (localizedTextsDic != null && localizedTextsDic.ContainsKey(id))
                 {
-                    return transData[id];
+                    return localizedTextsDic[id];
                 }
             }
 
