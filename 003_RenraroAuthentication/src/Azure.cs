@@ -302,9 +302,7 @@ namespace Renraro.Authentication
             }
 
             // Members are read transitively, so users in nested groups are included.
-            var members = await getMembersOfGroup(new Guid(group.ID));
-
-            return members;
+            return await getMembersOfGroup(new Guid(group.ID));
         }
 
         public string LanguagePrefix()
@@ -320,8 +318,7 @@ namespace Renraro.Authentication
         private GraphServiceClient initializeGraphServiceClient()
         {
             ClientSecretCredential clientSecretCredential = new ClientSecretCredential(_tenantId, _clientId, _clientSecret);
-            GraphServiceClient client = new GraphServiceClient(clientSecretCredential);
-            return client;
+            return new GraphServiceClient(clientSecretCredential);
         }
 
         private async Task createGroup(string groupName)

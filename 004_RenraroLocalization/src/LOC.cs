@@ -2383,8 +2383,7 @@ namespace Renraro.Localization
                 jsonContent = loadLocalizationFile(DEFAULT_LANGUAGE);
             }
             // A malformed JSON file is not caught here, so the parse error reaches the caller.
-            JObject jsonObject = JObject.Parse(jsonContent); ;
-            return jsonObject;
+            return JObject.Parse(jsonContent);
         }
 
         //Initialize translation dictionary according to the user language
@@ -2503,8 +2502,7 @@ namespace Renraro.Localization
             // Returns the distinct placeholder names in order of first appearance, not a number.
             // Callers use the list's Count for the number of parameters.
             var defaultText = TEXTS.ContainsKey(id) ? TEXTS[id] : null;
-            List<string> parameters = getPlaceholdersFromTheTemplate(defaultText);
-            return parameters;
+            return getPlaceholdersFromTheTemplate(defaultText);
         }
 
         //Extracts the translations and stores them in localizedTextsDic with the translation id as key
