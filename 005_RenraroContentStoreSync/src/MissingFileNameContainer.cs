@@ -55,8 +55,7 @@ namespace Renraro.ContentStore.Sync
         {
             string namePart = !string.IsNullOrEmpty(fileName) ? fileName : binaryId.ToString();
             string extPart = !string.IsNullOrEmpty(fileExtension) ? "." + fileExtension : "";
-            string result = namePart + extPart;
-            return result;
+            return namePart + extPart;
         }
 
         public override string ToString()
