@@ -33,18 +33,15 @@ namespace Renraro.CommonImportExport
 
             if (maxKind == MaxKind.MaxFilledCellCount)
             {
-                long result = getMaxFilledCellCount(settings, repository);
-                return result;
+                return getMaxFilledCellCount(settings, repository);
             }
             else if (maxKind == MaxKind.MaxZipSize)
             {
-                long result = getMaxZipSize(settings, repository);
-                return result;
+                return getMaxZipSize(settings, repository);
             }
             else if (maxKind == MaxKind.MaxBinaryFileSize)
             {
-                long result = getMaxBinaryFileSize(settings, repository);
-                return result;
+                return getMaxBinaryFileSize(settings, repository);
             }
             else
             {

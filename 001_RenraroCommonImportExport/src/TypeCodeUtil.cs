@@ -10,32 +10,27 @@ namespace Renraro.CommonImportExport
         /// </summary>
         public static bool IsEmptyType(TypeCode typeCode)
         {
-            bool result = typeCode == TypeCode.Empty || typeCode == TypeCode.DBNull;
-            return result;
+            return typeCode == TypeCode.Empty || typeCode == TypeCode.DBNull;
         }
 
         public static bool IsString(TypeCode typeCode)
         {
-            bool result = typeCode == TypeCode.String;
-            return result;
+            return typeCode == TypeCode.String;
         }
 
         public static bool IsChar(TypeCode typeCode)
         {
-            bool result = typeCode == TypeCode.Char;
-            return result;
+            return typeCode == TypeCode.Char;
         }
 
         public static bool IsDateTimeType(TypeCode typeCode)
         {
-            bool result = typeCode == TypeCode.DateTime;
-            return result;
+            return typeCode == TypeCode.DateTime;
         }
 
         public static bool IsBooleanType(TypeCode typeCode)
         {
-            bool result = typeCode == TypeCode.Boolean;
-            return result;
+            return typeCode == TypeCode.Boolean;
         }
 
         /// <summary>
@@ -45,8 +40,7 @@ namespace Renraro.CommonImportExport
         {
             //value == null is handled okay
 
-            TypeCode result = Type.GetTypeCode(value?.GetType());
-            return result;
+            return Type.GetTypeCode(value?.GetType());
         }
 
         public static bool IsStringType(TypeCode typeCode)
