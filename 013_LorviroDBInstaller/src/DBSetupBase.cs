@@ -40,7 +40,7 @@ public class DBSetupBase
     {
         get
         {
-            if (this._currentVersion == (Version)null)
+            if (this._currentVersion == null)
                 this.initCurrentVersion();
             return this._currentVersion;
         }
@@ -70,7 +70,7 @@ public class DBSetupBase
     private void initCurrentVersion()
     {
         this._currentVersion = this.getDatabaseVersion();
-        Version sourceVersion = (Version)null;
+        Version sourceVersion = null;
         Version result;
         // "Previous" (any casing) maps to APP.SecondNewestVersion. Any other unparsable value is
         // ignored and the stored version is kept.
@@ -78,13 +78,13 @@ public class DBSetupBase
             sourceVersion = result;
         else if (string.Equals("Previous", this.DbProps.SourceVersion, StringComparison.OrdinalIgnoreCase))
             sourceVersion = APP.SecondNewestVersion;
-        this._currentVersion = sourceVersion == (Version)null || this._currentVersion < sourceVersion ? this._currentVersion : sourceVersion;
+        this._currentVersion = sourceVersion == null || this._currentVersion < sourceVersion ? this._currentVersion : sourceVersion;
         // The property getter returns the field assigned above, so it does not recurse.
         if (this.CurrentVersion < APP.MinimumRequiredRenraroVersion)
             throw new Exception($"Upgrading from Renraro version '{this._currentVersion}' requires two steps: First upgrade to Renraro version 5.9 using the database installer from version 5.9, then run this installer.");
         // The start version must exactly match a DBScripts.DBVersions entry as a string, so "6.0"
         // and "6.0.0" are different values.
-        if (!((IEnumerable<string>)DBScripts.DBVersions).Any<string>((Func<string, bool>)(version => string.Equals(version, this._currentVersion.ToString()))))
+        if (!DBScripts.DBVersions.Any<string>(version => string.Equals(version, this._currentVersion.ToString())))
             throw new Exception($"Version '{this._currentVersion}' is not valid.");
     }
 
@@ -123,7 +123,7 @@ public class DBSetupBase
         this.creatingDatabaseFromBacpac(updateProgress);
         // No progress callback is passed here, so the version steps after the bacpac import report
         // nothing. CurrentVersion is read from the imported database's Metadata table.
-        this.upgradeDatabase((Action<string>)null);
+        this.upgradeDatabase(null);
     }
 
     private void UpgradeDatabase(Action<string> updateProgress)
@@ -146,7 +146,7 @@ public class DBSetupBase
             if (version > this.CurrentVersion && version <= this.toVersion)
             {
                 if (updateProgress != null)
-                    updateProgress($"{this.TAB}Upgrading to version {(object)version}");
+                    updateProgress($"{this.TAB}Upgrading to version {version}");
                 dbScripts.ExecuteScriptForVersion(version, this.DbProps, updateProgress);
                 this.endUpgrade(version);
             }
@@ -240,7 +240,7 @@ public class DBSetupBase
         string sql = "SELECT Name FROM Types WHERE ParentID = 7";
         IDataReader dataReader = this.DBU.ExecuteReader(new SqlBuilder(sql, 100));
         while (dataReader.Read())
-            list.Add(((IDataRecord)dataReader)["Name"]?.ToString() ?? "");
+            list.Add(dataReader["Name"]?.ToString() ?? "");
         dataReader.Close();
         return list;
     }
@@ -290,15 +290,15 @@ public class DBSetupBase
         // row with ParentID 7 exists.
         if (wantedVersion >= new Version("4.7") && additionalFeaturesInDatabase.Count > 0)
         {
-            messages.AddMessage("Datatype Compound is no longer supported", "The Upgrader has discovered the following Compound features in the Renraro database about to be upgraded. " + Environment.NewLine + string.Join(Environment.NewLine, additionalFeaturesInDatabase.Select<string, string>((Func<string, string>)(s => "  - " + s))) + Environment.NewLine + Environment.NewLine + "From version 4.7 Renraro no longer supports Compounds, so these will be removed from the database if you continue.");
+            messages.AddMessage("Datatype Compound is no longer supported", "The Upgrader has discovered the following Compound features in the Renraro database about to be upgraded. " + Environment.NewLine + string.Join(Environment.NewLine, additionalFeaturesInDatabase.Select<string, string>(s => "  - " + s)) + Environment.NewLine + Environment.NewLine + "From version 4.7 Renraro no longer supports Compounds, so these will be removed from the database if you continue.");
         }
         if (customFeaturesInJavascriptCodeObjects.Count > 0)
         {
-            messages.AddMessage("Code objects marked as 'Custom' found in database", "The Upgrader has discovered the following Code objects in the Renraro database marked as 'Custom_'" + Environment.NewLine + string.Join(Environment.NewLine, customFeaturesInJavascriptCodeObjects.Select<string, string>((Func<string, string>)(s => "  - " + s))) + Environment.NewLine + Environment.NewLine + "While these will be kept in database, they may cease to work due to the upgrade. Please consult your Renraro Partner before upgrading.");
+            messages.AddMessage("Code objects marked as 'Custom' found in database", "The Upgrader has discovered the following Code objects in the Renraro database marked as 'Custom_'" + Environment.NewLine + string.Join(Environment.NewLine, customFeaturesInJavascriptCodeObjects.Select<string, string>(s => "  - " + s)) + Environment.NewLine + Environment.NewLine + "While these will be kept in database, they may cease to work due to the upgrade. Please consult your Renraro Partner before upgrading.");
         }
         if (customDBObjects.Count > 0)
         {
-            messages.AddMessage("Tables or views marked as 'Custom' found in database", "The Upgrader has discovered the following tables or views in the Renraro database marked as 'Custom_'" + Environment.NewLine + string.Join(Environment.NewLine, customDBObjects.Select<string, string>((Func<string, string>)(s => "  - " + s))) + Environment.NewLine + Environment.NewLine + "While these will be kept in database, they may cease to work due to the upgrade. Please consult your Renraro Partner before upgrading.");
+            messages.AddMessage("Tables or views marked as 'Custom' found in database", "The Upgrader has discovered the following tables or views in the Renraro database marked as 'Custom_'" + Environment.NewLine + string.Join(Environment.NewLine, customDBObjects.Select<string, string>(s => "  - " + s)) + Environment.NewLine + Environment.NewLine + "While these will be kept in database, they may cease to work due to the upgrade. Please consult your Renraro Partner before upgrading.");
         }
         return messages;
     }
@@ -350,7 +350,7 @@ public class DBSetupBase
     /// </summary>
     private void endUpgrade(Version version)
     {
-        string sql = string.Format("UPDATE dbo.[MetaData] SET DatabaseVersion = '{0}'", (object)version);
+        string sql = string.Format("UPDATE dbo.[MetaData] SET DatabaseVersion = '{0}'", version);
         this.DBU.ExecuteNonQuery(sql);
         sql = "IF OBJECT_ID('[dbo].[" + DBSetupBase.tempDBName + "]', 'U') IS NOT NULL DROP TABLE [dbo].[" + DBSetupBase.tempDBName + "]";
         this.DBU.ExecuteNonQuery(sql);

@@ -33,11 +33,11 @@ public static class RecurringChangesHandler
             sqb.AppendLine("UPDATE Users");
             sqb.AppendLine("SET Password=@HashedPassword, OldHashedPassword=@OldHashedPassword, PasswordLastChanged=@PasswordLastChanged, ChangePasswordRequired=@ChangePasswordRequired");
             sqb.AppendLine("WHERE ID = @UserID");
-            sqb.Parameters.AddWithValue("@UserID", (object)"ServiceAccount");
-            sqb.Parameters.AddWithValue("@HashedPassword", (object)PasswordHasher.Instance.HashPassword(dbProps.ServiceAccountPassword).AsSeparatedString());
-            sqb.Parameters.AddWithValue("@OldHashedPassword", (object)PasswordToHashed.EncryptSHA256(dbProps.ServiceAccountPassword));
-            sqb.Parameters.AddWithValue("@PasswordLastChanged", (object)DateTime.UtcNow);
-            sqb.Parameters.AddWithValue("@ChangePasswordRequired", (object)false);
+            sqb.Parameters.AddWithValue("@UserID", "ServiceAccount");
+            sqb.Parameters.AddWithValue("@HashedPassword", PasswordHasher.Instance.HashPassword(dbProps.ServiceAccountPassword).AsSeparatedString());
+            sqb.Parameters.AddWithValue("@OldHashedPassword", PasswordToHashed.EncryptSHA256(dbProps.ServiceAccountPassword));
+            sqb.Parameters.AddWithValue("@PasswordLastChanged", DateTime.UtcNow);
+            sqb.Parameters.AddWithValue("@ChangePasswordRequired", false);
             dbu.ExecuteNonQuery(sqb);
         }
         else
@@ -46,8 +46,8 @@ public static class RecurringChangesHandler
             sqb.AppendLine("UPDATE Users");
             sqb.AppendLine("SET Password=@Password");
             sqb.AppendLine("WHERE ID = @UserID");
-            sqb.Parameters.AddWithValue("@UserID", (object)"ServiceAccount");
-            sqb.Parameters.AddWithValue("@Password", (object)PasswordToHashed.EncryptSHA256(dbProps.ServiceAccountPassword));
+            sqb.Parameters.AddWithValue("@UserID", "ServiceAccount");
+            sqb.Parameters.AddWithValue("@Password", PasswordToHashed.EncryptSHA256(dbProps.ServiceAccountPassword));
             dbu.ExecuteNonQuery(sqb);
         }
     }
