@@ -214,20 +214,20 @@ public class DBSetupBase
     /// </summary>
     public bool IsLoggingTriggersEnabled(LoggingTrigger triggerType)
     {
-        string str = "";
+        string triggerName = "";
         switch (triggerType)
         {
             case LoggingTrigger.ItemsAndSpecs:
-                str = "ItemsDeleted_LogTr";
+                triggerName = "ItemsDeleted_LogTr";
                 break;
             case LoggingTrigger.Binaries:
-                str = "BinariesUpdated_LogTr";
+                triggerName = "BinariesUpdated_LogTr";
                 break;
             case LoggingTrigger.ItemTriggers:
-                str = "SpecsChanged_EventHandlingTr";
+                triggerName = "SpecsChanged_EventHandlingTr";
                 break;
         }
-        string sql = "SELECT is_disabled FROM sys.triggers Where name = '" + str + "'";
+        string sql = "SELECT is_disabled FROM sys.triggers Where name = '" + triggerName + "'";
         object obj = this.DBU.ExecuteScalar(sql);
         // Returns false when the trigger does not exist (null result) as well as when it is
         // disabled.
@@ -252,32 +252,32 @@ public class DBSetupBase
     public Messages InvestigateForUpgradeWarnings(Version wantedVersion)
     {
         DataTable databaseObjects = this.getDatabaseObjects();
-        List<string> customFeaturesInJavascriptCodeObjects = new List<string>();
+        List<string> customCodeObjects = new List<string>();
         List<string> customDBObjects = new List<string>();
         foreach (DataRow current in databaseObjects.Rows)
         {
-            string str = (current["xtype"]?.ToString() ?? "").Trim().ToUpper();
-            string s = current["name"].ToString();
-            if (s.ToLower().StartsWith("custom_"))
+            string objectType = (current["xtype"]?.ToString() ?? "").Trim().ToUpper();
+            string objectName = current["name"].ToString();
+            if (objectName.ToLower().StartsWith("custom_"))
             {
-                switch (str)
+                switch (objectType)
                 {
                     case "P":
-                        customFeaturesInJavascriptCodeObjects.Add("PROCEDURE [" + s + "]");
+                        customCodeObjects.Add("PROCEDURE [" + objectName + "]");
                         continue;
                     case "FN":
                     case "IF":
                     case "TF":
-                        customFeaturesInJavascriptCodeObjects.Add("FUNCTION [" + s + "]");
+                        customCodeObjects.Add("FUNCTION [" + objectName + "]");
                         continue;
                     case "TR":
-                        customFeaturesInJavascriptCodeObjects.Add("TRIGGER [" + s + "]");
+                        customCodeObjects.Add("TRIGGER [" + objectName + "]");
                         continue;
                     case "U":
-                        customDBObjects.Add("TABLE [" + s + "]");
+                        customDBObjects.Add("TABLE [" + objectName + "]");
                         continue;
                     case "V":
-                        customDBObjects.Add("VIEW [" + s + "]");
+                        customDBObjects.Add("VIEW [" + objectName + "]");
                         continue;
                     default:
                         continue;
@@ -292,9 +292,9 @@ public class DBSetupBase
         {
             messages.AddMessage("Datatype Compound is no longer supported", "The Upgrader has discovered the following Compound features in the Renraro database about to be upgraded. " + Environment.NewLine + string.Join(Environment.NewLine, additionalFeaturesInDatabase.Select<string, string>(s => "  - " + s)) + Environment.NewLine + Environment.NewLine + "From version 4.7 Renraro no longer supports Compounds, so these will be removed from the database if you continue.");
         }
-        if (customFeaturesInJavascriptCodeObjects.Count > 0)
+        if (customCodeObjects.Count > 0)
         {
-            messages.AddMessage("Code objects marked as 'Custom' found in database", "The Upgrader has discovered the following Code objects in the Renraro database marked as 'Custom_'" + Environment.NewLine + string.Join(Environment.NewLine, customFeaturesInJavascriptCodeObjects.Select<string, string>(s => "  - " + s)) + Environment.NewLine + Environment.NewLine + "While these will be kept in database, they may cease to work due to the upgrade. Please consult your Renraro Partner before upgrading.");
+            messages.AddMessage("Code objects marked as 'Custom' found in database", "The Upgrader has discovered the following Code objects in the Renraro database marked as 'Custom_'" + Environment.NewLine + string.Join(Environment.NewLine, customCodeObjects.Select<string, string>(s => "  - " + s)) + Environment.NewLine + Environment.NewLine + "While these will be kept in database, they may cease to work due to the upgrade. Please consult your Renraro Partner before upgrading.");
         }
         if (customDBObjects.Count > 0)
         {

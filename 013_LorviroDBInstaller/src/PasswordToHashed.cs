@@ -18,7 +18,7 @@ namespace Lorviro.DBInstaller
 	/// </summary>
 	public class PasswordToHashed
 	{
-		private static readonly Crypto cryptOneWay =
+		private static readonly Crypto legacyPasswordCrypto =
 			new Crypto(Convert.FromBase64String("PLACEHOLDERKEYAAAAAAAAAAAAAAAAAA"), Convert.FromBase64String("PLACEHOLDEA="));
 
 		/// <summary>
@@ -88,7 +88,7 @@ namespace Lorviro.DBInstaller
 
 		private static string decryptPassword(string value)
 		{
-			return cryptOneWay.DecryptFromBase64(value);
+			return legacyPasswordCrypto.DecryptFromBase64(value);
 		}
 
 		/// <summary>
