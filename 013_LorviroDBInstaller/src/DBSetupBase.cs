@@ -308,7 +308,7 @@ public class DBSetupBase
         Messages messages = new Messages();
         // A major version below 11 is older than SQL Server 2012, matching
         // SqlServerVersion.SqlServer2012.
-        if (wantedVersion >= new Version("4.7") && this.SqlServerInfo.SqlServerVersion.Major < 11)
+        if (wantedVersion >= new Version("4.7") && this.SqlServerInfo.SqlServerVersion.Major < SqlServerVersion.SqlServer2012.Major)
             messages.AddMessage("Discontinued SQL server version", "Be aware that Microsoft has discontinued support for Microsoft SQL Server 2008R2 and older versions." + Environment.NewLine + "Renraro has been tested to run on SQL Server 2008R2, however, we cannot guarantee that the discontinued support from Microsoft can or will have an effect on your installation.");
         return messages;
     }
