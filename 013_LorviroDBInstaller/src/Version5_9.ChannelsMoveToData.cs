@@ -160,8 +160,7 @@ namespace Lorviro.DBInstaller
             var list = new List<ChannelNameOld>();
             foreach (DataRow row in table.Rows)
             {
-                var item = createNameFromRow(row);
-                list.Add(item);
+                list.Add(createNameFromRow(row));
             }
             return list;
         }
@@ -175,8 +174,7 @@ namespace Lorviro.DBInstaller
             string language = row.Field<string>("Language");
             string value = row.Field<string>("Value");
 
-            var cn = new ChannelNameOld(id, channelId, language, value);
-            return cn;
+            return new ChannelNameOld(id, channelId, language, value);
         }
 
         private static SqlBuilder createRelatedFeatureSelectStatement()
@@ -195,8 +193,7 @@ namespace Lorviro.DBInstaller
             var list = new List<ChannelRelatedFeatureOld>();
             foreach (DataRow row in table.Rows)
             {
-                var item = createRelatedFeatureFromRow(row);
-                list.Add(item);
+                list.Add(createRelatedFeatureFromRow(row));
             }
             return list;
         }
@@ -207,8 +204,7 @@ namespace Lorviro.DBInstaller
             Guid channelId = row.Field<Guid>("ChannelId");
             int featureId = row.Field<int>("FeatureId");
 
-            var rf = new ChannelRelatedFeatureOld(id, channelId, featureId);
-            return rf;
+            return new ChannelRelatedFeatureOld(id, channelId, featureId);
         }
     }
 }
