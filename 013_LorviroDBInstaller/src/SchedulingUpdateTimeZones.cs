@@ -33,20 +33,20 @@ namespace Lorviro.DBInstaller
 						if (TZConvert.KnownIanaTimeZoneNames.Contains(timeZone?.ToString()) == false)
 						{
 							// Timezone converted from format like "Pacific Standard Time" to "America/Los_Angeles"
-							string newIanaWindowsTimeZone;
+							string newIanaTimeZone;
 							if (TimeZoneConverter.TZConvert.TryWindowsToIana(timeZone?.ToString(), out string ianaTimeZone))
 							{
-								newIanaWindowsTimeZone = ianaTimeZone;
+								newIanaTimeZone = ianaTimeZone;
 							}
 							else
 							{
 								// A zone with no IANA mapping falls back to UTC, and that changes
 								// when the task fires.
-								newIanaWindowsTimeZone = "UTC";
+								newIanaTimeZone = "UTC";
 							}
 
 							SqlBuilder updateSb = new SqlBuilder(@"UPDATE Tasks SET Triggers.modify('replace value of (/Triggers/Trigger/Schedule/TimeZone/text())[1] with sql:variable(""@TimeZone"")' ) WHERE Id = @Id", 100);
-							updateSb.Parameters.AddWithValue("TimeZone", newIanaWindowsTimeZone);
+							updateSb.Parameters.AddWithValue("TimeZone", newIanaTimeZone);
 							updateSb.Parameters.AddWithValue("Id", id);
 
 							dbu.ExecuteNonQuery(updateSb);
