@@ -543,7 +543,7 @@ namespace Renraro.Data
             dbConTrans.OpenConditionally();
             dbConTrans.Assign(sqlCommand);
             // Step 2: Loop batches and execute
-            var objectResult = 0;
+            var affectedRows = 0;
             // Batches that are empty or only whitespace are skipped, for example the text after a
             // final GO. The return value is the sum over batches; batches affecting 3 and 2 rows
             // return 5.
@@ -552,10 +552,10 @@ namespace Renraro.Data
               if (query.Trim() != "")
               {
                 sqlCommand.CommandText = query;
-                objectResult = objectResult + sqlCommand.ExecuteNonQuery();
+                affectedRows = affectedRows + sqlCommand.ExecuteNonQuery();
               }
             }
-            return objectResult;
+            return affectedRows;
           }
           catch (SqlException exp) when (exp.Number == DatabaseTimeoutException.TIMEOUT_SQL_EXCEPTION_NUMBER)
           {
@@ -655,7 +655,7 @@ namespace Renraro.Data
             dbConTrans.OpenConditionally();
             dbConTrans.Assign(sqlCommand);
             // Step 2: Loop batches and execute
-            var objectResult = 0;
+            var affectedRows = 0;
             // All batches share one command and its parameters, and output values are read back
             // after every batch, so the last batch that sets them wins.
             foreach (string query in sqlBatch)
@@ -663,11 +663,11 @@ namespace Renraro.Data
               if (query.Trim() != "")
               {
                 sqlCommand.CommandText = query;
-                objectResult = objectResult + sqlCommand.ExecuteNonQuery();
+                affectedRows = affectedRows + sqlCommand.ExecuteNonQuery();
                 sql.Parameters.ReadCommandParameterValues(sqlCommand);
               }
             }
-            return objectResult;
+            return affectedRows;
           }
           catch (SqlException exp) when (exp.Number == DatabaseTimeoutException.TIMEOUT_SQL_EXCEPTION_NUMBER)
           {

@@ -459,9 +459,9 @@ namespace Renraro.Data
 			// The values returned by Assign are written back in finally, so the adapter's commands
 			// get them again whether Update succeeds or throws.
 			IDbConTransController con = CT.Create(transaction);
-			DbCommandValues values1 = con.Assign(dataAdapter.UpdateCommand);
-			DbCommandValues values2 = con.Assign(dataAdapter.InsertCommand);
-			DbCommandValues values3 = con.Assign(dataAdapter.DeleteCommand);
+			DbCommandValues updateValues = con.Assign(dataAdapter.UpdateCommand);
+			DbCommandValues insertValues = con.Assign(dataAdapter.InsertCommand);
+			DbCommandValues deleteValues = con.Assign(dataAdapter.DeleteCommand);
 			// Null commands are skipped. The adapter fails only if a row actually needs the
 			// missing command.
 			updateDataAdapterTimeout(dataAdapter);
@@ -472,9 +472,9 @@ namespace Renraro.Data
 			}
 			finally
 			{
-				values1.Assign(dataAdapter.UpdateCommand);
-				values2.Assign(dataAdapter.InsertCommand);
-				values3.Assign(dataAdapter.DeleteCommand);
+				updateValues.Assign(dataAdapter.UpdateCommand);
+				insertValues.Assign(dataAdapter.InsertCommand);
+				deleteValues.Assign(dataAdapter.DeleteCommand);
 			}
 		}
 
