@@ -598,13 +598,8 @@ namespace Renraro.Scheduling
             TaskComparisonHelper.ThrowIfValuesAreNotEqual(this.StopAfterYSecs, other.StopAfterYSecs);
             TaskComparisonHelper.ThrowIfValuesAreNotEqual(this.FailsAfterXSeconds, other.FailsAfterXSeconds);
             TaskComparisonHelper.ThrowIfValuesAreNotEqual(this.OnlyFailFirstYAttempts, other.OnlyFailFirstYAttempts);
-            TaskComparisonHelper.ThrowIfValuesAreNotEqual(idsAsText(this.WidgetIds), idsAsText(other.WidgetIds));
-            TaskComparisonHelper.ThrowIfValuesAreNotEqual(idsAsText(this.ContentStoreIds), idsAsText(other.ContentStoreIds));
-        }
-
-        private static string idsAsText<T>(IEnumerable<T> ids)
-        {
-            return ids == null ? null : string.Join(",", ids);
+            TaskComparisonHelper.ThrowIfIEnumerablesNotEqual(this.WidgetIds, other.WidgetIds);
+            TaskComparisonHelper.ThrowIfIEnumerablesNotEqual(this.ContentStoreIds, other.ContentStoreIds);
         }
         #endregion COMPARISONS
         #region SERIALIZATION HELPERS    

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Xml.Linq;
 using Newtonsoft.Json;
 using Renraro.Localization;
@@ -757,10 +756,7 @@ namespace Renraro.Scheduling {
 			TaskComparisonHelper.ThrowIfValuesAreNotEqual(this.ActionId, other.ActionId);
 			TaskComparisonHelper.ThrowIfValuesAreNotEqual(this.LogCommandForEveryXStep, other.LogCommandForEveryXStep);
 			TaskComparisonHelper.ThrowIfValuesAreNotEqual(this.WidgetId, other.WidgetId);
-			var sameContentStoreIds = (this.ContentStoreIds == null || other.ContentStoreIds == null)
-				? this.ContentStoreIds == other.ContentStoreIds
-				: this.ContentStoreIds.SequenceEqual(other.ContentStoreIds);
-			TaskComparisonHelper.ThrowIfValuesAreNotEqual(true, sameContentStoreIds);
+			TaskComparisonHelper.ThrowIfIEnumerablesNotEqual(this.ContentStoreIds, other.ContentStoreIds);
 			TaskComparisonHelper.ThrowIfValuesAreNotEqual(this.DaysOld, other.DaysOld);
 			TaskComparisonHelper.ThrowIfValuesAreNotEqual(this.DeleteLogEntriesCommandTimeout, other.DeleteLogEntriesCommandTimeout);
 			TaskComparisonHelper.ThrowIfValuesAreNotEqual(this.SamplePercentage, other.SamplePercentage);
