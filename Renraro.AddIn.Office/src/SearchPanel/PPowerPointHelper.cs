@@ -36,8 +36,7 @@ namespace Renraro.AddIn.Office.SearchPanel {
             var inputRectangle = defaultInputRectangle();
             // With shapes or text selected, the picture is fitted into the selected shapes' bounds;
             // otherwise into the default 50x50 box at (350,50).
-            var selectionType = Application.ActiveWindow.Selection.Type;
-            if (selectionType == PpSelectionType.ppSelectionShapes || selectionType == PpSelectionType.ppSelectionText) {
+            if (shapesOrTextSelected()) {
                 var rng = Application.ActiveWindow.Selection.ShapeRange;
                 inputRectangle = new RectangleF(rng.Left, rng.Top, rng.Width, rng.Height);
             }
@@ -49,11 +48,16 @@ namespace Renraro.AddIn.Office.SearchPanel {
             return new RectangleF(350, 50, 50, 50);
         }
 
+        // Only a shape or text selection has a ShapeRange and a TextRange; a slide selection has neither.
+        bool shapesOrTextSelected() {
+            var selectionType = Application.ActiveWindow.Selection.Type;
+            return selectionType == PpSelectionType.ppSelectionShapes || selectionType == PpSelectionType.ppSelectionText;
+        }
+
         void IOfficeTableHelper.InsertValueAtInputFocus(string value) {
             // Without shapes or text selected a text box is created and selected first, because the
             // insert below needs a selection with a TextRange.
-            var selectionType = Application.ActiveWindow.Selection.Type;
-            if (selectionType != PpSelectionType.ppSelectionShapes && selectionType != PpSelectionType.ppSelectionText) {
+            if (!shapesOrTextSelected()) {
                 var slide = Application.ActivePresentation.Slides[currenctSlide];
                 var infoBox = slide.Shapes;
                 var rec = defaultInputRectangle();
