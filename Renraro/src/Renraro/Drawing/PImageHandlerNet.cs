@@ -416,7 +416,7 @@ namespace Renraro.Drawing
             // The private constructor is used so no initialisation logging runs. Both images are
             // deep-copied, so the clone and the original can be disposed independently.
             return
-                new PImageHandlerNet((ILogger)null)
+                new PImageHandlerNet(null)
                 {
                     image = duplicate(image),
                     watermarkImage = watermarkImage == null ? null : duplicate(watermarkImage)
