@@ -74,14 +74,9 @@ namespace Renraro.Authentication
 
         public override int GetHashCode()
         {
-                // Not consistent with Equals: the hash includes the id and is case-sensitive, so
-                // users that are equal may hash differently.
-                int hash = 17;
-
-                hash = hash * 23 + (ID != null ? ID.GetHashCode() : 0);
-                hash = hash * 23 + (UserPrincipalName != null ? UserPrincipalName.GetHashCode() : 0);
-                hash = hash * 23 + (Mail != null ? Mail.GetHashCode() : 0);
-                return hash;
+                // Equals matches on the principal name or on the mail, either ignoring case, so no
+                // field can feed the hash: every user hashes alike and Equals decides.
+                return 17;
         }
     }
 }

@@ -52,5 +52,18 @@ namespace Renraro.Tests
             Assert.Contains("name=\"request\" value=\"req-token\"", html);
             Assert.Contains("Tool &lt;x&gt;", html);
         }
+
+        [Fact]
+        public void DirectoryUsersEqualByNameOrMailAreOneInAHashSet()
+        {
+            var users = new HashSet<Renraro.Authentication.UserForAuthentication>
+            {
+                new Renraro.Authentication.UserForAuthentication("1", "ann@corp.example", "ann@mail.example"),
+                new Renraro.Authentication.UserForAuthentication("2", "a.smith@corp.example", "Ann@Mail.example"),
+                new Renraro.Authentication.UserForAuthentication(null, "ANN@corp.example", null),
+            };
+
+            Assert.Single(users);
+        }
     }
 }
