@@ -142,6 +142,9 @@ namespace Renraro
 				if (invokeList.ContainsKey((string)timer.Tag))
 				{
 					callInvoke call = invokeList[(string)timer.Tag];
+					// Removed before invoking, so a call that schedules the same method again gets a
+					// new entry and timer rather than restarting this one.
+					invokeList.Remove((string)timer.Tag);
 					try
 					{
 						this.Type.InvokeMember(call.MethodName, methodFlags, null, _instance, call.Args, CultureInfo);
@@ -151,7 +154,6 @@ namespace Renraro
 					{
 						timer.Stop();
 						timer.Tick -= new EventHandler(timer_Tick);
-						invokeList.Remove((string)timer.Tag);
 						timer.Dispose();
 						timer = null;
 					}

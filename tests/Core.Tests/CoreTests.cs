@@ -97,5 +97,27 @@ namespace Renraro.Tests
 			}
 			Assert.Empty(editor.Box.DataBindings);
 		}
+
+		class Refresher
+		{
+			public AnyClass Self;
+			public int Calls;
+			void refresh(int round)
+			{
+				Calls = round;
+				if (round == 1) Self.AsyncInvoke(nameof(refresh), 1, true, 2);
+			}
+		}
+
+		[Fact]
+		public void DelayedCallMayScheduleItselfAgain()
+		{
+			var refresher = new Refresher();
+			refresher.Self = new AnyClass(refresher);
+			refresher.Self.AsyncInvoke("refresh", 1, true, 1);
+			for (var wait = DateTime.Now.AddSeconds(5); refresher.Calls < 2 && DateTime.Now < wait; System.Threading.Thread.Sleep(10))
+				Application.DoEvents();
+			Assert.Equal(2, refresher.Calls);
+		}
 	}
 }
