@@ -73,9 +73,9 @@ namespace Renraro.Drawing
                     encoder.Save(stream);
 
                     img = new Bitmap(stream);
+                    // Copied while the stream is open, as the bitmap reads from it.
+                    return PImaging.Copy(img);
                 }
-
-                return PImaging.Copy(img);
             }
             finally
             {
