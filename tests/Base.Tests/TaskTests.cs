@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Renraro.Scheduling;
 using Xunit;
 
@@ -30,6 +31,16 @@ namespace Renraro.Tests
 
             reloaded.Settings.DoSendEmailOnJobFailure = true;
             Assert.Throws<TaskValidationException>(() => reloaded.ValidateForSave());
+        }
+        [Fact]
+        public void LogEntryKeepsWhetherAnOperationWasEnqueuedOrSetCompleted()
+        {
+            var stored = new[] { LogMessageKind.TaskOperationEnqueued, LogMessageKind.TaskOperationSetCompleted }
+                .Select(kind => TaskLogEntry.CreateEntryForScheduler(LogLevel.Info, kind, "operation 12").AsXElement()).ToList();
+
+            Assert.Equal(new[] { nameof(LogMessageKind.TaskOperationEnqueued), nameof(LogMessageKind.TaskOperationSetCompleted) },
+                stored.Select(entry => entry.Element("MessageKind").Value));
+            Assert.NotEqual(TaskLogEntry.CreateFromXElement(stored[0]).LogMessageKind, TaskLogEntry.CreateFromXElement(stored[1]).LogMessageKind);
         }
     }
 }

@@ -75,11 +75,7 @@ namespace Renraro.Scheduling
         NoUpdateOfGlobalTaskSettingsNeeded = 231,
         ExceptionHappenedInGetTaskGlobalSettingsCallback = 239,
 
-        /// <summary>
-        /// Has the same value as TaskOperationSetCompleted; the two cannot be told apart once
-        /// stored, and Enum.ToString may return either name.
-        /// </summary>
-        TaskOperationEnqueued = 320,
+        TaskOperationEnqueued = 322,
         EnqueuedXTaskOperations = 325,
         FailedToEnqueueTaskOperation = 327,
 
@@ -107,9 +103,6 @@ namespace Renraro.Scheduling
         FoundXTasks = 300,
         FoundNewTaskGlobalSettings = 310,
 
-        /// <summary>
-        /// Same value as TaskOperationEnqueued, see there.
-        /// </summary>
         TaskOperationSetCompleted = 320,
         FailedToSetTaskOperationCompleted = 321,
 

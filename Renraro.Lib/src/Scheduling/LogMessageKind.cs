@@ -35,7 +35,7 @@ namespace Renraro.Scheduling
         /// This block is numbered in the 320s but listed among the 200s. Lookup is by value, not
         /// declaration order.
         /// </summary>
-        TaskOperationEnqueued = 320,
+        TaskOperationEnqueued = 322,
         EnqueuedXTaskOperations = 325,
         FailedToEnqueueTaskOperation = 327,
 
