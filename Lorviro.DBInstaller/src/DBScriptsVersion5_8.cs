@@ -258,7 +258,7 @@ namespace Lorviro.DBInstaller
                     remoteConnectionInfo.Add(ri);
                 }
                 // The id is left null here and assigned when the connection is inserted.
-                remoteConnection = new RemoteConnection(null, Guid.NewGuid(), RemoteOrigin.Deployment, "SMTP for Multi Factor Authentication", connectionString, remoteConnectionInfo, "Admin", null, "Admin", null);
+                remoteConnection = new RemoteConnection(null, Guid.NewGuid(), RemoteOrigin.Smtp, "SMTP for Multi Factor Authentication", connectionString, remoteConnectionInfo, "Admin", null, "Admin", null);
             }
 
             return remoteConnection;

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server, for running the database installer here: the little state the installer reads back
 // (databases with collation and Query Store flag; per product database the tables Metadata, Tasks, Settings,
-// Users, EnvironmentDefinitions, Types, RemoteConnectionInfos, UserClientSettingsExtended as the installer's code uses them) and the statements answered from it: server
+// Users, EnvironmentDefinitions, Types, RemoteConnections, RemoteConnectionInfos, UserClientSettingsExtended as the installer's code uses them) and the statements answered from it: server
 // properties, the sys.databases / sysdatabases / sys.columns / OBJECT_ID lookups, CREATE / ALTER DATABASE, USE,
 // IF [NOT] EXISTS / OBJECT_ID / COL_LENGTH ... ELSE, single-table SELECT / INSERT / UPDATE, CREATE TABLE and ALTER TABLE
 // ADD / ALTER COLUMN / DROP COLUMN on the kept tables. Every other statement (triggers, indexes, procedures, tables
@@ -80,6 +80,8 @@ namespace SqlServerStandIn
                 db.Tables["Types"] = new Table("ID", ("ID", ColType.Int), ("Name", ColType.Str), ("ParentID", ColType.Int));
                 if (from("5.8")) add(db.Tables["Types"], ("BaseTypeID", ColType.Int));
                 db.Tables["EnvironmentDefinitions"] = new Table("ID", ("ID", ColType.Int), ("EnvironmentId", ColType.Guid));
+                db.Tables["RemoteConnections"] = new Table(null, ("Id", ColType.Guid), ("DeploymentId", ColType.Guid), ("Name", ColType.Str), ("Type", ColType.TinyInt),
+                    ("CreatedBy", ColType.Str), ("ModifiedBy", ColType.Str));
                 db.Tables["RemoteConnectionInfos"] = new Table("Id", ("Id", ColType.Int), ("RemoteConnectionId", ColType.Guid), ("EnvironmentId", ColType.BigInt), ("ConnectionInfo", ColType.Str));
                 if (from("5.9")) db.Tables["UserClientSettingsExtended"] = new Table(null, ("UserID", ColType.Str), ("GeneralClientSettings", ColType.Str));
             }
@@ -103,7 +105,7 @@ namespace SqlServerStandIn
             public void Changed(Action undo) => S.Undo?.Add(undo);
         }
 
-        static readonly string[] kept = { "Metadata", "Tasks", "Settings", "Users", "EnvironmentDefinitions", "Types", "RemoteConnectionInfos", "UserClientSettingsExtended" };
+        static readonly string[] kept = { "Metadata", "Tasks", "Settings", "Users", "EnvironmentDefinitions", "Types", "RemoteConnections", "RemoteConnectionInfos", "UserClientSettingsExtended" };
         const RegexOptions Ci = RegexOptions.IgnoreCase | RegexOptions.Singleline;
         const string DbName = @"(?:\[(?<n>(?:[^\]]|\]\])+)\]|(?<n>\w+))";
         const string Rest = @"(?<a>.+?)(?: ELSE (?<b>.+))?$";
@@ -172,7 +174,7 @@ namespace SqlServerStandIn
                 c.R.Rows(result);
             }),
             (new Regex(@"^SELECT (?!.*\bFROM\b)(?<items>.+)$", Ci), (c, m) => c.R.Rows(c.St.select(c, null, null, m.Groups["items"].Value))),
-            (new Regex(@"^INSERT (?:INTO )?(?<t>\w+) \((?<c>[^)]+)\) (?:VALUES \((?<v>.+?)\)|SELECT .+? FROM (?<src>\w+) .+?)(?<id> SELECT Scope_Identity\(\))?$", Ci), (c, m) =>
+            (new Regex(@"^INSERT (?:INTO )?(?<t>\w+) \((?<c>[^)]+)\) (?:VALUES ?\((?<v>.+?)\)|SELECT .+? FROM (?<src>\w+) .+?)(?<id> SELECT Scope_Identity\(\))?$", Ci), (c, m) =>
             {
                 Table t = c.Table(m.Groups["t"].Value);
                 if (t == null) { ack(c, m.Value); return; }

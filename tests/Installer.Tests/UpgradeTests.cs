@@ -24,6 +24,14 @@ namespace Lorviro.DBInstaller.Tests
             using (var server = new StandIn("--seed", "Renraro=5.7"))
             {
                 var st = state(server, "6.0");
+                // with Settings present, 6.0 also opens Mono's System.Data.SqlClient, which has no ConnectRetryCount
+                ((DatabaseProperties)st["DatabaseProperties"]).ConnectionString = server.ConnectionString.Replace(";ConnectRetryCount=0", "");
+                using (var cn = new SqlConnection(server.ConnectionString + ";Initial Catalog=Renraro"))
+                {
+                    cn.Open();
+                    new SqlCommand("UPDATE Metadata SET Settings = '<Settings><ADIntegration><MultiFactorAuthentication><Host>smtp.example</Host>"
+                        + "</MultiFactorAuthentication></ADIntegration></Settings>'", cn).ExecuteNonQuery();
+                }
                 Assert.IsType<UpgradeScheduledTasks>(APP.GetNextUpgradeForm(st));
                 var progress = new List<string>();
 
@@ -34,6 +42,8 @@ namespace Lorviro.DBInstaller.Tests
                 {
                     cn.Open();
                     Assert.Equal("6.0", new SqlCommand("SELECT DatabaseVersion FROM Metadata", cn).ExecuteScalar());
+                    // 5.8 moves the multi-factor mail host into an SMTP remote connection
+                    Assert.Equal((int)Renraro.Model.RemoteOrigin.Smtp, Convert.ToInt32(new SqlCommand("SELECT Type FROM RemoteConnections", cn).ExecuteScalar()));
                 }
                 Assert.NotNull(SystemTaskHelper.GetUpdateLicenseTask(props));
                 Assert.NotNull(SystemTaskHelper.GetUpdateStatisticsTask(props));

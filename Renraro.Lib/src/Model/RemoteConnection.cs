@@ -5,7 +5,8 @@ namespace Renraro.Model
 {
 	public enum RemoteOrigin
 	{
-		Deployment
+		Deployment,
+		Smtp
 	}
 
 	/// <summary>
