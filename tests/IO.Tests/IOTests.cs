@@ -122,5 +122,47 @@ namespace Renraro.Tests
             Assert.Equal(3, read.Rows.Count);
             Assert.Equal("A-12", read.Rows[2]["Code"]);
         }
+
+        [Fact]
+        public void ExcelExportRightKeepsARowWithAnEmptyFirstValue()
+        {
+            var table = new DataTable("Data");
+            table.Columns.Add("Name"); table.Columns.Add("Qty", typeof(int));
+            table.Rows.Add("Bolt", 7);
+            table.Rows.Add("", 3);
+            var stream = new MemoryStream();
+
+            PExcel2.Export(stream, table, "Data/A1/I/R", "", null);
+
+            stream.Position = 0;
+            Assert.Equal(3.0, Convert.ToDouble(PExcelFactory.GetWorksheet(stream).Cells[2, 3].Value));
+        }
+
+        [Fact]
+        public void ExcelSelectOfOneColumnWithABlankHeaderKeepsItsValues()
+        {
+            var book = PExcelFactory.CreateWorkbook();
+            var sheet = book.Worksheets.Add(); sheet.Name = "Data";
+            sheet.Cells[2, 2].Value = "Nut"; sheet.Cells[3, 2].Value = "Bolt";
+            var stream = new MemoryStream();
+            book.SaveAs(stream, NativeExcel.XlFileFormat.xlOpenXMLWorkbook);
+            stream.Position = 0;
+
+            DataTable read = PExcel2.Select(stream, "Data/B:B/0/0");
+
+            Assert.Equal(new object[] { "Nut", "Bolt" }, new[] { read.Rows[0][0], read.Rows[1][0] });
+        }
+
+        [Fact]
+        public void FixedWidthWritesBackTheLinesItRead()
+        {
+            string text = "Name Qty Note" + Environment.NewLine + "Bolt 7   long text";
+            DataTable read = PFixedWidth.Select(new MemoryStream(Encoding.UTF8.GetBytes(text)), "5,9/1");
+            var written = new MemoryStream();
+
+            PFixedWidth.Write(read, written, "5,9/1");
+
+            Assert.Equal(text, Encoding.UTF8.GetString(written.ToArray()).TrimStart('\uFEFF'));
+        }
     }
 }

@@ -422,12 +422,12 @@ namespace Renraro.IO
                         {
                             if (excelOptions.Direction.IsDown)
                             {
-                                cells[yPosition + i, xPosition, yPosition + i, columnsThatExistInTemplate.First(t => t.Column == columnsThatExistInTemplate.Max(m => m.Column)).Cell.Column]
+                                cells[yPosition + i, xPosition, yPosition + i, GetXStartPositionFromVariable(columnsThatExistInTemplate.First(t => t.Column == columnsThatExistInTemplate.Max(m => m.Column)).Cell, cells)]
                                     .Insert();
                             }
                             else
                             {
-                                cells[yPosition, xPosition + i, columnsThatExistInTemplate.First(t => t.Column == columnsThatExistInTemplate.Max(m => m.Column)).Cell.Row, columnTemplate.Cell.Column + i]
+                                cells[yPosition, xPosition + i, GetYStartPositionFromVariable(columnsThatExistInTemplate.First(t => t.Column == columnsThatExistInTemplate.Max(m => m.Column)).Cell, cells), xPosition + i]
                                     .Insert(NativeExcel.XlInsertShiftDirection.xlShiftToRight);
                             }
                         }
@@ -822,7 +822,8 @@ namespace Renraro.IO
         /// Turns rows into columns. Example: columns Name, Age with rows (Ann, 30) and (Bob, 40)
         /// give columns Name, Ann, Bob and one row (Age, 30, 40). All output columns are strings. A
         /// first-column value that repeats, or that equals another column's current name, makes the
-        /// rename throw DuplicateNameException.
+        /// rename throw DuplicateNameException. An empty first-column value keeps the column's
+        /// position number as its name.
         /// </summary>
         private static System.Data.DataTable transposeDataTable(System.Data.DataTable input)
         {
@@ -839,7 +840,9 @@ namespace Renraro.IO
             for (var i = 0; i < input.Rows.Count; i++)
             {
                 // We can only assume entry 0 exist
-                output.Columns[i + 1].ColumnName = input.Rows[i].ItemArray[0].ToString();
+                string columnName = input.Rows[i].ItemArray[0].ToString();
+                if (columnName != "")
+                    output.Columns[i + 1].ColumnName = columnName;
             }
 
             for (var i = 1; i < input.Columns.Count; i++)

@@ -143,13 +143,12 @@ namespace Renraro.IO
             if (columnsHeaderRange == null)
                 return;
 
-            // A single header cell uses its display text and adds nothing when blank. Several
-            // cells use their raw values through createColumns.
+            // A single header cell uses its display text, or MissingColumnMessage when blank, as
+            // createColumns does. Several cells use their raw values through createColumns.
             if (columnsHeaderRange.CellsCount == 1)
             {
                 var colValue = columnsHeaderRange.DisplayValue.ToString();
-                if (!string.IsNullOrWhiteSpace(colValue))
-                    dataTable.Columns.Add(colValue);
+                dataTable.Columns.Add(!string.IsNullOrWhiteSpace(colValue) ? colValue : PExcel2Options.MissingColumnMessage);
                 return;
             }
 

@@ -162,8 +162,9 @@ namespace Renraro.IO
 
             var sw = new StreamWriter(toStream, encoding ?? Encoding.UTF8);
 
-            // Widths come from BreakPositions, one per table column, so the table must not have
-            // more columns than breaks. The last break is the full row length.
+            // Widths come from BreakPositions, one per table column. As in Import, a column after
+            // the last break runs to the end of the line, so the table may have one column more
+            // than breaks, and no more.
             int totalRowLength = fwOptions.BreakPositions[fwOptions.BreakPositions.Length - 1];
 
             if (fwOptions.HeadersOnFirstRow)
@@ -175,7 +176,7 @@ namespace Renraro.IO
                 {
                     // Each width is the distance to the previous break, so breaks 5 and 12 give
                     // widths 5 and 7.
-                    int length = (i == 0) ? fwOptions.BreakPositions[0] : fwOptions.BreakPositions[i] - fwOptions.BreakPositions[i - 1];
+                    int length = (i == fwOptions.BreakPositions.Length) ? column.ColumnName.Length : (i == 0) ? fwOptions.BreakPositions[0] : fwOptions.BreakPositions[i] - fwOptions.BreakPositions[i - 1];
                     try
                     {
                         addFixedLength(sb, column.ColumnName, length, true);
@@ -222,7 +223,7 @@ namespace Renraro.IO
 
                     validateThrowOnMultiLineValue(outputValue, column.ColumnName);
 
-                    int length = (i == 0) ? fwOptions.BreakPositions[0] : fwOptions.BreakPositions[i] - fwOptions.BreakPositions[i - 1];
+                    int length = (i == fwOptions.BreakPositions.Length) ? outputValue.Length : (i == 0) ? fwOptions.BreakPositions[0] : fwOptions.BreakPositions[i] - fwOptions.BreakPositions[i - 1];
                     try
                     {
                         addFixedLength(sb, outputValue, length, failIfValueExeedsLength);
