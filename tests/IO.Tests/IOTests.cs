@@ -163,6 +163,9 @@ namespace Renraro.Tests
             PFixedWidth.Write(read, written, "5,9/1");
 
             Assert.Equal(text, Encoding.UTF8.GetString(written.ToArray()).TrimStart('\uFEFF'));
+            // a line whose trailing spaces were stripped
+            read = PFixedWidth.Select(new MemoryStream(Encoding.UTF8.GetBytes(text + Environment.NewLine + "Nut")), "5,9/1");
+            Assert.Equal(new object[] { "Nut", DBNull.Value, DBNull.Value }, read.Rows[1].ItemArray);
         }
     }
 }

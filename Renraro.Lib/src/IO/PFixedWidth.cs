@@ -117,10 +117,11 @@ namespace Renraro.IO
                 // The trailing column has no ColumnsType entry and is always read as type A.
                 // ColumnsType needs at least one entry per break.
                 var colDataType = (i_break == breaks.Length) ? PFixedWidthOptions.ColumnType.A : options.ColumnsType[i_break];
-                var start = (i_break == 0) ? 0 : breaks[i_break - 1];
-                // A line shorter than a break position makes Substring throw. Only trailing spaces
-                // are trimmed, and leading spaces stay.
-                var end = (i_break == breaks.Length) ? line.Length : breaks[i_break];
+                // A line shorter than a break position, as when an editor strips trailing spaces,
+                // gives empty values for the columns it doesn't reach. Only trailing spaces are
+                // trimmed, and leading spaces stay.
+                var start = Math.Min((i_break == 0) ? 0 : breaks[i_break - 1], line.Length);
+                var end = Math.Min((i_break == breaks.Length) ? line.Length : breaks[i_break], line.Length);
 
                 //Substring may not exceed the beginning of the next column
                 var value = line.Substring(start, end - start).TrimEnd(' ');
