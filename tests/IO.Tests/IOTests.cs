@@ -105,6 +105,14 @@ namespace Renraro.Tests
             Assert.Equal(7.0, read.Rows[1]["Price"]);
         }
 
+        private static DataTable select(NativeExcel.IWorkbook book, string context)
+        {
+            var stream = new MemoryStream();
+            book.SaveAs(stream, NativeExcel.XlFileFormat.xlOpenXMLWorkbook);
+            stream.Position = 0;
+            return PExcel2.Select(stream, context);
+        }
+
         [Fact]
         public void ExcelSelectMergesSheetsWhoseSameColumnHoldsNumbersAndText()
         {
@@ -113,11 +121,7 @@ namespace Renraro.Tests
             first.Cells[1, 1].Value = "Code"; first.Cells[2, 1].Value = 5; first.Cells[3, 1].Value = 7;
             var second = book.Worksheets.Add(); second.Name = "S2";
             second.Cells[1, 1].Value = "Code"; second.Cells[2, 1].Value = "A-12";
-            var stream = new MemoryStream();
-            book.SaveAs(stream, NativeExcel.XlFileFormat.xlOpenXMLWorkbook);
-            stream.Position = 0;
-
-            DataTable read = PExcel2.Select(stream, "S1,S2/A:A/0/0");
+            DataTable read = select(book, "S1,S2/A:A/0/0");
 
             Assert.Equal(3, read.Rows.Count);
             Assert.Equal("A-12", read.Rows[2]["Code"]);
@@ -144,11 +148,7 @@ namespace Renraro.Tests
             var book = PExcelFactory.CreateWorkbook();
             var sheet = book.Worksheets.Add(); sheet.Name = "Data";
             sheet.Cells[2, 2].Value = "Nut"; sheet.Cells[3, 2].Value = "Bolt";
-            var stream = new MemoryStream();
-            book.SaveAs(stream, NativeExcel.XlFileFormat.xlOpenXMLWorkbook);
-            stream.Position = 0;
-
-            DataTable read = PExcel2.Select(stream, "Data/B:B/0/0");
+            DataTable read = select(book, "Data/B:B/0/0");
 
             Assert.Equal(new object[] { "Nut", "Bolt" }, new[] { read.Rows[0][0], read.Rows[1][0] });
         }

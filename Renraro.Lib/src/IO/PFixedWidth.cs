@@ -177,7 +177,7 @@ namespace Renraro.IO
                 {
                     // Each width is the distance to the previous break, so breaks 5 and 12 give
                     // widths 5 and 7.
-                    int length = (i == fwOptions.BreakPositions.Length) ? column.ColumnName.Length : (i == 0) ? fwOptions.BreakPositions[0] : fwOptions.BreakPositions[i] - fwOptions.BreakPositions[i - 1];
+                    int length = fieldLength(fwOptions.BreakPositions, i, column.ColumnName);
                     try
                     {
                         addFixedLength(sb, column.ColumnName, length, true);
@@ -224,7 +224,7 @@ namespace Renraro.IO
 
                     validateThrowOnMultiLineValue(outputValue, column.ColumnName);
 
-                    int length = (i == fwOptions.BreakPositions.Length) ? outputValue.Length : (i == 0) ? fwOptions.BreakPositions[0] : fwOptions.BreakPositions[i] - fwOptions.BreakPositions[i - 1];
+                    int length = fieldLength(fwOptions.BreakPositions, i, outputValue);
                     try
                     {
                         addFixedLength(sb, outputValue, length, failIfValueExeedsLength);
@@ -244,6 +244,15 @@ namespace Renraro.IO
             // for a MemoryStream.
             if (!(toStream is MemoryStream))
                 sw.Close();
+        }
+
+        /// <summary>
+        /// The width of column i: the distance to the previous break, or the value's own length
+        /// for the column after the last break.
+        /// </summary>
+        private static int fieldLength(int[] breakPositions, int i, string value)
+        {
+            return (i == breakPositions.Length) ? value.Length : (i == 0) ? breakPositions[0] : breakPositions[i] - breakPositions[i - 1];
         }
 
         private static void addFixedLength(StringBuilder toStr, string value, int length, bool failIfValueExeedsLength = false)
